@@ -1,4 +1,5 @@
 using UnityEngine;
+using EllaTia;
 
 /// <summary>
 /// Pop-up notice that slides from a to b over 0.5 s, then bobs vertically with a decaying sine;

@@ -298,7 +298,7 @@ namespace EllaTia
 		/// Returns the clip length so callers can wait for it, or 0 if the resource is missing; the
 		/// object lives 10% longer than the clip to avoid cutting it off.
 		/// </summary>
-		public static float Sound2D (string filename, float pitch, float volumen)
+		public static float Sound2D (string filename, float pitch = 1, float volumen = 1)
 		{
 			AudioClip audioclip = (AudioClip)Resources.Load (filename);
 			Transform obj = new GameObject ("Audio " + filename + " (Clone)").transform;
