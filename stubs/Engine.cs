@@ -429,7 +429,7 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType (); t != null && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || FromEngine (t)))
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (f.IsPublic || FromEngine (t)))
 						f.SetValue (to, Remap (f.GetValue (from), map));
 		}
 
@@ -454,7 +454,7 @@ namespace UnityEngine
 					n.Add (Remap (x, map));
 				return n;
 			}
-			if (v != null && v.GetType ().IsClass && v.GetType ().IsSerializable && !FromEngine (v.GetType ()) && v.GetType ().Assembly != typeof(string).Assembly) {
+			if (v != null && v.GetType ().IsClass && (v.GetType ().Attributes & TypeAttributes.Serializable) != 0 && !FromEngine (v.GetType ()) && v.GetType ().Assembly != typeof(string).Assembly) {
 				object n = Activator.CreateInstance (v.GetType (), true);
 				CopyFields (v, n, map);
 				return n;
