@@ -17,8 +17,8 @@ public class Escape : MonoBehaviour
 
 	private static bool _isVisible;
 	/// <summary>
-	/// Static, so every Escape instance eases toward the same target; Show sets it true and nothing
-	/// shown sets it back to false.
+	/// Static, so every Escape instance eases toward the same target; Show sets it true and Hide
+	/// sets it back to false.
 	/// </summary>
 	private static bool _show;
 	private static float smooth = 5;
@@ -92,6 +92,7 @@ public class Escape : MonoBehaviour
 	public void Hide()
 	{
 		IsVisible = false;
+		_show = false;
 
 		Game.Paused = false;
 
@@ -99,8 +100,7 @@ public class Escape : MonoBehaviour
 
 		Game.Sound2D(Game.SndSlideIn, 1.2f);
 
-        // Hide does not touch _show; the one-second wait only disables the elements after the
-        // sound plays.
+        // The one-second wait disables the elements once Update has faded them out.
         StartCoroutine(IWait());
 	}
 
