@@ -3,7 +3,7 @@ using UnityEngine;
 using EllaTia;
 
 /// <summary>
-/// Trigger start of a minigame: hides the HUD, fades out, then enables MinijuegoSetting.
+/// Trigger start of a minigame: hides the HUD, fades out, then starts MinijuegoSetting.
 /// </summary>
 public class MinijuegoSelection : MonoBehaviour {
     public enum Scene {
@@ -36,6 +36,6 @@ public class MinijuegoSelection : MonoBehaviour {
         }
         // Extra 2 s on a black screen before the minigame setup runs.
         yield return new WaitForSeconds(2);
-        this.minijuegoSetting.enabled = true;
+        this.minijuegoSetting.Init();
     }
 }
