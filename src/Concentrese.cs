@@ -428,6 +428,7 @@ public class Concentrese : MonoBehaviour {
 		{
 			yield return null;
 		}
+		this.GetComponent<ConcentreseMovimientos>().End();
 		cm.Hide();
 		
 		yield return new WaitForSeconds(1);
