@@ -1,0 +1,202 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using EllaTia;
+using Xunit;
+
+// The memory mini-game: its offer, its start from a blue dot, play, win, loss and quitting.
+public class MemoryGameTests
+{
+	Concentrese game;
+	Image[] cards = new Image[12];
+	Sprite[] faces = Build.Sprites ("Face", 12);
+	Sprite back = new Sprite { name = "Back" };
+	ConcentreseMovimientos moves;
+	ConcentreseMensajes win;
+	MinijuegoSetting setting;
+	MinijuegoSelection blueDot;
+	GenerarImagen offer;
+	HUDPuntaje score;
+	Image fade;
+	AudioSource music;
+
+	// The level's fade and music (as Scenes.Common, kept at hand), the player, the score panel,
+	// the offer trigger (under a parent, holding the setting), a blue dot and the game on the camera.
+	void Scene ()
+	{
+		Build.Level (Game.Nivel2);
+		Engine.Load (Game.Nivel2, () => {
+			fade = Scenes.NewImage ("Fade", true);
+			fade.color = new Color (0, 0, 0, 0);
+			fade.gameObject.AddComponent<FadeUI> ();
+			music = new GameObject ("AudioGlobal").AddComponent<AudioSource> ();
+			music.gameObject.AddComponent<AudioListener> ();
+			music.gameObject.AddComponent<AudioGlobal> ().audioclips = Array.ConvertAll (Enum.GetNames (typeof(AudioGlobal.Clip)), n => new AudioClip (n, 60));
+			Transform player = Build.Player (Vector3.zero).transform;
+			score = Build.Score ();
+			GameObject trigger = new GameObject ("Minijuego");
+			trigger.transform.parent = new GameObject ("Punto").transform;
+			Build.Trigger (trigger, new Vector3 (10, 0, 0));
+			offer = Build.Pictures ("Offer");
+			trigger.AddComponent<MinijuegoCollider> ().generarImagen = offer;
+			setting = trigger.AddComponent<MinijuegoSetting> ();
+			GameObject dot = new GameObject ("Punto azul");
+			Build.Trigger (dot, new Vector3 (-10, 0, 0));
+			blueDot = dot.AddComponent<MinijuegoSelection> ();
+			blueDot.minijuegoSetting = setting;
+			GameObject camera = new GameObject ("Main Camera");
+			setting.concentrese = game = camera.AddComponent<Concentrese> ();
+			game.player = player;
+			game.time = 0.05f;
+			game.backface = back;
+			game.background = Scenes.NewImage ("Background", false);
+			for (int i = 0; i < 12; i++) {
+				cards [i] = Scenes.NewImage ("Card." + i, false);
+				cards [i].gameObject.AddComponent<Button> ();
+				cards [i].sprite = faces [i];
+			}
+			game.buttons = cards;
+			game.buttonExit = Scenes.NewImage ("Exit", false);
+			game.buttonExit.gameObject.AddComponent<Button> ();
+			moves = camera.AddComponent<ConcentreseMovimientos> ();
+			moves.d1 = Scenes.NewImage ("Tens", false);
+			moves.d2 = Scenes.NewImage ("Units", false);
+			moves.digits = Build.Sprites ("Digit", 10);
+			win = camera.AddComponent<ConcentreseMensajes> ();
+			win.background = Scenes.NewImage ("Win background", false);
+			win.infograma = Scenes.NewImage ("Win", false);
+		});
+		Game.Paused = false;
+		Engine.Frame ();
+	}
+
+	bool Down ()
+	{
+		return Array.TrueForAll (cards, c => c.sprite == back);
+	}
+
+	// Starts the game as the offer's C does, and waits until the cards are down.
+	void Play ()
+	{
+		setting.Init ();
+		Assert.True (Engine.RunUntil (Down, 10));
+		Engine.Run (0.2f);
+	}
+
+	void Turn (int card)
+	{
+		game.Onclic (cards [card]);
+		Engine.RunUntil (() => game.IsReady, 2);
+	}
+
+	void AssertEnded ()
+	{
+		Assert.True (Engine.RunUntil (() => Concentrese.IsDone, 10));
+		Assert.False (cards [0].enabled || moves.d1.enabled || moves.d2.enabled);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void EnteringTheOfferPausesAndCStartsTheGameShowingTheFacesFourSeconds ()
+	{
+		Scene ();
+		game.player.position = new Vector3 (10, 0, 0);
+		Assert.True (Engine.RunUntil (() => Build.Shown (offer) != null, 1));
+		Assert.True (Game.Paused);
+		Engine.Hold (KeyCode.C);
+		Assert.True (Engine.RunUntil (() => cards [0].enabled, 5));
+		Engine.Release (KeyCode.C);
+		Assert.Equal (1, fade.color.a);
+		Assert.False (music.isPlaying);
+		Assert.Equal (faces, Array.ConvertAll (cards, c => c.sprite));
+		Assert.Equal (moves.digits [4], moves.d1.sprite);
+		Assert.Equal (moves.digits [0], moves.d2.sprite);
+		float shown = Time.time;
+		Assert.True (Engine.RunUntil (Down, 10));
+		Assert.InRange (Time.time - shown, 4, 6);
+		Assert.Equal ("Minijuego1", music.clip.name);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void PairsStayUpAMissCostsAMoveAndTheWinPanelWaitsForCThenScoresAndRestores ()
+	{
+		Scene ();
+		Play ();
+		Turn (1);
+		Turn (2);
+		Assert.Equal (back, cards [1].sprite);
+		Assert.Equal (back, cards [2].sprite);
+		Assert.Equal (moves.digits [3], moves.d1.sprite);
+		Assert.Equal (moves.digits [9], moves.d2.sprite);
+		for (int i = 0; i < 12; i++)
+			Turn (i);
+		Assert.Equal (faces, Array.ConvertAll (cards, c => c.sprite));
+		Engine.Run (5);
+		Assert.True (win.infograma.enabled);
+		Assert.False (Concentrese.IsDone);
+		Engine.Hold (KeyCode.C);
+		AssertEnded ();
+		Engine.Release (KeyCode.C);
+		Assert.False (win.infograma.enabled);
+		Assert.True (Engine.RunUntil (() => !fade.enabled, 5));
+		Assert.True (music.isPlaying);
+		Assert.Equal ("General", music.clip.name);
+		Assert.False (Game.Paused);
+		Assert.Equal (100, Game.Score);
+		Assert.True (score.images [1].enabled);
+	}
+
+	[Fact]
+	public void AtZeroMovesTheGameEndsWithoutPoints ()
+	{
+		Scene ();
+		Play ();
+		for (int i = 0; i < 40; i++) {
+			Turn (0);
+			Turn (2);
+		}
+		AssertEnded ();
+		Assert.Equal (0, Game.Score);
+	}
+
+	[Fact]
+	public void QuittingEndsTheGameAndHidesTheMoves ()
+	{
+		Scene ();
+		Play ();
+		Turn (0);
+		game.OnCliExit ();
+		AssertEnded ();
+		Assert.Equal (0, Game.Score);
+	}
+
+	[Fact]
+	public void ABlueDotStartsTheGameTwoSecondsAfterTheFade ()
+	{
+		Scene ();
+		HUDPuntaje.Show ();
+		AudioGlobal.Play (AudioGlobal.Clip.General);
+		Engine.Run (1.5f);
+		blueDot.Init ();
+		Assert.True (Game.Paused);
+		Assert.True (Engine.RunUntil (() => fade.color.a == 1, 2));
+		Engine.Run (1.9f);
+		Assert.False (cards [0].enabled || score.images [1].enabled || music.isPlaying);
+		Assert.True (Engine.RunUntil (() => cards [0].enabled, 2));
+		Assert.Null (music.clip);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void AClickDuringAFlipIsIgnored ()
+	{
+		Scene ();
+		Play ();
+		game.Onclic (cards [0]);
+		game.Onclic (cards [1]);
+		Engine.Run (1);
+		Assert.Equal (faces [0], cards [0].sprite);
+		Assert.Equal (back, cards [1].sprite);
+	}
+}
