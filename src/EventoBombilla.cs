@@ -198,10 +198,10 @@ public class EventoBombilla : MonoBehaviour
 			else if(s.Contains("Venenos2")){
 				HUDGrifos.SetItem();
 			}
-			else if(s.Contains("Cerca")){
+			else if(s.Contains("Cerca1")){
 				HUDElectricidad.SetItem();
 			}
-			else if(s.Contains("Cerca")){
+			else if(s.Contains("Cerca2")){
 				HUDReciclaje.SetItem();
 			}
 			else if(s.Contains("Basurario")){
