@@ -157,7 +157,7 @@ public class InfogramaEnd : MonoBehaviour
 		}
 		else
 		{
-			StartCoroutine(IHide());
+			Hide();
 		}
 	}
 
