@@ -12,9 +12,10 @@ public static class Scenes
 		Game.Nivel2, Game.Nivel3, Game.Nivel4, Game.Nivel5
 	};
 
-	// What the player looks at and clicks, as the last scene built holds it.
+	// What the player looks at, hears and clicks, as the last scene built holds it.
 	public static Image[] Logos, Notices;
 	public static BtnComenzar Comenzar;
+	public static AudioSource Music;
 
 	public static void Register ()
 	{
@@ -37,7 +38,7 @@ public static class Scenes
 		fade.color = Color.black;
 		fade.gameObject.AddComponent<FadeUI> ();
 		GameObject music = new GameObject ("AudioGlobal");
-		music.AddComponent<AudioSource> ();
+		Music = music.AddComponent<AudioSource> ();
 		music.AddComponent<AudioListener> ();
 		AudioGlobal audioGlobal = music.AddComponent<AudioGlobal> ();
 		audioGlobal.audioclips = Array.ConvertAll (Enum.GetNames (typeof(AudioGlobal.Clip)), n => new AudioClip (n, 60));
