@@ -1,0 +1,345 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using EllaTia;
+using Xunit;
+
+// The level-0 intro, the slideshow scene, the infographic pop-ups and the end-of-level panel.
+public class InfogramaTests
+{
+	static HUDPuntaje score;
+	static HUDTareas tasks;
+	static HUDBasuras waste;
+	static HUDPanel panel;
+	static Image touch;
+	static GameObject player;
+
+	// A level with Levelnitialize, the HUD, the touch controls and the player at the origin, run
+	// until it unpauses.
+	static void Level (string scene, Action more)
+	{
+		Build.Level (scene, () => {
+			new GameObject ("Levelnitialize").AddComponent<Levelnitialize> ();
+			score = Build.Score ();
+			tasks = Side ("HUDTareas").gameObject.AddComponent<HUDTareas> ();
+			tasks.canvasScaler = score.canvasScaler;
+			tasks.hud = tasks.GetComponent<Image> ().rectTransform;
+			tasks.images = Build.Images ("Tarea", 3, tasks.transform);
+			tasks.button = Build.Image ("Tareas button", tasks.transform).gameObject.AddComponent<Button> ();
+			waste = Side ("HUDBasuras").gameObject.AddComponent<HUDBasuras> ();
+			waste.canvasScaler = score.canvasScaler;
+			waste.hud = waste.GetComponent<Image> ().rectTransform;
+			waste.images = Build.Images ("Basura", 3, waste.transform);
+			waste.button = Build.Image ("Basuras button", waste.transform).gameObject.AddComponent<Button> ();
+			panel = Side ("HUDPanel").gameObject.AddComponent<HUDPanel> ();
+			panel.images = Build.Images ("Recurso", 11, panel.transform);
+			touch = Build.Image ("Touch pad", new GameObject ("Touch").AddComponent<TouchController> ().transform);
+			player = Build.Player (Vector3.zero);
+			more ();
+		});
+		TouchController.Visible (true);
+		HUDTareas.Hide ();
+		HUDBasuras.Hide ();
+		Assert.True (Engine.RunUntil (() => !Game.Paused && AudioGlobal.IsDone));
+	}
+
+	static Image Side (string name)
+	{
+		return Build.Image (name, score.canvasScaler.transform);
+	}
+
+	static bool Shown (MonoBehaviour hud)
+	{
+		return hud.GetComponent<HUDControl> ().IsShowned ();
+	}
+
+	static Image Hidden (string name)
+	{
+		Image image = Build.Image (name);
+		image.enabled = false;
+		return image;
+	}
+
+	static Button Btn (string name)
+	{
+		Button b = Hidden (name).gameObject.AddComponent<Button> ();
+		b.interactable = false;
+		return b;
+	}
+
+	static void Walk (float x)
+	{
+		player.transform.position = new Vector3 (x, 0, 0);
+		Engine.Frame ();
+	}
+
+	// C held until done, as the player presses it.
+	static void C (Func<bool> done)
+	{
+		Engine.Hold (KeyCode.C);
+		Assert.True (Engine.RunUntil (done));
+		Engine.Release (KeyCode.C);
+	}
+
+	static InfogramaController Popup ()
+	{
+		InfogramaController c = new GameObject ("Infogramas").AddComponent<InfogramaController> ();
+		c.background = Hidden ("Background");
+		c.infograma = Hidden ("Infograma");
+		return c;
+	}
+
+	static T Trigger<T> (float x) where T : MonoBehaviour
+	{
+		T t = new GameObject (typeof(T).Name).AddComponent<T> ();
+		Build.Trigger (t.gameObject, new Vector3 (x, 0, 0));
+		return t;
+	}
+
+	// The auto-running player of level 0 on a spline from x 0 to 10, and the intro trigger at x 6.
+	static InfogramaIntroCollider Intro (bool useKey)
+	{
+		InfogramaIntroCollider intro = null;
+		Level (Game.Nivel0, () => {
+			player.AddComponent<Animator> ();
+			player.AddComponent<AudioSource> ();
+			player.AddComponent<MagoloSounds> ();
+			player.AddComponent<MagoloController> ();
+			MagoloSpline run = player.AddComponent<MagoloSpline> ();
+			run.speed = 0.5f;
+			run.spline = new GameObject ("Spline").AddComponent<Spline> ();
+			foreach (float x in new[] { -5f, 0, 10, 15 }) {
+				var point = new GameObject ("Point").transform;
+				point.parent = run.spline.transform;
+				point.position = new Vector3 (x, 0, 0);
+			}
+			intro = Trigger<InfogramaIntroCollider> (6);
+			intro.background = Hidden ("Background");
+			intro.infograma = Hidden ("Infograma");
+			intro.buttonGo = Btn ("Go");
+			intro.buttonBack = Btn ("Back");
+			intro.sprites = Build.Sprites ("Intro", 3);
+			intro.useKey = useKey;
+		});
+		InfogramaIntroCollider.IsDone = false;
+		Assert.True (Engine.RunUntil (() => intro.infograma.sprite == intro.sprites [0]));
+		Assert.True (Game.Paused && InfogramaIntroCollider.IsVisible);
+		Assert.False (player.GetComponent<MagoloSpline> ().enabled);
+		Assert.True (player.GetComponent<MagoloController> ().go);
+		return intro;
+	}
+
+	[Fact]
+	public void IntroInKeyModeWaitsForCAtEachSpriteAndRevealsTheHudPartItTells ()
+	{
+		InfogramaIntroCollider intro = Intro (true);
+		Engine.Run (5);
+		Assert.Equal (intro.sprites [0], intro.infograma.sprite);
+		Assert.True (Shown (score));
+		Assert.False (Shown (tasks) || Shown (waste));
+		C (() => intro.infograma.sprite == intro.sprites [1]);
+		Engine.Frame ();
+		Assert.True (Shown (tasks) && Shown (panel));
+		C (() => intro.infograma.sprite == intro.sprites [2]);
+		Engine.Frame ();
+		Assert.True (Shown (waste));
+		Assert.False (Shown (tasks));
+		C (() => InfogramaIntroCollider.IsDone);
+		Assert.False (Game.Paused || InfogramaIntroCollider.IsVisible || intro.infograma.enabled);
+		Assert.Equal (1f, Scenes.Music.volume, 3);
+		Assert.Equal (AudioGlobal.Clip.General.ToString (), Scenes.Music.clip.name);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void IntroInButtonModeStepsWithGoAndBackAndGoOnTheLastSpriteEndsIt ()
+	{
+		InfogramaIntroCollider intro = Intro (false);
+		Button go = intro.buttonGo, back = intro.buttonBack;
+		Assert.True (Engine.RunUntil (() => go.interactable));
+		Assert.False (back.interactable);
+		foreach (int i in new[] { 1, 0, 1, 2 }) {
+			if (i > 0)
+				intro.OnClicGo ();
+			else
+				intro.OnClicBack ();
+			Assert.True (Engine.RunUntil (() => go.interactable));
+			Assert.Equal (intro.sprites [i], intro.infograma.sprite);
+			Assert.True (Game.Paused);
+		}
+		intro.OnClicGo ();
+		Assert.True (Engine.RunUntil (() => !InfogramaIntroCollider.IsVisible));
+		Assert.False (Game.Paused || intro.infograma.enabled || go.image.enabled);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void SlideshowShowsEachSpriteUntilATouchOrCThenLoadsTheNextScene ()
+	{
+		Infograma_0_0_Initialize show = null;
+		Build.Level (Game.Nivel0, () => {
+			show = new GameObject ("Infograma").AddComponent<Infograma_0_0_Initialize> ();
+			show.panelFade = Build.Image ("Fade");
+			show.panelFade.color = Color.black;
+			show.panelInfo = Build.Image ("Info");
+			show.sprites = Build.Sprites ("Slide", 2);
+		});
+		Assert.True (Engine.RunUntil (() => show.panelInfo.sprite == show.sprites [0]));
+		Engine.Run (5);
+		Assert.Equal (show.sprites [0], show.panelInfo.sprite);
+		Assert.Equal (0f, show.panelFade.color.a, 3);
+		Engine.Touches (new Touch (Vector2.zero, TouchPhase.Began));
+		Assert.True (Engine.RunUntil (() => show.panelInfo.sprite == show.sprites [1]));
+		Engine.Touches ();
+		Engine.Run (5);
+		Assert.Equal (Game.Nivel0, Application.loadedLevelName);
+		C (() => Application.loadedLevelName == Game.Nivel1);
+		Assert.True (Game.Paused);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void InfographicPausesAndDucksUntilCThenRestoresTheLevelScoresAndFiresOnce ()
+	{
+		InfogramaController popup = null;
+		InfogramaCollider trigger = null;
+		Level (Game.Nivel0, () => {
+			popup = Popup ();
+			trigger = Trigger<InfogramaCollider> (10);
+			trigger.infogramaController = popup;
+			trigger.sprite = new Sprite { name = "Agua" };
+		});
+		InfogramaIntroCollider.IsDone = true;
+		HUDPuntaje.Show ();
+		Walk (10);
+		Assert.True (Game.Paused && InfogramaController.IsVisible);
+		Assert.Equal (trigger.sprite, popup.infograma.sprite);
+		Engine.Run (8);
+		Assert.True (popup.infograma.enabled);
+		Assert.False (touch.enabled || Shown (score));
+		Assert.True (Scenes.Music.volume < 0.2f);
+		C (() => popup.IsDone);
+		Assert.False (Game.Paused || InfogramaController.IsVisible || popup.infograma.enabled);
+		Assert.True (Engine.RunUntil (() => Game.Score == 10 && Scenes.Music.volume == 1));
+		Assert.True (touch.enabled && Shown (score));
+		Walk (0);
+		Walk (10);
+		Assert.False (Game.Paused || InfogramaController.IsVisible);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void WasteReopensOnceClosedAndTheHiddenSiteOnceForBothSidesWithNoPointsBeforeTheIntro ()
+	{
+		InfogramaController popup = null;
+		BasuraCollider basura = null;
+		SitioOculto sitio = null, otro = null;
+		Level (Game.Nivel0, () => {
+			popup = Popup ();
+			basura = Trigger<BasuraCollider> (10);
+			basura.infogramaController0 = popup;
+			sitio = Trigger<SitioOculto> (20);
+			otro = Trigger<SitioOculto> (30);
+			sitio.infogramaController = otro.infogramaController = popup;
+			sitio.otherSideCollider = otro.collider;
+			otro.otherSideCollider = sitio.collider;
+			sitio.sprite = new Sprite { name = "Sitio" };
+		});
+		InfogramaIntroCollider.IsDone = false;
+		Game.Paused = true;
+		Walk (10);
+		Assert.False (InfogramaController.IsVisible);
+		Walk (0);
+		Game.Paused = false;
+		Walk (10);
+		Assert.True (InfogramaController.IsVisible);
+		// Entered again while the closed panel still fades out: ignored.
+		C (() => !Game.Paused);
+		Walk (0);
+		Walk (10);
+		Assert.True (Engine.RunUntil (() => !InfogramaController.IsVisible));
+		Walk (0);
+		Walk (10);
+		Assert.True (InfogramaController.IsVisible);
+		C (() => popup.IsDone);
+		Walk (20);
+		Assert.Equal (sitio.sprite, popup.infograma.sprite);
+		Assert.False (sitio.collider.enabled || otro.collider.enabled);
+		C (() => popup.IsDone);
+		Walk (30);
+		Assert.False (Game.Paused || InfogramaController.IsVisible);
+		Engine.Run (3);
+		Assert.Equal (0, Game.Score);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void CasaInfogramaShowPausesAndDucksUntilHide ()
+	{
+		CasaInfograma casa = null;
+		Level (Game.Nivel1, () => {
+			casa = new GameObject ("Casa").AddComponent<CasaInfograma> ();
+			casa.background = Hidden ("Background");
+			casa.infograma = Hidden ("Infograma");
+			casa.sprite = new Sprite { name = "Casa" };
+		});
+		casa.Show ();
+		Engine.Run (10);
+		Assert.True (Game.Paused && CasaInfograma.IsVisible && casa.infograma.enabled);
+		Assert.Equal (casa.sprite, casa.infograma.sprite);
+		Assert.True (Scenes.Music.volume < 0.2f);
+		casa.Hide ();
+		Assert.True (Engine.RunUntil (() => casa.IsDone));
+		Assert.False (Game.Paused || CasaInfograma.IsVisible || casa.infograma.enabled);
+		Assert.True (Engine.RunUntil (() => Scenes.Music.volume == 1));
+		Assert.Empty (Engine.Errors);
+	}
+
+	static InfogramaEnd End ()
+	{
+		InfogramaEnd end = new GameObject ("End").AddComponent<InfogramaEnd> ();
+		end.background = Hidden ("Background");
+		end.infograma = Hidden ("Infograma");
+		end.buttonContinuar = Btn ("Continuar");
+		end.buttonSalir = Btn ("Salir");
+		Trigger<InfogramaEndCollider> (10).infogramaEnd = end;
+		return end;
+	}
+
+	[Fact]
+	public void EndPanelScoresOutsideLevel0AndRepeatReloadsTheLevelBehindTheFade ()
+	{
+		InfogramaEnd end = null;
+		Level (Game.Nivel1, () => end = End ());
+		int loads = 0;
+		Engine.SceneLoaded += name => loads++;
+		Walk (10);
+		Assert.True (Game.Paused && InfogramaEnd.IsVisible && end.infograma.enabled);
+		Assert.True (Engine.RunUntil (() => end.buttonContinuar.interactable && Game.Score == 10));
+		Assert.False (Shown (score));
+		end.OnClic (true);
+		Assert.True (Engine.RunUntil (() => loads == 1));
+		Assert.True (FadeUI.IsDone);
+		Assert.Equal (Game.Nivel1, Application.loadedLevelName);
+		// The builder ran again: end is the new scene's panel, closed.
+		Assert.False (end.infograma.enabled);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void EndPanelCloseUnpausesAndBringsBackTheTouchControlsWithNoPointsBeforeTheIntro ()
+	{
+		InfogramaEnd end = null;
+		Level (Game.Nivel0, () => end = End ());
+		InfogramaIntroCollider.IsDone = false;
+		Walk (10);
+		Assert.True (Engine.RunUntil (() => end.buttonSalir.interactable && !touch.enabled));
+		end.OnClic (false);
+		Assert.True (Engine.RunUntil (() => end.IsDone));
+		Assert.False (Game.Paused || InfogramaEnd.IsVisible || end.infograma.enabled || end.buttonSalir.enabled);
+		Engine.Run (3);
+		Assert.True (touch.enabled);
+		Assert.Equal (0, Game.Score);
+		Assert.Empty (Engine.Errors);
+	}
+}
