@@ -232,6 +232,12 @@ namespace UnityEngine
 			Input.click = new Vector2 (x, y);
 		}
 
+		/// <summary>The live objects of the running scene with this name, as the hierarchy lists them.</summary>
+		public static GameObject[] Named (string name)
+		{
+			return Live ().Where (o => o.name == name).ToArray ();
+		}
+
 		internal static IEnumerable<GameObject> Live ()
 		{
 			return objects.Where (o => !o.isAsset && !o.destroyed).ToArray ();
