@@ -42,6 +42,8 @@ public class ProhibidoSembrar : MonoBehaviour
 			hasExit = false;
 
 			generarImagen.Apply();
+
+			StartCoroutine(IWait());
 		}
 	}
 

@@ -91,6 +91,7 @@ public class PuntoAzulController : MonoBehaviour {
 	/// old.
 	/// </summary>
 	public static void Hidden(){
+		IsVisible = false;
 		_show = false;
 		_hide = true;
 	}

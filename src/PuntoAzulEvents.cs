@@ -289,5 +289,6 @@ public class PuntoAzulEvents : MonoBehaviour {
 		if(PuntoAzulController.IsVisible){
 			puntoAzulController.Hide();
 		}
+		GetComponent<SituacionSelection>().Init();
 	}
 }
