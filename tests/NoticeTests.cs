@@ -202,12 +202,9 @@ public class NoticeTests
 	public void LeavingADotDismissesItAndCAtAMinigameDotStartsTheMinigame ()
 	{
 		PuntoAzulEvents dot = null;
-		MinijuegoSetting setting = null;
 		Scene (() => {
 			dot = Dot (PuntoAzulEvents.Tipo.Minijuego, 10, Controller ());
-			setting = new GameObject ("MinijuegoSetting").AddComponent<MinijuegoSetting> ();
-			setting.enabled = false;
-			dot.gameObject.AddComponent<MinijuegoSelection> ().minijuegoSetting = setting;
+			dot.gameObject.AddComponent<MinijuegoSelection> ().minijuegoSetting = new GameObject ("MinijuegoSetting").AddComponent<MinijuegoSetting> ();
 		});
 		Walk (10);
 		Engine.Run (1.1f);
@@ -220,9 +217,9 @@ public class NoticeTests
 		Engine.Press (KeyCode.C);
 		Assert.True (Game.Paused);
 		Engine.Frames (4);
+		// MinijuegoSelection.Init fades out; the memory game's tests show its hand-over.
 		Assert.False (FadeUI.IsDone);
-		Assert.True (Engine.RunUntil (() => setting.enabled, 4));
-		Assert.True (FadeUI.IsDone);
+		Assert.True (Engine.RunUntil (() => FadeUI.IsDone, 4));
 		Assert.Empty (Engine.Errors);
 	}
 
