@@ -153,6 +153,9 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance (type, true);
 			c.go = this;
+			// As in Unity, a mesh collider added to an object takes the mesh of its MeshFilter.
+			if (c is MeshCollider && GetComponent<MeshFilter> () != null)
+				((MeshCollider)c).sharedMesh = GetComponent<MeshFilter> ().sharedMesh;
 			components.Add (c);
 			Engine.Added (c);
 			return c;
