@@ -468,10 +468,8 @@ public class Matinee1 : MonoBehaviour {
 		FadeUI.Out(fadeTime);
 		while(!FadeUI.IsDone) yield return null;
 		
-		// This stops camera index 3, which level 2 had already stopped. Camera 4, which is still
-		// enabled here, is not stopped.
-		cameraMatinees[3].Stop();
-		cameraMatinees[3].camera.enabled = false;
+		cameraMatinees[4].Stop();
+		cameraMatinees[4].camera.enabled = false;
 		
 		yield return new WaitForSeconds(1.0f);
 		
@@ -1116,8 +1114,7 @@ public class Matinee1 : MonoBehaviour {
 		NPC05.SetAnimation("SiMagolo");
 		lenght = Game.Sound2D("Personajes/Madre Campesina/n3s1a2madre", 1.0f, 1.0f);
 		yield return null;
-		// The trigger is set on NPC05 but reset on NPC02, so NPC05 keeps "SiMagolo" armed.
-		NPC02.ResetAnimation("SiMagolo");
+		NPC05.ResetAnimation("SiMagolo");
 		yield return new WaitForSeconds(lenght);
 		
 		cameraMatinees[4].camera.enabled = true;
@@ -1144,7 +1141,7 @@ public class Matinee1 : MonoBehaviour {
 		NPC05.SetAnimation("SiMagolo");
 		lenght = Game.Sound2D("Personajes/Niña Campesina/n3s1a1ninia", 1.0f, 1.0f);
 		yield return null;
-		NPC02.ResetAnimation("SiMagolo");
+		NPC05.ResetAnimation("SiMagolo");
 		yield return new WaitForSeconds(lenght);
 
 		cameraMatinees[5].camera.enabled = true;

@@ -100,7 +100,9 @@ public class Matinee2 : MonoBehaviour
 
 		AudioGlobal.Play(AudioGlobal.Clip.Matinee1);
 				
-		// Stores the gameplay camera transform so GetBackupCamera can put it back at the end.
+		// Stores the gameplay player and camera so GetBackupPlayer and GetBackupCamera can put them
+		// back.
+		EllaTia.Game.SetBackupPlayer(player);
 		EllaTia.Game.SetBackupCamera(Camera.main.transform);
 		
 		// Only this position is written back to the player at the end. The rotation kept beside it
@@ -465,6 +467,7 @@ public class Matinee2 : MonoBehaviour
 					
 		AudioGlobal.Play(AudioGlobal.Clip.Matinee1);
 				
+		EllaTia.Game.SetBackupPlayer(player);
 		EllaTia.Game.SetBackupCamera(Camera.main.transform);
 		
 		Vector3 pos = player.position;
@@ -762,8 +765,7 @@ public class Matinee2 : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Level 3 cutscene. It stores a full player backup before moving the player, and it uses the
-	/// light-and-energy task panels instead of the litter ones.
+	/// Level 3 cutscene. It uses the light-and-energy task panels instead of the litter ones.
 	/// </summary>
 	IEnumerator IStartMatineeN3()
 	{
@@ -888,7 +890,7 @@ public class Matinee2 : MonoBehaviour
 		
 		yield return null;
 		
-		NPC02.ResetAnimation("SiMagolo");
+		NPC05.ResetAnimation("SiMagolo");
 		
 		yield return new WaitForSeconds(lenght);
 		
@@ -928,7 +930,7 @@ public class Matinee2 : MonoBehaviour
 		
 		yield return null;
 		
-		NPC02.ResetAnimation("SiMagolo");
+		NPC05.ResetAnimation("SiMagolo");
 		
 		yield return new WaitForSeconds(lenght);
 
@@ -1294,8 +1296,8 @@ public class Matinee2 : MonoBehaviour
 		while(!FadeUI.IsDone)
 			yield return null;
 		
-        cameraMatinees[3].Stop();
-        cameraMatinees[3].camera.enabled = false;
+        cameraMatinees[4].Stop();
+        cameraMatinees[4].camera.enabled = false;
 		
 		yield return new WaitForSeconds(1f);
 
@@ -1439,6 +1441,7 @@ public class Matinee2 : MonoBehaviour
 		
 		AudioGlobal.Play(AudioGlobal.Clip.Matinee1);
 				
+		EllaTia.Game.SetBackupPlayer(player);
 		EllaTia.Game.SetBackupCamera(Camera.main.transform);
 		
 		Vector3 pos = player.position;
