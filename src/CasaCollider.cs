@@ -122,8 +122,9 @@ public class CasaCollider : MonoBehaviour
 			yield return null;
 		}
 
-		// Notice stays up until the player leaves. Time spent paused does not end the wait.
-		while(!isExit)
+		// Accepting with C or a touch turns off the triggers. Leaving first dismisses the notice.
+		// Time spent paused does not end the wait.
+		while(!Input.GetKey (KeyCode.C) && Input.touchCount == 0 && !isExit)
 		{
 			while(EllaTia.Game.Paused)
 				yield return null;
