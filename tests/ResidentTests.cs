@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using EllaTia;
+using Xunit;
+
+// Level 1's residents: finding them, their dialogue and cutscene, the house tasks and notice, and
+// the sliding panels.
+public class ResidentTests
+{
+	static GameObject player;
+	static HUDPuntaje score;
+	static Transform camera;
+	static Transform[] actors;
+	static MatineeInfogramas infograma;
+	static SituacionCasaController panel;
+	static SituacionCasaCollider[] tasks;
+	static Component[] counters;
+	static Component banner;
+	static List<string> log = new List<string> ();
+	static Dictionary<Transform, string> playing = new Dictionary<Transform, string> ();
+	static bool[] heard = new bool[5];
+
+	static readonly string[] Clips = { "buenosdias", "espacio1", "ayudar", "espacio2", "recuerden", "holamagolo", "chaomagolo", "tienesrazon", "simagolo" };
+	static readonly Vector3 House = new Vector3 (100, 0, -20);
+
+	static void Walk (Vector3 to)
+	{
+		player.transform.position = to;
+		Engine.Frame ();
+	}
+
+	// Level 1 with the score panel shown, the player away from everything, unpaused.
+	static void Level (Action more)
+	{
+		Build.Level (Game.Nivel1, () => {
+			score = Build.Score ();
+			player = Build.Player (new Vector3 (-10, 0, 0));
+			more ();
+		});
+		ResidenteController.IsVisible = false;
+		Game.Paused = false;
+		HUDPuntaje.Show ();
+		Engine.Run (2);
+	}
+
+	static bool HudShown ()
+	{
+		return score.transform.localPosition.x < 1;
+	}
+
+	// A HUD panel on its canvas; a counter also has its arrow and three icons.
+	static T Panel<T> (bool counter = true) where T : MonoBehaviour
+	{
+		CanvasScaler canvas = Build.Canvas ();
+		Image image = Build.Image (typeof(T).Name, canvas.transform);
+		dynamic hud = image.gameObject.AddComponent<T> ();
+		hud.canvasScaler = canvas;
+		hud.hud = image.rectTransform;
+		if (counter) {
+			hud.button = Build.Image ("Arrow", image.transform).gameObject.AddComponent<Button> ();
+			hud.items = Build.Images ("Icon", 3, image.transform);
+			hud.images = new Image[0];
+		}
+		return hud;
+	}
+
+	static ResidenteController Dialogue ()
+	{
+		ResidenteController dialogue = new GameObject ("Dialogue").AddComponent<ResidenteController> ();
+		dialogue.background = Scenes.NewImage ("Dialogue background", false);
+		dialogue.aviso = Scenes.NewImage ("Dialogue", false);
+		return dialogue;
+	}
+
+	static Transform Camera (string name, Vector3 position, float fieldOfView)
+	{
+		Camera c = new GameObject (name).AddComponent<Camera> ();
+		c.transform.position = position;
+		c.fieldOfView = fieldOfView;
+		return c.transform;
+	}
+
+	static Transform Actor (string name)
+	{
+		Animation animation = new GameObject (name).AddComponent<Animation> ();
+		foreach (string clip in Clips)
+			animation.AddClip (clip, 1);
+		animation.gameObject.SetActive (false);
+		return animation.transform;
+	}
+
+	// The situation panel and the four house tasks (a trigger each) in a row.
+	static void Tasks ()
+	{
+		panel = new GameObject ("Situacion").AddComponent<SituacionCasaController> ();
+		panel.background = Scenes.NewImage ("Situacion background", false);
+		panel.fondo = Scenes.NewImage ("Fondo", false);
+		panel.elemento = Scenes.NewImage ("Elemento", false);
+		panel.button = Scenes.NewImage ("OK button", false).gameObject.AddComponent<Button> ();
+		panel.imageOK = Scenes.NewImage ("OK", false);
+		tasks = new[] { "Bombilla", "Grifo", "Electricidad", "Reciclaje" }.Select ((name, i) => {
+			var task = Build.Trigger (new GameObject (name), House + new Vector3 (20 * i, 0, 20)).gameObject.AddComponent<SituacionCasaCollider> ();
+			task.situacionCasaController = panel;
+			task.spriteBad = new Sprite { name = name + " bad" };
+			task.spriteGood = new Sprite { name = name + " good" };
+			task.bombillo = new GameObject ("Luz").AddComponent<Light> ();
+			return task;
+		}).ToArray ();
+		counters = new Component[] { Panel<HUDBombillos> (), Panel<HUDGrifos> (), Panel<HUDElectricidad> (), Panel<HUDReciclaje> () };
+	}
+
+	static readonly Func<int>[] Items = { HUDBombillos.GetItems, HUDGrifos.GetItems, HUDElectricidad.GetItems, HUDReciclaje.GetItems };
+
+	/// <summary>
+	/// A resident's cutscene as level 1 holds it: the resident's trigger (ResidenteCharacterCollider
+	/// and MatineeSelection), the stage (MatineeSetting, the controller T, MatineeInfogramas) with
+	/// Magolo and two residents, the house (CasaSetting, tasks, counters) and the banner B. Stage 1.
+	/// </summary>
+	static void Stage<T, B> () where T : MonoBehaviour where B : MonoBehaviour
+	{
+		HUDSituacion1.Hide ();
+		HUDSituacion2.Hide ();
+		Level (() => {
+			camera = Camera ("Main Camera", new Vector3 (0, 5, -10), 60);
+			GameObject stage = new GameObject ("Matinee");
+			MatineeSetting setting = stage.AddComponent<MatineeSetting> ();
+			dynamic c = stage.AddComponent<T> ();
+			infograma = stage.AddComponent<MatineeInfogramas> ();
+			infograma.background = Scenes.NewImage ("Infograma background", false);
+			infograma.infograma = Scenes.NewImage ("Infograma", false);
+			infograma.sprite = new Sprite { name = "Infograma" };
+			actors = new[] { Actor ("Magolo"), Actor ("Ana"), Actor ("Luis") };
+			setting.camera = c.cameraMain = camera;
+			setting.cameraRef = Camera ("Stage", Vector3.one, 40);
+			setting.players = c.players = actors.Take (1).ToArray ();
+			setting.others = c.others = actors.Skip (1).ToArray ();
+			c.player = player.transform;
+			c.cameraPlayer = Camera ("On Magolo", Vector3.up, 30);
+			c.cameraOther = Camera ("On residents", -Vector3.up, 30);
+			c.cameraLateral = Camera ("Lateral", -Vector3.right, 30);
+			c.matineeSceneAudioClips = Enumerable.Range (0, 5).Select (i => new AudioClip ("Voz " + i, 0.5f)).ToArray ();
+			CasaSetting casa = c.casaSetting = new GameObject ("Casa").AddComponent<CasaSetting> ();
+			casa.player = player.transform;
+			casa.playerRef = new GameObject ("Casa player").transform;
+			casa.playerRef.position = House;
+			casa.camera = camera;
+			casa.cameraRef = Camera ("Casa camera", House + Vector3.up, 50);
+			GameObject resident = Build.Trigger (new GameObject ("Residente"), Vector3.zero).gameObject;
+			ResidenteCharacterCollider start = resident.AddComponent<ResidenteCharacterCollider> ();
+			start.residenteController = Dialogue ();
+			start.matineeSetting = setting;
+			MatineeSelection selection = resident.AddComponent<MatineeSelection> ();
+			selection.matineeSetting = setting;
+			selection.player = player.transform;
+			selection.playerMatinee = new GameObject ("Player matinee").transform;
+			selection.playerMatinee.gameObject.SetActive (false);
+			selection.camera = camera;
+			banner = Panel<B> (false);
+			Tasks ();
+		});
+		Nivel1.IsMatinee = true;
+		Nivel1.Matinee = 1;
+	}
+
+	// Runs until done, noting each clip an actor starts and each voice line as it begins.
+	static bool Watch (Func<bool> done, float seconds)
+	{
+		return Engine.RunUntil (() => {
+			foreach (Transform a in actors)
+				if (a != null && a.animation.clip != null && (!playing.ContainsKey (a) || playing [a] != a.animation.clip))
+					log.Add (a.name + " " + (playing [a] = a.animation.clip));
+			for (int i = 0; i < 5; i++) {
+				bool now = Engine.Find ("Audio Voz " + i + " (Clone)") != null;
+				if (now && !heard [i])
+					log.Add ("Voz " + i);
+				heard [i] = now;
+			}
+			return done ();
+		}, seconds);
+	}
+
+	// The player meets the resident, holds C at the infographic, does the four house tasks and sees
+	// the cutscene close; gives what was seen and heard.
+	static string Play ()
+	{
+		log.Clear ();
+		playing.Clear ();
+		heard = new bool[5];
+		Walk (new Vector3 (0.5f, 0, 0));
+		Assert.True (Game.Freeze);
+		Assert.True (Watch (() => infograma.infograma.enabled, 20));
+		Assert.True (Game.Paused);
+		Assert.Equal (infograma.sprite, infograma.infograma.sprite);
+		Assert.True (actors.All (a => a.gameObject.activeSelf));
+		Engine.Run (3);
+		Assert.True (infograma.infograma.enabled);
+		Engine.Hold (KeyCode.C);
+		Assert.True (Watch (() => player.transform.position == House && FadeUI.IsDone && !Game.Paused, 10));
+		Engine.Release (KeyCode.C);
+		Assert.False (infograma.infograma.enabled);
+		Assert.Equal (50, camera.camera.fieldOfView);
+		Engine.Run (2);
+		Assert.True (HudShown ());
+		Assert.InRange (banner.transform.localPosition.x, -1, 1);
+		Assert.All (counters, c => Assert.InRange (c.transform.localPosition.x, -216, -214));
+		for (int i = 0; i < 4; i++) {
+			Walk (tasks [i].transform.position);
+			Assert.True (Engine.RunUntil (() => panel.button.enabled, 3));
+			Assert.Equal (tasks [i].spriteBad, panel.elemento.sprite);
+			tasks [i].onClic ();
+			Assert.Equal (tasks [i].spriteGood, panel.elemento.sprite);
+			Assert.Equal (1, Items [i] ());
+			Assert.True (Watch (() => panel.IsDone, 5));
+			// The situation is not complete before the fourth task.
+			if (i < 3)
+				Assert.False (Watch (() => Game.Paused, 2));
+		}
+		Assert.True (Watch (() => !Game.Freeze, 20));
+		return string.Join (", ", log);
+	}
+
+	// Back where the resident was met, with the camera as it was, Magolo gone and the HUD back.
+	static void Restored ()
+	{
+		Assert.Equal (new Vector3 (0.5f, 0, 0), player.transform.position);
+		Assert.Equal (new Vector3 (0, 5, -10), camera.position);
+		Assert.Equal (60, camera.camera.fieldOfView);
+		Assert.False (player.rigidbody.isKinematic);
+		Assert.True (actors [0] == null);
+		Assert.False (Game.Paused);
+		Engine.Run (2);
+		Assert.True (HudShown ());
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void FindingTheResidentsShowsTheNoticeUntilCThenTheirDialogueDucksTheMusicUntilC ()
+	{
+		BuscaresidentesEvent find = null;
+		ResidenteCollider talk = null;
+		GameObject resident = null;
+		AudioSource music = null;
+		Level (() => {
+			find = Build.Trigger (new GameObject ("Buscaresidentes"), Vector3.zero).gameObject.AddComponent<BuscaresidentesEvent> ();
+			find.otherSideCollider = Build.Trigger (new GameObject ("Other side"), new Vector3 (0, 0, 5));
+			find.puntoAzulController = new GameObject ("Punto azul").AddComponent<PuntoAzulController> ();
+			find.puntoAzulController.aviso = new GameObject ("Punto azul aviso").AddComponent<GUITexture> ();
+			find.puntoAzulController.a = find.puntoAzulController.b = find.puntoAzulController.transform;
+			find.puntoAzulColliderParent = Build.Trigger (new GameObject ("Punto azul trigger"), new Vector3 (0, 0, -50));
+			find.background = Scenes.NewImage ("Background", false);
+			find.aviso = Scenes.NewImage ("Aviso", false);
+			find.sprite = new Sprite { name = "Busca" };
+			resident = Build.Trigger (new GameObject ("Residente"), new Vector3 (10, 0, 0)).gameObject;
+			talk = resident.AddComponent<ResidenteCollider> ();
+			talk.residenteController = Dialogue ();
+			talk.sprite = new Sprite { name = "Hola" };
+			resident.SetActive (false);
+			find.residentes = new[] { resident.transform };
+			music = Engine.Find ("AudioGlobal").GetComponent<AudioSource> ();
+		});
+		Walk (Vector3.zero);
+		Engine.Run (2);
+		Assert.True (Game.Paused && find.aviso.enabled && !HudShown ());
+		Assert.Equal (find.sprite, find.aviso.sprite);
+		Assert.False (find.collider.enabled || find.otherSideCollider.enabled);
+		Engine.Hold (KeyCode.C);
+		Assert.True (Engine.RunUntil (() => !Game.Paused, 1));
+		Engine.Release (KeyCode.C);
+		Assert.True (resident.activeSelf && Nivel1.IsMatinee);
+		Assert.Equal (1, Nivel1.Matinee);
+		Assert.False (find.puntoAzulColliderParent.enabled);
+		Engine.Run (2);
+		Assert.True (HudShown () && !find.aviso.enabled);
+		Assert.InRange (music.volume, 0.9f, 1);
+
+		Walk (resident.transform.position);
+		Engine.Run (2);
+		Assert.True (Game.Paused && talk.residenteController.aviso.enabled && !HudShown ());
+		Assert.Equal (talk.sprite, talk.residenteController.aviso.sprite);
+		Assert.InRange (music.volume, 0, 0.3f);
+		Engine.Hold (KeyCode.C);
+		Engine.Frame ();
+		Assert.False (Game.Paused || talk.collider.enabled);
+		Engine.Run (2);
+		Assert.True (HudShown () && !talk.residenteController.aviso.enabled);
+		Assert.InRange (music.volume, 0.9f, 1);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void ResidentCutscenePlaysItsShotsThenTheHouseTasksThenClosesWhenTheFourCountersHoldAnItem ()
+	{
+		Stage<MatineeController, HUDSituacion1> ();
+		Assert.Equal ("Magolo buenosdias, Voz 0, Magolo espacio1, Ana holamagolo, Luis holamagolo, Voz 1, Ana espacio1, Luis espacio1, " +
+			"Magolo ayudar, Voz 2, Magolo espacio2, Ana chaomagolo, Luis chaomagolo, Voz 3, Magolo recuerden, Voz 4", Play ());
+		Restored ();
+	}
+
+	[Fact]
+	public void SecondCutsceneWithHudSituacion2HasTheResidentsAnswerAndCloses ()
+	{
+		Stage<Matinee2Controller, HUDSituacion2> ();
+		Assert.Equal ("Magolo buenosdias, Voz 0, Magolo espacio1, Ana holamagolo, Voz 1, Magolo ayudar, Voz 2, Magolo espacio2, " +
+			"Luis tienesrazon, Voz 3, Magolo recuerden, Voz 4, Ana simagolo, Luis simagolo, Voz 3", Play ());
+		Restored ();
+	}
+}
