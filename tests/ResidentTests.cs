@@ -100,6 +100,7 @@ public class ResidentTests
 		panel.fondo = Scenes.NewImage ("Fondo", false);
 		panel.elemento = Scenes.NewImage ("Elemento", false);
 		panel.button = Scenes.NewImage ("OK button", false).gameObject.AddComponent<Button> ();
+		panel.button.enabled = false;
 		panel.imageOK = Scenes.NewImage ("OK", false);
 		tasks = new[] { "Bombilla", "Grifo", "Electricidad", "Reciclaje" }.Select ((name, i) => {
 			var task = Build.Trigger (new GameObject (name), House + new Vector3 (20 * i, 0, 20)).gameObject.AddComponent<SituacionCasaCollider> ();
@@ -306,5 +307,112 @@ public class ResidentTests
 		Assert.Equal ("Magolo buenosdias, Voz 0, Magolo espacio1, Ana holamagolo, Voz 1, Magolo ayudar, Voz 2, Magolo espacio2, " +
 			"Luis tienesrazon, Voz 3, Magolo recuerden, Voz 4, Ana simagolo, Luis simagolo, Voz 3", Play ());
 		Restored ();
+	}
+
+	[Fact]
+	public void ResidentTriggersActOnlyInMatineeStageOneAndUnpaused ()
+	{
+		ResidenteCollider talk = null;
+		ResidenteCharacterCollider start = null;
+		Level (() => {
+			talk = Build.Trigger (new GameObject ("Residente"), new Vector3 (10, 0, 0)).gameObject.AddComponent<ResidenteCollider> ();
+			talk.residenteController = Dialogue ();
+			start = Build.Trigger (new GameObject ("Residente cutscene"), new Vector3 (20, 0, 0)).gameObject.AddComponent<ResidenteCharacterCollider> ();
+			start.residenteController = Dialogue ();
+		});
+		foreach (var stage in new[] { Tuple.Create (false, 1, false), Tuple.Create (true, 2, false), Tuple.Create (true, 1, true) }) {
+			Nivel1.IsMatinee = stage.Item1;
+			Nivel1.Matinee = stage.Item2;
+			Game.Paused = stage.Item3;
+			Walk (talk.transform.position);
+			Walk (start.transform.position);
+			Walk (Vector3.zero);
+			Assert.False (ResidenteController.IsVisible || Game.Freeze);
+			Assert.True (start.collider.enabled);
+		}
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void HouseTaskTakesItsClickOnlyAfterItsEntryAndNoEntryWhileThePanelIsUp ()
+	{
+		Level (Tasks);
+		tasks [1].onClic ();
+		Assert.Equal (0, HUDGrifos.GetItems ());
+		Walk (tasks [0].transform.position);
+		Assert.True (Engine.RunUntil (() => panel.button.enabled, 3));
+		tasks [0].onClic ();
+		Assert.True (Engine.RunUntil (() => !Game.Paused, 3));
+		Assert.False (panel.IsDone);
+		Walk (tasks [1].transform.position);
+		Assert.True (Engine.RunUntil (() => panel.IsDone, 2));
+		Engine.Run (1);
+		Assert.True (tasks [1].collider.enabled);
+		Assert.False (tasks [0].bombillo.enabled || panel.elemento.enabled);
+		Assert.Equal (new[] { 1, 0, 0, 0 }, Items.Select (f => f ()));
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void HouseNoticeIsDismissedByLeavingAndAcceptedWithC ()
+	{
+		CasaCollider casa = null;
+		Level (() => {
+			casa = Build.Trigger (new GameObject ("Casa"), Vector3.zero).gameObject.AddComponent<CasaCollider> ();
+			casa.situacionController = new GameObject ("Situacion").AddComponent<SituacionController> ();
+			casa.situacionController.aviso = new GameObject ("Situacion aviso").AddComponent<GUITexture> ();
+			casa.situacionController.a = casa.situacionController.b = casa.transform;
+			casa.situacionColliderParent = Build.Trigger (new GameObject ("Situacion trigger"), new Vector3 (0, 0, 50));
+			casa.aviso = Scenes.NewImage ("Aviso", false);
+			casa.sprite = new Sprite { name = "Casa" };
+		});
+		for (int pass = 0; pass < 2; pass++) {
+			Nivel1.Reset ();
+			casa.situacionController.Show ();
+			Walk (Vector3.zero);
+			Engine.Run (1.5f);
+			Assert.True (casa.aviso.enabled && !SituacionController.IsVisible && Nivel1.IsMatinee);
+			Assert.Equal (casa.sprite, casa.aviso.sprite);
+			Assert.Equal (1, Nivel1.Matinee);
+			if (pass == 0)
+				Walk (new Vector3 (-10, 0, 0));
+			else
+				Engine.Hold (KeyCode.C);
+			Assert.True (Engine.RunUntil (() => casa.IsDone, 2));
+			Assert.False (casa.aviso.enabled);
+			Assert.Equal (pass == 0, casa.collider.enabled);
+			Assert.Equal (pass == 0, casa.situacionColliderParent.enabled);
+		}
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void SlidingPanelsOpenAndCloseOnClickAndIgnoreClicksWithBackspace ()
+	{
+		SituacionI situacion = null;
+		BarraDeTareas barra = null;
+		Button button = null;
+		Level (() => {
+			situacion = new GameObject ("SituacionI").AddComponent<SituacionI> ();
+			situacion.situacion = Build.Image ("Situacion");
+			barra = new GameObject ("BarraDeTareas").AddComponent<BarraDeTareas> ();
+			barra.tareas = Build.Image ("Tareas");
+			situacion.from = barra.from = new GameObject ("From").transform;
+			situacion.to = barra.to = new GameObject ("To").transform;
+			barra.from.localPosition = situacion.situacion.transform.localPosition = barra.tareas.transform.localPosition = new Vector3 (300, 0, 0);
+			button = Build.Image ("Arrow").gameObject.AddComponent<Button> ();
+			button.transform.localEulerAngles = new Vector3 (0, 0, 180);
+		});
+		Engine.Hold (KeyCode.Backspace);
+		foreach (float x in new float[] { 300, 0, 300 }) {
+			situacion.OnClic (button);
+			barra.OnClic (button);
+			Engine.Run (3);
+			Assert.InRange (situacion.situacion.transform.localPosition.x, x - 1, x + 1);
+			Assert.InRange (barra.tareas.transform.localPosition.x, x - 1, x + 1);
+			Assert.Equal (x == 0 ? 1 : -1, Math.Cos (button.transform.localEulerAngles.z * Math.PI / 180), 3);
+			Engine.Release (KeyCode.Backspace);
+		}
+		Assert.Empty (Engine.Errors);
 	}
 }
