@@ -168,9 +168,12 @@ namespace UnityEngine
 
 		public Vector3 velocity { get; private set; }
 
+		// The capsule stays upright whatever the transform's rotation, as in Unity.
 		internal override Vector3[] Corners ()
 		{
-			return Box (center, new Vector3 (radius * 2, Math.Max (height, radius * 2), radius * 2));
+			Vector3 s = transform.lossyScale, c = transform.TransformPoint (center);
+			float r = radius * Math.Max (Math.Abs (s.x), Math.Abs (s.z)), h = Math.Max (height * Math.Abs (s.y), r * 2) / 2;
+			return new[] { c - new Vector3 (r, h, r), c + new Vector3 (r, h, r) };
 		}
 
 		// Moves by motion; moving down onto a collider stops on its top and reports CollidedBelow.
