@@ -294,10 +294,10 @@ public class Boat : MonoBehaviour
             Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, 65, 1 * Time.deltaTime);	//65=default
 		}
 		
-		// Speed goes into the x component only, so maxSidewaysSpeed is always zero.
+		// Speed goes into the x component only: the boat travels along its own x axis.
 		Vector3 newSpeed = new Vector3(currentSpeed * (1 + turboConsumed),0,0);
 		cm.movement.maxForwardSpeed = newSpeed.x;
-		cm.movement.maxSidewaysSpeed = newSpeed.z;
+		cm.movement.maxSidewaysSpeed = newSpeed.x;
 		cm.inputMoveDirection = transform.rotation * newSpeed;
 
 		// The splash plays once on the first grounded frame after a jump.

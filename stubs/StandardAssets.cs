@@ -16,7 +16,7 @@ public class CharacterMotor : MonoBehaviour
 	public CharacterMotorMovement movement = new CharacterMotorMovement ();
 
 	// Moves along inputMoveDirection, forward at up to maxForwardSpeed and sideways at up to
-	// maxSidewaysSpeed.
+	// maxSidewaysSpeed, on the level ground (the motor's own tilt does not lift it).
 	void Update ()
 	{
 		if (!canControl)
@@ -25,7 +25,9 @@ public class CharacterMotor : MonoBehaviour
 		if (local.magnitude > 1)
 			local = local.normalized;
 		local = new Vector3 (local.x * movement.maxSidewaysSpeed, local.y, local.z * movement.maxForwardSpeed);
-		GetComponent<CharacterController> ().Move (transform.TransformDirection (local) * Time.deltaTime);
+		Vector3 velocity = transform.TransformDirection (local);
+		velocity = new Vector3 (velocity.x, 0, velocity.z).normalized * velocity.magnitude;
+		GetComponent<CharacterController> ().Move (velocity * Time.deltaTime);
 	}
 
 	public bool IsGrounded ()

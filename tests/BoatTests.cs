@@ -81,8 +81,11 @@ public class BoatTests
 		// about 0.3, 6 of the top speed 20, along the boat's x axis.
 		Engine.Axis ("Vertical", 1);
 		Engine.Axis ("Horizontal", 1);
+		Vector3 start = boat.transform.position;
 		Engine.Run (1);
 		float speed = motor.movement.maxForwardSpeed;
+		// The motor moves the boat along that axis: about 3 units in the second.
+		Assert.InRange (Vector3.Distance (start, boat.transform.position), 2, 4);
 		Assert.Equal (6, speed, 0);
 		Assert.Equal (0, Vector3.Distance (boat.transform.rotation * Vector3.right * speed, motor.inputMoveDirection), 3);
 		Assert.Equal (0.5f + speed / 20, boat.sound.pitch, 4);
