@@ -15,7 +15,9 @@ public static class Scenes
 	// What the player looks at, hears and clicks, as the last scene built holds it.
 	public static Image[] Logos, Notices;
 	public static BtnComenzar Comenzar;
+	public static Image Fade;
 	public static AudioSource Music;
+	public static AudioListener Listener;
 
 	public static void Register ()
 	{
@@ -34,12 +36,12 @@ public static class Scenes
 	// The full-screen fade and the music player that every scene holds.
 	public static void Common ()
 	{
-		Image fade = NewImage ("Fade", true);
-		fade.color = Color.black;
-		fade.gameObject.AddComponent<FadeUI> ();
+		Fade = NewImage ("Fade", true);
+		Fade.color = Color.black;
+		Fade.gameObject.AddComponent<FadeUI> ();
 		GameObject music = new GameObject ("AudioGlobal");
 		Music = music.AddComponent<AudioSource> ();
-		music.AddComponent<AudioListener> ();
+		Listener = music.AddComponent<AudioListener> ();
 		AudioGlobal audioGlobal = music.AddComponent<AudioGlobal> ();
 		audioGlobal.audioclips = Array.ConvertAll (Enum.GetNames (typeof(AudioGlobal.Clip)), n => new AudioClip (n, 60));
 	}

@@ -22,7 +22,6 @@ public class CutsceneTests
 		public GenerarImagen init, end;
 		public Matinee1 m1;
 		public Matinee2 m2;
-		public AudioSource music;
 		public HUDPuntaje score;
 		public List<int> shots = new List<int> ();
 		public float[] onFor = new float[10];
@@ -127,10 +126,6 @@ public class CutsceneTests
 			c.eye.tag = "MainCamera";
 			c.eye.gameObject.AddComponent<Camera> ();
 			c.house = Point ("Casa", new Vector3 (20, 0, 20));
-			GameObject music = new GameObject ("Music");
-			music.AddComponent<AudioListener> ();
-			c.music = music.AddComponent<AudioSource> ();
-			music.AddComponent<AudioGlobal> ().audioclips = Array.ConvertAll (Enum.GetNames (typeof(AudioGlobal.Clip)), n => new AudioClip (n, 60));
 			c.guide = Guide (c);
 			c.npcs = new[] { Npc ("Campesino"), Npc ("Ninio") };
 			c.drivers = new[] { Driver<NPC01> (), Driver<NPC02> (), Driver<NPC03> (), Driver<NPC04> (), Driver<NPC05> (),
@@ -251,7 +246,7 @@ public class CutsceneTests
 		Assert.True (c.morph.IsDone);
 		Assert.Equal (0, c.face.GetBlendShapeWeight (0));
 		Engine.Run (2);
-		Assert.Equal ("General", c.music.clip.name);
+		Assert.Equal ("General", Scenes.Music.clip.name);
 		Assert.InRange (c.score.hud.localPosition.x, 0, 10);
 		Assert.Empty (Engine.Errors);
 	}

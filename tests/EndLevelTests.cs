@@ -72,7 +72,7 @@ public class EndLevelTests
 		EndOfLevel (Game.Nivel1, 1200);
 		HUDPuntaje hud = null;
 		Engine.Build (() => hud = Build.Score ());
-		AudioSource music = Engine.Find ("AudioGlobal").audio;
+		AudioSource music = Scenes.Music;
 		Engine.Frame ();
 		HUDPuntaje.Show ();
 		AudioGlobal.Play (AudioGlobal.Clip.General);

@@ -7,9 +7,7 @@ using Xunit;
 // Level start, music, the pause menu, scene changes and the temporary fade.
 public class LevelTests
 {
-	static Image fade, touch;
-	static AudioSource music;
-	static AudioListener listener;
+	static Image touch;
 	static HUDPuntaje score;
 	static HUDTareas tasks;
 	static HUDBasuras rubbish;
@@ -17,18 +15,17 @@ public class LevelTests
 	static GameController controller;
 	static GameEscape menu;
 
-	// The fade and the music player as a level holds them (the music's curve a straight line).
+	// The music's curve a straight line.
+	static void Straight ()
+	{
+		Scenes.Music.GetComponent<AudioGlobal> ().fadeCurve = new AnimationCurve (new Keyframe (0, 0, 1, 1), new Keyframe (1, 1, 1, 1));
+	}
+
+	// The fade and the music player as a level holds them, the music's curve straight.
 	static void Common ()
 	{
-		fade = Scenes.NewImage ("Fade", true);
-		fade.color = Color.black;
-		fade.gameObject.AddComponent<FadeUI> ();
-		GameObject o = new GameObject ("AudioGlobal");
-		music = o.AddComponent<AudioSource> ();
-		listener = o.AddComponent<AudioListener> ();
-		AudioGlobal audioGlobal = o.AddComponent<AudioGlobal> ();
-		audioGlobal.audioclips = Array.ConvertAll (Enum.GetNames (typeof(AudioGlobal.Clip)), n => new AudioClip (n, 60));
-		audioGlobal.fadeCurve = new AnimationCurve (new Keyframe (0, 0, 1, 1), new Keyframe (1, 1, 1, 1));
+		Scenes.Common ();
+		Straight ();
 	}
 
 	// As Build.Level, with the music stopped and the HUD's and overlays' flags down first.
@@ -43,11 +40,8 @@ public class LevelTests
 		InfogramaController.IsVisible = PuntoAzulController.IsVisible = false;
 		SituacionController.IsVisible = ResidenteController.IsVisible = false;
 		Engine.RunUntil (() => FadeUI.IsDone && AudioGlobal.IsDone, 5);
-		Engine.Reset (Scenes.BuildList);
-		Game.Reset ();
-		Nivel1.Reset ();
-		Engine.Load (scene, () => {
-			Common ();
+		Build.Level (scene, () => {
+			Straight ();
 			more ();
 		});
 	}
@@ -128,14 +122,14 @@ public class LevelTests
 			new GameObject ("Levelnitialize").AddComponent<Levelnitialize> ();
 		});
 		Engine.Frames (4);
-		Assert.False (music.isPlaying);
+		Assert.False (Scenes.Music.isPlaying);
 		Engine.Frame ();
-		Assert.Equal ("General", music.clip.name);
-		Assert.True (music.isPlaying);
+		Assert.Equal ("General", Scenes.Music.clip.name);
+		Assert.True (Scenes.Music.isPlaying);
 		Assert.True (Game.Paused);
 		Assert.True (Engine.RunUntil (() => FadeUI.IsDone, 1.1f));
-		Assert.False (fade.enabled);
-		Assert.Equal (1, music.volume);
+		Assert.False (Scenes.Fade.enabled);
+		Assert.Equal (1, Scenes.Music.volume);
 		Engine.Frame ();
 		Assert.False (Game.Paused);
 		Engine.Run (2);
@@ -147,6 +141,7 @@ public class LevelTests
 	public void AudioGlobalPlaysTheChosenClipAndFadesBetweenItsLimits ()
 	{
 		Level (Game.Nivel1, () => {});
+		AudioSource music = Scenes.Music;
 		AudioGlobal.Play (AudioGlobal.Clip.Matinee2);
 		Engine.Frame ();
 		Assert.Equal ("Matinee2", music.clip.name);
@@ -160,12 +155,12 @@ public class LevelTests
 		Assert.True (music.isPlaying);
 		AudioGlobal.Stop ();
 		Assert.True (Engine.RunUntil (() => AudioGlobal.IsDone, 1));
-		Assert.False (music.isPlaying || music.enabled || listener.enabled);
+		Assert.False (music.isPlaying || music.enabled || Scenes.Listener.enabled);
 		Assert.Null (music.clip);
 		// Play turns them back on.
 		AudioGlobal.Play (AudioGlobal.Clip.Cajero2);
 		Engine.Frame ();
-		Assert.True (music.isPlaying && music.enabled && listener.enabled);
+		Assert.True (music.isPlaying && music.enabled && Scenes.Listener.enabled);
 		Assert.Equal ("Cajero2", music.clip.name);
 		Assert.Empty (Engine.Errors);
 	}
@@ -173,6 +168,8 @@ public class LevelTests
 	[Fact]
 	public void AudioControllerPausesResumesAndStopsWithFades ()
 	{
+		AudioSource music = null;
+		AudioListener listener = null;
 		Engine.Reset (Scenes.BuildList);
 		Engine.Build (() => {
 			music = new GameObject ("Music").AddComponent<AudioSource> ();
@@ -236,9 +233,9 @@ public class LevelTests
 		controller.OnClic (true);
 		Assert.True (Engine.RunUntil (() => FadeUI.IsDone, 1.1f));
 		Assert.Equal (Game.Nivel1, Application.loadedLevelName);
-		Assert.True (Game.Paused && fade.enabled);
-		Assert.Equal (1, fade.color.a);
-		Assert.False (music.isPlaying || music.enabled);
+		Assert.True (Game.Paused && Scenes.Fade.enabled);
+		Assert.Equal (1, Scenes.Fade.color.a);
+		Assert.False (Scenes.Music.isPlaying || Scenes.Music.enabled);
 		Engine.Frame ();
 		Assert.Equal (Game.MenuPrincipal, Application.loadedLevelName);
 		Assert.Empty (Engine.Errors);
@@ -278,7 +275,7 @@ public class LevelTests
 		overlay.Show ();
 		Assert.True (Game.Paused && Escape.IsVisible && overlay.background.enabled && overlay.buttonSalir.interactable);
 		Engine.Run (1.5f);
-		Assert.Equal (0.2f, music.volume, 4);
+		Assert.Equal (0.2f, Scenes.Music.volume, 4);
 		Assert.Equal (0.7f, overlay.background.color.a, 2);
 		Assert.Equal (1, overlay.buttonSalir.image.color.a, 2);
 		overlay.Hide ();
@@ -287,7 +284,7 @@ public class LevelTests
 		Assert.True (overlay.IsDone);
 		Assert.False (overlay.background.enabled || overlay.buttonSalir.interactable);
 		Assert.Equal (0, overlay.background.color.a, 2);
-		Assert.Equal (1, music.volume);
+		Assert.Equal (1, Scenes.Music.volume);
 		Assert.Empty (Engine.Errors);
 	}
 
@@ -307,17 +304,17 @@ public class LevelTests
 		Engine.Scene (Game.Nivel2, scene);
 		// Start: half a second, then the fade in and the music.
 		Engine.Run (0.5f);
-		Assert.False (music.isPlaying);
+		Assert.False (Scenes.Music.isPlaying);
 		Engine.Frames (2);
-		Assert.Equal ("General", music.clip.name);
+		Assert.Equal ("General", Scenes.Music.clip.name);
 		Assert.True (Engine.RunUntil (() => FadeUI.IsDone && AudioGlobal.IsDone, 1.1f));
-		Assert.False (fade.enabled);
+		Assert.False (Scenes.Fade.enabled);
 		SceneController.NextLevel ();
 		Engine.Frame ();
 		Assert.True (Game.Paused);
 		Assert.True (Engine.RunUntil (() => loading.enabled, 1.1f));
-		Assert.Equal (1, fade.color.a);
-		Image closing = fade;
+		Assert.Equal (1, Scenes.Fade.color.a);
+		Image closing = Scenes.Fade;
 		Assert.True (Engine.RunUntil (() => Application.loadedLevel != 3, 4));
 		Assert.Equal (Game.Nivel2, Application.loadedLevelName);
 		Assert.Equal (1, closing.color.a);

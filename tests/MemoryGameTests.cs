@@ -17,21 +17,13 @@ public class MemoryGameTests
 	MinijuegoSelection blueDot;
 	GenerarImagen offer;
 	HUDPuntaje score;
-	Image fade;
-	AudioSource music;
 
-	// The level's fade and music (as Scenes.Common, kept at hand), the player, the score panel,
-	// the offer trigger (under a parent, holding the setting), a blue dot and the game on the camera.
+	// Level 2 with its fade clear, the player, the score panel, the offer trigger (under a parent,
+	// holding the setting), a blue dot and the game on the camera.
 	void Scene ()
 	{
-		Build.Level (Game.Nivel2);
-		Engine.Load (Game.Nivel2, () => {
-			fade = Scenes.NewImage ("Fade", true);
-			fade.color = new Color (0, 0, 0, 0);
-			fade.gameObject.AddComponent<FadeUI> ();
-			music = new GameObject ("AudioGlobal").AddComponent<AudioSource> ();
-			music.gameObject.AddComponent<AudioListener> ();
-			music.gameObject.AddComponent<AudioGlobal> ().audioclips = Array.ConvertAll (Enum.GetNames (typeof(AudioGlobal.Clip)), n => new AudioClip (n, 60));
+		Build.Level (Game.Nivel2, () => {
+			Scenes.Fade.color = new Color (0, 0, 0, 0);
 			Transform player = Build.Player (Vector3.zero).transform;
 			score = Build.Score ();
 			GameObject trigger = new GameObject ("Minijuego");
@@ -106,15 +98,15 @@ public class MemoryGameTests
 		Engine.Hold (KeyCode.C);
 		Assert.True (Engine.RunUntil (() => cards [0].enabled, 5));
 		Engine.Release (KeyCode.C);
-		Assert.Equal (1, fade.color.a);
-		Assert.False (music.isPlaying);
+		Assert.Equal (1, Scenes.Fade.color.a);
+		Assert.False (Scenes.Music.isPlaying);
 		Assert.Equal (faces, Array.ConvertAll (cards, c => c.sprite));
 		Assert.Equal (moves.digits [4], moves.d1.sprite);
 		Assert.Equal (moves.digits [0], moves.d2.sprite);
 		float shown = Time.time;
 		Assert.True (Engine.RunUntil (Down, 10));
 		Assert.InRange (Time.time - shown, 4, 6);
-		Assert.Equal ("Minijuego1", music.clip.name);
+		Assert.Equal ("Minijuego1", Scenes.Music.clip.name);
 		Assert.Empty (Engine.Errors);
 	}
 
@@ -139,9 +131,9 @@ public class MemoryGameTests
 		AssertEnded ();
 		Engine.Release (KeyCode.C);
 		Assert.False (win.infograma.enabled);
-		Assert.True (Engine.RunUntil (() => !fade.enabled, 5));
-		Assert.True (music.isPlaying);
-		Assert.Equal ("General", music.clip.name);
+		Assert.True (Engine.RunUntil (() => !Scenes.Fade.enabled, 5));
+		Assert.True (Scenes.Music.isPlaying);
+		Assert.Equal ("General", Scenes.Music.clip.name);
 		Assert.False (Game.Paused);
 		Assert.Equal (100, Game.Score);
 		Assert.True (score.images [1].enabled);
@@ -180,11 +172,11 @@ public class MemoryGameTests
 		Engine.Run (1.5f);
 		blueDot.Init ();
 		Assert.True (Game.Paused);
-		Assert.True (Engine.RunUntil (() => fade.color.a == 1, 2));
+		Assert.True (Engine.RunUntil (() => Scenes.Fade.color.a == 1, 2));
 		Engine.Run (1.9f);
-		Assert.False (cards [0].enabled || score.images [1].enabled || music.isPlaying);
+		Assert.False (cards [0].enabled || score.images [1].enabled || Scenes.Music.isPlaying);
 		Assert.True (Engine.RunUntil (() => cards [0].enabled, 2));
-		Assert.Null (music.clip);
+		Assert.Null (Scenes.Music.clip);
 		Assert.Empty (Engine.Errors);
 	}
 

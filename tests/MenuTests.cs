@@ -83,8 +83,8 @@ public class MenuTests : IDisposable
 	public void ConfigurarComenzarStopsTheMusicShowsLoadingAndActivatesTheNextSceneAfterTheFade ()
 	{
 		BtnConfigurar menu = Menu ();
-		AudioSource music = Engine.Find ("AudioGlobal").audio;
-		Image fade = Engine.Find ("Fade").GetComponent<Image> ();
+		AudioSource music = Scenes.Music;
+		Image fade = Scenes.Fade;
 		AudioGlobal.Play (AudioGlobal.Clip.General);
 		Assert.True (Engine.RunUntil (() => AudioGlobal.IsDone, 2));
 		Assert.True (music.isPlaying);
@@ -188,7 +188,7 @@ public class MenuTests : IDisposable
 		Engine.Run (0.9f);
 		Assert.False (Engine.HasQuit);
 		Assert.True (Engine.RunUntil (() => Engine.HasQuit, 1));
-		Assert.Equal (1, Engine.Find ("Fade").GetComponent<Image> ().color.a);
+		Assert.Equal (1, Scenes.Fade.color.a);
 		Assert.Empty (Engine.Errors);
 	}
 

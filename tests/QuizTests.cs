@@ -95,7 +95,7 @@ public class QuizTests
 	public void AcceptingTheOfferRunsTheQuizTheRightAnswerScoresAndTheLevelResumes ()
 	{
 		Level (2);
-		AudioSource music = Engine.Named ("AudioGlobal") [0].audio;
+		AudioSource music = Scenes.Music;
 		Accept ();
 		Ask ();
 		Assert.Equal ("Cajero1", music.clip.name);

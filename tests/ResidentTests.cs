@@ -243,7 +243,6 @@ public class ResidentTests
 		BuscaresidentesEvent find = null;
 		ResidenteCollider talk = null;
 		GameObject resident = null;
-		AudioSource music = null;
 		Level (() => {
 			find = Build.Trigger (new GameObject ("Buscaresidentes"), Vector3.zero).gameObject.AddComponent<BuscaresidentesEvent> ();
 			find.otherSideCollider = Build.Trigger (new GameObject ("Other side"), new Vector3 (0, 0, 5));
@@ -260,7 +259,6 @@ public class ResidentTests
 			talk.sprite = new Sprite { name = "Hola" };
 			resident.SetActive (false);
 			find.residentes = new[] { resident.transform };
-			music = Engine.Find ("AudioGlobal").GetComponent<AudioSource> ();
 		});
 		Walk (Vector3.zero);
 		Engine.Run (2);
@@ -275,19 +273,19 @@ public class ResidentTests
 		Assert.False (find.puntoAzulColliderParent.enabled);
 		Engine.Run (2);
 		Assert.True (HudShown () && !find.aviso.enabled);
-		Assert.InRange (music.volume, 0.9f, 1);
+		Assert.InRange (Scenes.Music.volume, 0.9f, 1);
 
 		Walk (resident.transform.position);
 		Engine.Run (2);
 		Assert.True (Game.Paused && talk.residenteController.aviso.enabled && !HudShown ());
 		Assert.Equal (talk.sprite, talk.residenteController.aviso.sprite);
-		Assert.InRange (music.volume, 0, 0.3f);
+		Assert.InRange (Scenes.Music.volume, 0, 0.3f);
 		Engine.Hold (KeyCode.C);
 		Engine.Frame ();
 		Assert.False (Game.Paused || talk.collider.enabled);
 		Engine.Run (2);
 		Assert.True (HudShown () && !talk.residenteController.aviso.enabled);
-		Assert.InRange (music.volume, 0.9f, 1);
+		Assert.InRange (Scenes.Music.volume, 0.9f, 1);
 		Assert.Empty (Engine.Errors);
 	}
 
