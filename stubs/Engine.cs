@@ -82,12 +82,6 @@ namespace UnityEngine
 					Activate (o);
 		}
 
-		/// <summary>The first live object with this name, as the scripts left it; null when there is none.</summary>
-		public static GameObject Find (string name)
-		{
-			return Live ().FirstOrDefault (o => o.name == name);
-		}
-
 		/// <summary>Marks an object as a prefab: it does not run, and Instantiate copies it.</summary>
 		public static GameObject Prefab (GameObject o)
 		{

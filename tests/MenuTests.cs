@@ -116,7 +116,7 @@ public class MenuTests : IDisposable
 		slider.value = 0.5f;
 		menu.OnChange (slider);
 		menu.OnClicConfig (button);
-		Assert.Equal (0.5f, Engine.Find ("Audio " + Game.SndValidate + " (Clone)").audio.volume);
+		Assert.Equal (0.5f, Engine.Named ("Audio " + Game.SndValidate + " (Clone)") [0].audio.volume);
 		Assert.True (menu.btnComenzar.enabled && menu.btnSalir.enabled && menu.texto.enabled);
 		Engine.Run (2);
 		Assert.Equal (580, menu.configurar.rectTransform.localPosition.x, 0);
@@ -226,11 +226,11 @@ public class MenuTests : IDisposable
 		b [0].interactable = false;
 		own.Hover ();
 		own.OnClic ();
-		Assert.Null (Engine.Find ("Audio mouse_over (Clone)"));
+		Assert.Empty (Engine.Named ("Audio mouse_over (Clone)"));
 		Assert.Equal (new[] { false, true, true, false }, Array.ConvertAll (b, x => x.interactable));
 		b [0].interactable = true;
 		own.Hover ();
-		Assert.NotNull (Engine.Find ("Audio mouse_over (Clone)"));
+		Assert.NotEmpty (Engine.Named ("Audio mouse_over (Clone)"));
 		own.OnClic ();
 		Assert.Equal (new[] { false, false, true, true }, Array.ConvertAll (b, x => x.interactable));
 		Assert.Empty (Engine.Errors);

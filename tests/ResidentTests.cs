@@ -174,7 +174,7 @@ public class ResidentTests
 				if (a != null && a.animation.clip != null && (!playing.ContainsKey (a) || playing [a] != a.animation.clip))
 					log.Add (a.name + " " + (playing [a] = a.animation.clip));
 			for (int i = 0; i < 5; i++) {
-				bool now = Engine.Find ("Audio Voz " + i + " (Clone)") != null;
+				bool now = Engine.Named ("Audio Voz " + i + " (Clone)").Length > 0;
 				if (now && !heard [i])
 					log.Add ("Voz " + i);
 				heard [i] = now;

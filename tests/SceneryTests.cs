@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using EllaTia;
@@ -175,10 +174,7 @@ public class SceneryTests
 		Engine.Frame ();
 		Assert.Equal (0, stones.transform.childCount);
 		Assert.False (stones.generate);
-		var copies = new List<Transform> ();
-		for (GameObject o; (o = Engine.Find ("Rock") ?? Engine.Find ("Bush")) != null; o.name = "seen")
-			copies.Add (o.transform);
-		copies = copies.OrderBy (t => t.position.x).ToList ();
+		var copies = Engine.Named ("Rock").Concat (Engine.Named ("Bush")).Select (o => o.transform).OrderBy (t => t.position.x).ToList ();
 		Assert.Equal (3, copies.Count);
 		for (int i = 0; i < 3; i++) {
 			Assert.Equal (new Vector3 (i * 3, 1, 0), copies [i].position);
@@ -212,7 +208,7 @@ public class SceneryTests
 		});
 		Engine.Frame ();
 		Assert.False (slope.convert);
-		GameObject terrain = Engine.Find ("Terrain");
+		GameObject terrain = Engine.Named ("Terrain") [0];
 		TerrainData data = terrain.GetComponent<Terrain> ().terrainData;
 		int n = data.heightmapWidth;
 		float[,] heights = data.GetHeights (0, 0, n, n);
@@ -224,13 +220,13 @@ public class SceneryTests
 		Assert.Same (texture, data.splatPrototypes.Single ().texture);
 		// The object with no mesh made none; an empty mesh collider lends the mesh for the rays only.
 		terrain.name = "First";
-		Assert.Null (Engine.Find ("Terrain"));
+		Assert.Empty (Engine.Named ("Terrain"));
 		Engine.Build (() => slope = Slope (texture));
 		MeshCollider collider = slope.gameObject.AddComponent<MeshCollider> ();
 		collider.sharedMesh = null;
 		Engine.Frame ();
 		Assert.Null (collider.sharedMesh);
-		Assert.InRange (Engine.Find ("Terrain").GetComponent<Terrain> ().terrainData.GetHeights (n / 2, 0, 1, 1) [0, 0], 0.49f, 0.51f);
+		Assert.InRange (Engine.Named ("Terrain") [0].GetComponent<Terrain> ().terrainData.GetHeights (n / 2, 0, 1, 1) [0, 0], 0.49f, 0.51f);
 		Assert.Empty (Engine.Errors);
 	}
 
