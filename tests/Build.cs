@@ -49,6 +49,7 @@ public static class Build
 		return box;
 	}
 
+	/// <summary>A shown image, under parent when given.</summary>
 	public static Image Image (string name, Transform parent = null)
 	{
 		Image image = Scenes.NewImage (name, true);
@@ -56,6 +57,15 @@ public static class Build
 		return image;
 	}
 
+	/// <summary>A hidden image (turned off, as an overlay waits), under parent when given.</summary>
+	public static Image Hidden (string name, Transform parent = null)
+	{
+		Image image = Image (name, parent);
+		image.enabled = false;
+		return image;
+	}
+
+	/// <summary>Shown images named name 0, name 1, ...</summary>
 	public static Image[] Images (string name, int count, Transform parent = null)
 	{
 		var images = new Image[count];
@@ -64,6 +74,7 @@ public static class Build
 		return images;
 	}
 
+	/// <summary>Sprites named name 0, name 1, ...</summary>
 	public static Sprite[] Sprites (string name, int count)
 	{
 		var sprites = new Sprite[count];
@@ -72,6 +83,7 @@ public static class Build
 		return sprites;
 	}
 
+	/// <summary>A canvas at the reference resolution 1280 x 720.</summary>
 	public static CanvasScaler Canvas ()
 	{
 		CanvasScaler scaler = new GameObject ("Canvas").AddComponent<CanvasScaler> ();

@@ -29,32 +29,25 @@ public class EndLevelTests
 		return page.ToString ().Split ('\n').Where (l => l.StartsWith ("ExternalCall ")).Select (l => l.Substring (13).Trim ()).ToArray ();
 	}
 
-	static Image Hidden (string name)
-	{
-		Image image = Build.Image (name);
-		image.enabled = false;
-		return image;
-	}
-
 	// A level's end: the player away from the trigger, the end screen, EOL, the final score, Loading.
 	static void EndOfLevel (string scene, int score)
 	{
 		Build.Level (scene, () => {
 			player = Build.Player (Vector3.right * 10);
 			screen = new GameObject ("EndLevel").AddComponent<EndLevel> ();
-			screen.background = Hidden ("Background");
-			screen.infograma = Hidden ("Infograma");
+			screen.background = Build.Hidden ("Background");
+			screen.infograma = Build.Hidden ("Infograma");
 			trigger = Build.Trigger (new GameObject ("EndLevelController"), Vector3.zero).gameObject.AddComponent<EndLevelController> ();
 			trigger.endLevel = screen;
 			trigger.sprite = new Sprite { name = "Fin" };
 			new GameObject ("EOL").AddComponent<EOL> ();
 			final = new GameObject ("PuntajeFinal").AddComponent<PuntajeFinal> ();
-			final.fondo = Hidden ("Fondo");
+			final.fondo = Build.Hidden ("Fondo");
 			final.numeros = Build.Images ("Numero", 6);
 			final.digitos = Build.Sprites ("Digito", 10);
 			loading = new GameObject ("Loading").AddComponent<Loading> ();
-			loading.background = Hidden ("Loading background");
-			loading.image = Hidden ("Loading image");
+			loading.background = Build.Hidden ("Loading background");
+			loading.image = Build.Hidden ("Loading image");
 		});
 		Game.Paused = false;
 		Game.Score = score;
@@ -146,7 +139,7 @@ public class EndLevelTests
 			zone.playerRef = new GameObject ("PlayerRef").transform;
 			zone.cameraRef = new GameObject ("CameraRef").transform;
 			zone.collision = zone.collider;
-			zone.button = Hidden ("Button").gameObject.AddComponent<Button> ();
+			zone.button = Build.Hidden ("Button").gameObject.AddComponent<Button> ();
 			zone.isEOL = true;
 			zone.endLevel = trigger;
 		});

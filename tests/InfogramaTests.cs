@@ -53,16 +53,9 @@ public class InfogramaTests
 		return hud.GetComponent<HUDControl> ().IsShowned ();
 	}
 
-	static Image Hidden (string name)
-	{
-		Image image = Build.Image (name);
-		image.enabled = false;
-		return image;
-	}
-
 	static Button Btn (string name)
 	{
-		Button b = Hidden (name).gameObject.AddComponent<Button> ();
+		Button b = Build.Hidden (name).gameObject.AddComponent<Button> ();
 		b.interactable = false;
 		return b;
 	}
@@ -84,8 +77,8 @@ public class InfogramaTests
 	static InfogramaController Popup ()
 	{
 		InfogramaController c = new GameObject ("Infogramas").AddComponent<InfogramaController> ();
-		c.background = Hidden ("Background");
-		c.infograma = Hidden ("Infograma");
+		c.background = Build.Hidden ("Background");
+		c.infograma = Build.Hidden ("Infograma");
 		return c;
 	}
 
@@ -114,8 +107,8 @@ public class InfogramaTests
 				point.position = new Vector3 (x, 0, 0);
 			}
 			intro = Trigger<InfogramaIntroCollider> (6);
-			intro.background = Hidden ("Background");
-			intro.infograma = Hidden ("Infograma");
+			intro.background = Build.Hidden ("Background");
+			intro.infograma = Build.Hidden ("Infograma");
 			intro.buttonGo = Btn ("Go");
 			intro.buttonBack = Btn ("Back");
 			intro.sprites = Build.Sprites ("Intro", 3);
@@ -279,8 +272,8 @@ public class InfogramaTests
 		CasaInfograma casa = null;
 		Level (Game.Nivel1, () => {
 			casa = new GameObject ("Casa").AddComponent<CasaInfograma> ();
-			casa.background = Hidden ("Background");
-			casa.infograma = Hidden ("Infograma");
+			casa.background = Build.Hidden ("Background");
+			casa.infograma = Build.Hidden ("Infograma");
 			casa.sprite = new Sprite { name = "Casa" };
 		});
 		casa.Show ();
@@ -298,8 +291,8 @@ public class InfogramaTests
 	static InfogramaEnd End ()
 	{
 		InfogramaEnd end = new GameObject ("End").AddComponent<InfogramaEnd> ();
-		end.background = Hidden ("Background");
-		end.infograma = Hidden ("Infograma");
+		end.background = Build.Hidden ("Background");
+		end.infograma = Build.Hidden ("Infograma");
 		end.buttonContinuar = Btn ("Continuar");
 		end.buttonSalir = Btn ("Salir");
 		Trigger<InfogramaEndCollider> (10).infogramaEnd = end;

@@ -68,17 +68,10 @@ public class LevelTests
 		touch.color = Game.ColorAlphaZero;
 	}
 
-	// A hidden overlay's image or button.
-	static Image Hidden (string name)
-	{
-		Image image = Build.Image (name);
-		image.enabled = false;
-		return image;
-	}
-
+	// A hidden overlay's button.
 	static Button HiddenButton (string name)
 	{
-		Button button = Hidden (name).gameObject.AddComponent<Button> ();
+		Button button = Build.Hidden (name).gameObject.AddComponent<Button> ();
 		button.enabled = button.interactable = false;
 		return button;
 	}
@@ -89,8 +82,8 @@ public class LevelTests
 		Hud ();
 		new GameObject ("Levelnitialize").AddComponent<Levelnitialize> ();
 		menu = new GameObject ("GameEscape").AddComponent<GameEscape> ();
-		menu.background = Hidden ("Background");
-		menu.infograma = Hidden ("Infograma");
+		menu.background = Build.Hidden ("Background");
+		menu.infograma = Build.Hidden ("Infograma");
 		menu.buttonContinuar = HiddenButton ("Continuar");
 		menu.buttonSalir = HiddenButton ("Salir");
 		controller = new GameObject ("GameController").AddComponent<GameController> ();
@@ -265,8 +258,8 @@ public class LevelTests
 		Escape overlay = null;
 		Level (Game.Nivel1, () => {
 			overlay = new GameObject ("Escape").AddComponent<Escape> ();
-			overlay.background = Hidden ("Background");
-			overlay.infograma = Hidden ("Infograma");
+			overlay.background = Build.Hidden ("Background");
+			overlay.infograma = Build.Hidden ("Infograma");
 			overlay.buttonContinuar = HiddenButton ("Continuar");
 			overlay.buttonSalir = HiddenButton ("Salir");
 		});
@@ -331,7 +324,7 @@ public class LevelTests
 		Engine.Reset (Scenes.BuildList);
 		Engine.Build (() => {
 			temporal = new GameObject ("FadeUITemporal").AddComponent<FadeUITemporal> ();
-			temporal.panelFade = Hidden ("Panel");
+			temporal.panelFade = Build.Hidden ("Panel");
 			temporal.from = Game.ColorBlackAlphaZero;
 			temporal.to = Color.black;
 		});

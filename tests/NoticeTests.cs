@@ -31,13 +31,6 @@ public class NoticeTests
 		return o.AddComponent<T> ();
 	}
 
-	static Image Hidden (string name, Transform parent = null)
-	{
-		Image image = Build.Image (name, parent);
-		image.enabled = false;
-		return image;
-	}
-
 	void Walk (float x)
 	{
 		player.transform.position = new Vector3 (x, 0, 0);
@@ -134,10 +127,10 @@ public class NoticeTests
 			dot = Controller ();
 			Zone<PuntoAzulCollider> ("PuntoAzul", 10).puntoAzulController = dot;
 			GameEscape menu = new GameObject ("GameEscape").AddComponent<GameEscape> ();
-			menu.background = Hidden ("Fondo");
-			menu.infograma = Hidden ("Infograma");
-			menu.buttonContinuar = Hidden ("Continuar").gameObject.AddComponent<Button> ();
-			menu.buttonSalir = Hidden ("Salir").gameObject.AddComponent<Button> ();
+			menu.background = Build.Hidden ("Fondo");
+			menu.infograma = Build.Hidden ("Infograma");
+			menu.buttonContinuar = Build.Hidden ("Continuar").gameObject.AddComponent<Button> ();
+			menu.buttonSalir = Build.Hidden ("Salir").gameObject.AddComponent<Button> ();
 			new GameObject ("GameController").AddComponent<GameController> ().gameEscape = menu;
 		});
 		GameEscape.IsVisible = false;
@@ -159,9 +152,9 @@ public class NoticeTests
 		dot.tipo = tipo;
 		dot.puntoAzulController = controller;
 		dot.puntoAzulColliderParent = new GameObject ("PuntoAzul").AddComponent<BoxCollider> ();
-		dot.aviso = Hidden ("Aviso " + tipo);
+		dot.aviso = Build.Hidden ("Aviso " + tipo);
 		dot.sprite = new Sprite ();
-		dot.item = Hidden ("Item " + tipo);
+		dot.item = Build.Hidden ("Item " + tipo);
 		return dot;
 	}
 
@@ -175,7 +168,7 @@ public class NoticeTests
 			water = Dot (PuntoAzulEvents.Tipo.Agua, 10, controller);
 			food = Dot (PuntoAzulEvents.Tipo.Comida, 20, controller);
 			Transform items = new GameObject ("Items").transform;
-			slots = new[] { Build.Image ("agua 0", items), Hidden ("agua 1", items), Hidden ("agua 2", items), Hidden ("comida 0", items) };
+			slots = new[] { Build.Image ("agua 0", items), Build.Hidden ("agua 1", items), Build.Hidden ("agua 2", items), Build.Hidden ("comida 0", items) };
 			water.items = food.items = items;
 		});
 		foreach (PuntoAzulEvents dot in new[] { water, food }) {
@@ -245,7 +238,7 @@ public class NoticeTests
 			selection = dot.gameObject.AddComponent<SituacionSelection> ();
 			selection.situacionSetting = setting;
 			selection.fade = new GameObject ("Fade").AddComponent<FadeUITemporal> ();
-			selection.fade.panelFade = Hidden ("Panel");
+			selection.fade.panelFade = Build.Hidden ("Panel");
 			selection.hud = hud.transform;
 			selection.hud2 = hud2.transform;
 			selection.player = player.transform;
@@ -349,8 +342,8 @@ public class NoticeTests
 			pickup.gameObject.AddComponent<EliminarObj> ().thisObject = true;
 			zone = Zone<GarbageCollider> ("Basura", 20);
 			zone.puntoAzulColliderParent = new GameObject ("PuntoAzul").AddComponent<BoxCollider> ();
-			zone.aviso = Hidden ("Aviso");
-			zone.item = Hidden ("Item");
+			zone.aviso = Build.Hidden ("Aviso");
+			zone.item = Build.Hidden ("Item");
 			litter = new GameObject ("Litter");
 			zone.basura = litter.transform;
 		});
@@ -503,7 +496,7 @@ public class NoticeTests
 			stop = new GameObject ("Collision1").AddComponent<Collision1> ();
 			stop.transform.position = new Vector3 (10, 0, 0);
 			stop.gameObject.AddComponent<BoxCollider> ();
-			stop.aviso = Hidden ("Aviso");
+			stop.aviso = Build.Hidden ("Aviso");
 			stop.sprite = new Sprite ();
 		});
 		Walk (10);
@@ -530,7 +523,7 @@ public class NoticeTests
 		glide.cameraRef.position = new Vector3 (0, 5, 40);
 		glide.collision = new GameObject ("Collision1").AddComponent<BoxCollider> ();
 		glide.collision.transform.position = new Vector3 (100, 0, 0);
-		glide.button = Hidden ("Boton").gameObject.AddComponent<Button> ();
+		glide.button = Build.Hidden ("Boton").gameObject.AddComponent<Button> ();
 		glide.button.enabled = false;
 		light.gameObject.AddComponent<LightInterface> ();
 		return glide;
@@ -576,8 +569,8 @@ public class NoticeTests
 			end = glide.endLevel = new GameObject ("EndLevelController").AddComponent<EndLevelController> ();
 			end.sprite = new Sprite ();
 			end.endLevel = new GameObject ("EndLevel").AddComponent<EndLevel> ();
-			end.endLevel.background = Hidden ("Fondo");
-			end.endLevel.infograma = Hidden ("Infograma");
+			end.endLevel.background = Build.Hidden ("Fondo");
+			end.endLevel.infograma = Build.Hidden ("Infograma");
 		});
 		EndLevel.IsVisible = false;
 		Walk (10);
