@@ -91,16 +91,58 @@ public static class Build
 		return scaler;
 	}
 
+	/// <summary>
+	/// A HUD panel T on its own canvas: its image is the hud that slides, with images (as many as
+	/// count), three items and a button under it, each set where T has that field. HUDControl comes
+	/// with T.
+	/// </summary>
+	public static T Panel<T> (int count = 6) where T : MonoBehaviour
+	{
+		CanvasScaler canvas = Canvas ();
+		T panel = Image (typeof(T).Name, canvas.transform).gameObject.AddComponent<T> ();
+		Set (panel, "canvasScaler", canvas);
+		Set (panel, "hud", panel.GetComponent<Image> ().rectTransform);
+		Set (panel, "images", Images ("Image", count, panel.transform));
+		Set (panel, "items", Images ("Item", 3, panel.transform));
+		Set (panel, "button", Image ("Button", panel.transform).gameObject.AddComponent<Button> ());
+		return panel;
+	}
+
+	// Sets a script's public field as the scene sets it, where the script has that field.
+	static void Set (object o, string field, object value)
+	{
+		var f = o.GetType ().GetField (field);
+		if (f != null)
+			f.SetValue (o, value);
+	}
+
 	/// <summary>The score panel: a background and six digit images, with the ten digit sprites.</summary>
 	public static HUDPuntaje Score ()
 	{
-		CanvasScaler canvas = Canvas ();
-		HUDPuntaje score = Image ("HUDPuntaje", canvas.transform).gameObject.AddComponent<HUDPuntaje> ();
-		score.canvasScaler = canvas;
-		score.hud = score.GetComponent<Image> ().rectTransform;
-		score.images = Images ("Digit", 7, score.transform);
+		HUDPuntaje score = Panel<HUDPuntaje> (7);
 		score.digitos = Sprites ("Digit", 10);
 		return score;
+	}
+
+	// The level's HUD, as Hud last built it.
+	public static HUDPuntaje HudScore;
+	public static HUDTareas HudTasks;
+	public static HUDBasuras HudLitter;
+	public static HUDPanel HudWater;
+	public static Image HudTouch;
+
+	/// <summary>
+	/// The level's HUD: the score, the task list, the litter, the water and food panel, and the
+	/// touch controls' image, hidden and clear until the level shows it.
+	/// </summary>
+	public static void Hud ()
+	{
+		HudScore = Score ();
+		HudTasks = Panel<HUDTareas> (3);
+		HudLitter = Panel<HUDBasuras> (3);
+		HudWater = Panel<HUDPanel> (11);
+		HudTouch = Hidden ("Touch", new GameObject ("TouchController").AddComponent<TouchController> ().transform);
+		HudTouch.color = Game.ColorAlphaZero;
 	}
 
 	/// <summary>

@@ -361,9 +361,7 @@ public class CutsceneTests
 	{
 		HUDSituacion2 panel = null;
 		Cut c = Scene (Game.Nivel1, 0, s => {
-			panel = Build.Image ("HUDSituacion2").gameObject.AddComponent<HUDSituacion2> ();
-			panel.canvasScaler = Build.Canvas ();
-			panel.hud = panel.GetComponent<Image> ().rectTransform;
+			panel = Build.Panel<HUDSituacion2> ();
 			panel.hud.localPosition = new Vector3 (-1280, 0, 0);
 			s.player.transform.eulerAngles = new Vector3 (0, 33, 0);
 		});

@@ -8,27 +8,6 @@ using Xunit;
 // The HUD: score, task list, water and food, litter, the counters and the situation banners.
 public class HudTests
 {
-	// A panel on a canvas as the scene holds it: its own image is the hud that slides, with images
-	// and a button under it; HUDControl comes with it. Public fields are set as the scene sets them.
-	static T Panel<T> (int count = 6) where T : MonoBehaviour
-	{
-		CanvasScaler canvas = Build.Canvas ();
-		T panel = Build.Image (typeof(T).Name, canvas.transform).gameObject.AddComponent<T> ();
-		Set (panel, "canvasScaler", canvas);
-		Set (panel, "hud", panel.GetComponent<Image> ().rectTransform);
-		Set (panel, "images", Build.Images ("Image", count, panel.transform));
-		Set (panel, "items", Build.Images ("Item", 3, panel.transform));
-		Set (panel, "button", Build.Image ("Button", panel.transform).gameObject.AddComponent<Button> ());
-		return panel;
-	}
-
-	static void Set (object o, string field, object value)
-	{
-		var f = o.GetType ().GetField (field);
-		if (f != null)
-			f.SetValue (o, value);
-	}
-
 	// Runs two seconds and asserts where the panel rests.
 	static void RestsAt (float x, params Component[] panels)
 	{
@@ -78,7 +57,7 @@ public class HudTests
 	{
 		HUDTareas tareas = null;
 		Build.Level (Game.Nivel1, () => {
-			tareas = Panel<HUDTareas> ();
+			tareas = Build.Panel<HUDTareas> ();
 			tareas.spriteRealizado = new Sprite { name = "Realizado" };
 		});
 		HUDTareas.Show (false);
@@ -118,7 +97,7 @@ public class HudTests
 		Image agua = null, comida = null;
 		PresionaC evento = null;
 		Build.Level (Game.Nivel1, () => {
-			panel = Panel<HUDPanel> (11);
+			panel = Build.Panel<HUDPanel> (11);
 			agua = Build.Image ("Agua warning");
 			agua.gameObject.AddComponent<WarningEvents> ().tipo = PuntoAzulEvents.Tipo.Agua;
 			comida = Build.Image ("Comida warning");
@@ -175,7 +154,7 @@ public class HudTests
 	{
 		HUDBasuras basuras = null;
 		Build.Level (Game.Nivel1, () => {
-			basuras = Panel<HUDBasuras> (3);
+			basuras = Build.Panel<HUDBasuras> (3);
 			basuras.basuraOK = new Sprite { name = "OK" };
 			// The scene holds the button turned half a turn: it stays so until clicked.
 			basuras.button.transform.localEulerAngles = new Vector3 (0, 0, 180);
@@ -206,8 +185,8 @@ public class HudTests
 		HUDBombillos bombillos = null;
 		HUDBolsas bolsas = null;
 		Build.Level (Game.Nivel1, () => {
-			bombillos = Panel<HUDBombillos> (2);
-			bolsas = Panel<HUDBolsas> (2);
+			bombillos = Build.Panel<HUDBombillos> (2);
+			bolsas = Build.Panel<HUDBolsas> (2);
 		});
 		Engine.Frame ();
 		HUDBombillos.SetItem ();
@@ -251,8 +230,8 @@ public class HudTests
 		HUDSituacion1 uno = null;
 		HUDSituacion2 dos = null;
 		Build.Level (Game.Nivel1, () => {
-			uno = Panel<HUDSituacion1> ();
-			dos = Panel<HUDSituacion2> ();
+			uno = Build.Panel<HUDSituacion1> ();
+			dos = Build.Panel<HUDSituacion2> ();
 		});
 		HUDSituacion1.Show (false);
 		HUDSituacion2.Show (false);
@@ -278,16 +257,11 @@ public class HudTests
 	[Fact]
 	public void HudHideHidesScoreTasksLitterAndWater ()
 	{
-		HUDPuntaje score = null;
-		HUDTareas tareas = null;
-		HUDBasuras basuras = null;
-		HUDPanel panel = null;
-		Build.Level (Game.Nivel1, () => {
-			score = Build.Score ();
-			tareas = Panel<HUDTareas> ();
-			basuras = Panel<HUDBasuras> ();
-			panel = Panel<HUDPanel> (11);
-		});
+		Build.Level (Game.Nivel1, Build.Hud);
+		HUDPuntaje score = Build.HudScore;
+		HUDTareas tareas = Build.HudTasks;
+		HUDBasuras basuras = Build.HudLitter;
+		HUDPanel panel = Build.HudWater;
 		Matinees.IsDone = false;
 		Engine.Run (2);
 		HUDPuntaje.Show ();

@@ -57,13 +57,6 @@ public class NoticeTests
 		return c;
 	}
 
-	static HUDPanel Panel ()
-	{
-		HUDPanel panel = new GameObject ("HUDPanel").AddComponent<HUDPanel> ();
-		panel.images = Build.Images ("Slot", 11);
-		return panel;
-	}
-
 	// A HUD slot's colour, whatever its fade.
 	static Color Hue (Image image)
 	{
@@ -264,7 +257,7 @@ public class NoticeTests
 		PresionaC water = null;
 		HUDPanel panel = null;
 		Scene (() => {
-			panel = Panel ();
+			panel = Build.Panel<HUDPanel> (11);
 			Build.Score ();
 			water = Event ("Evento.H2O", 10, panel);
 			Puntuacion score = water.gameObject.AddComponent<Puntuacion> ();
@@ -293,7 +286,7 @@ public class NoticeTests
 		HUDPanel panel = null;
 		GenerarImagen congratulations = null;
 		Scene (() => {
-			panel = Panel ();
+			panel = Build.Panel<HUDPanel> (11);
 			food = Event ("Evento.Food", 10, panel);
 			congratulations = food.gameObject.AddComponent<Felicitaciones> ().generarImagen = Build.Pictures ("Felicitaciones");
 		});
@@ -315,11 +308,7 @@ public class NoticeTests
 	{
 		HUDBasuras litter = null;
 		Scene (() => {
-			litter = Build.Image ("HUDBasuras").gameObject.AddComponent<HUDBasuras> ();
-			litter.canvasScaler = Build.Canvas ();
-			litter.hud = litter.GetComponent<Image> ().rectTransform;
-			litter.button = Build.Image ("Boton").gameObject.AddComponent<Button> ();
-			litter.images = Build.Images ("Basura", 3);
+			litter = Build.Panel<HUDBasuras> (3);
 			litter.basuraOK = new Sprite ();
 			Event ("Garbage 1", 10, null);
 		});
@@ -373,7 +362,7 @@ public class NoticeTests
 	{
 		ProhinirPaso gate = null;
 		Scene (() => {
-			HUDPanel panel = Panel ();
+			HUDPanel panel = Build.Panel<HUDPanel> (11);
 			Event ("Evento.H2O", 10, panel);
 			Event ("Evento.H2O", 20, panel);
 			gate = Zone<ProhinirPaso> ("ProhinirPaso", 30, new GameObject ("Puerta").transform);
@@ -536,7 +525,7 @@ public class NoticeTests
 		Light light = null;
 		HUDPanel panel = null;
 		Scene (() => {
-			panel = Panel ();
+			panel = Build.Panel<HUDPanel> (11);
 			light = new GameObject ("Light").AddComponent<Light> ();
 			glide = Glide (light);
 		});

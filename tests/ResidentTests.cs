@@ -51,22 +51,6 @@ public class ResidentTests
 		return score.transform.localPosition.x < 1;
 	}
 
-	// A HUD panel on its canvas; a counter also has its arrow and three icons.
-	static T Panel<T> (bool counter = true) where T : MonoBehaviour
-	{
-		CanvasScaler canvas = Build.Canvas ();
-		Image image = Build.Image (typeof(T).Name, canvas.transform);
-		dynamic hud = image.gameObject.AddComponent<T> ();
-		hud.canvasScaler = canvas;
-		hud.hud = image.rectTransform;
-		if (counter) {
-			hud.button = Build.Image ("Arrow", image.transform).gameObject.AddComponent<Button> ();
-			hud.items = Build.Images ("Icon", 3, image.transform);
-			hud.images = new Image[0];
-		}
-		return hud;
-	}
-
 	static ResidenteController Dialogue ()
 	{
 		ResidenteController dialogue = new GameObject ("Dialogue").AddComponent<ResidenteController> ();
@@ -110,7 +94,7 @@ public class ResidentTests
 			task.bombillo = new GameObject ("Luz").AddComponent<Light> ();
 			return task;
 		}).ToArray ();
-		counters = new Component[] { Panel<HUDBombillos> (), Panel<HUDGrifos> (), Panel<HUDElectricidad> (), Panel<HUDReciclaje> () };
+		counters = new Component[] { Build.Panel<HUDBombillos> (0), Build.Panel<HUDGrifos> (0), Build.Panel<HUDElectricidad> (0), Build.Panel<HUDReciclaje> (0) };
 	}
 
 	static readonly Func<int>[] Items = { HUDBombillos.GetItems, HUDGrifos.GetItems, HUDElectricidad.GetItems, HUDReciclaje.GetItems };
@@ -159,7 +143,7 @@ public class ResidentTests
 			selection.playerMatinee = new GameObject ("Player matinee").transform;
 			selection.playerMatinee.gameObject.SetActive (false);
 			selection.camera = camera;
-			banner = Panel<B> (false);
+			banner = Build.Panel<B> ();
 			Tasks ();
 		});
 		Nivel1.IsMatinee = true;

@@ -11,19 +11,6 @@ public class TaskEventTests
 {
 	static GameObject player;
 
-	// A HUD counter panel (HUDGrifos and the like) with its icons, as a level holds it.
-	static void Counter<T> () where T : MonoBehaviour
-	{
-		CanvasScaler canvas = Build.Canvas ();
-		Image panel = Build.Image (typeof(T).Name, canvas.transform);
-		dynamic hud = panel.gameObject.AddComponent<T> ();
-		hud.canvasScaler = canvas;
-		hud.hud = panel.rectTransform;
-		hud.button = Build.Image ("Arrow", panel.transform).gameObject.AddComponent<Button> ();
-		hud.items = Build.Images ("Icon", 3, panel.transform);
-		hud.images = new Image[0];
-	}
-
 	/// <summary>
 	/// The level with the score panel and the eight counter panels; a task T named name with its
 	/// picture sequence, a trigger at the origin; the player away from it. Unpaused, in a cutscene.
@@ -33,14 +20,14 @@ public class TaskEventTests
 		T task = null;
 		Build.Level (level, () => {
 			Build.Score ();
-			Counter<HUDBombillos> ();
-			Counter<HUDElectricidad> ();
-			Counter<HUDGrifos> ();
-			Counter<HUDReciclaje> ();
-			Counter<HUDBolsas> ();
-			Counter<HUDBotellas> ();
-			Counter<HUDDesperdicios> ();
-			Counter<HUDLatas> ();
+			Build.Panel<HUDBombillos> (0);
+			Build.Panel<HUDElectricidad> (0);
+			Build.Panel<HUDGrifos> (0);
+			Build.Panel<HUDReciclaje> (0);
+			Build.Panel<HUDBolsas> (0);
+			Build.Panel<HUDBotellas> (0);
+			Build.Panel<HUDDesperdicios> (0);
+			Build.Panel<HUDLatas> (0);
 			player = Build.Player (new Vector3 (10, 0, 0));
 			task = Build.Trigger (new GameObject (name), Vector3.zero).gameObject.AddComponent<T> ();
 			((dynamic)task).generarImagen = Build.Pictures (name);
