@@ -7,11 +7,6 @@ using Xunit;
 // The level-0 intro, the slideshow scene, the infographic pop-ups and the end-of-level panel.
 public class InfogramaTests
 {
-	static HUDPuntaje score;
-	static HUDTareas tasks;
-	static HUDBasuras waste;
-	static HUDPanel panel;
-	static Image touch;
 	static GameObject player;
 
 	// A level with Levelnitialize, the HUD, the touch controls and the player at the origin, run
@@ -20,20 +15,7 @@ public class InfogramaTests
 	{
 		Build.Level (scene, () => {
 			new GameObject ("Levelnitialize").AddComponent<Levelnitialize> ();
-			score = Build.Score ();
-			tasks = Side ("HUDTareas").gameObject.AddComponent<HUDTareas> ();
-			tasks.canvasScaler = score.canvasScaler;
-			tasks.hud = tasks.GetComponent<Image> ().rectTransform;
-			tasks.images = Build.Images ("Tarea", 3, tasks.transform);
-			tasks.button = Build.Image ("Tareas button", tasks.transform).gameObject.AddComponent<Button> ();
-			waste = Side ("HUDBasuras").gameObject.AddComponent<HUDBasuras> ();
-			waste.canvasScaler = score.canvasScaler;
-			waste.hud = waste.GetComponent<Image> ().rectTransform;
-			waste.images = Build.Images ("Basura", 3, waste.transform);
-			waste.button = Build.Image ("Basuras button", waste.transform).gameObject.AddComponent<Button> ();
-			panel = Side ("HUDPanel").gameObject.AddComponent<HUDPanel> ();
-			panel.images = Build.Images ("Recurso", 11, panel.transform);
-			touch = Build.Image ("Touch pad", new GameObject ("Touch").AddComponent<TouchController> ().transform);
+			Build.Hud ();
 			player = Build.Player (Vector3.zero);
 			more ();
 		});
@@ -41,11 +23,6 @@ public class InfogramaTests
 		HUDTareas.Hide ();
 		HUDBasuras.Hide ();
 		Assert.True (Engine.RunUntil (() => !Game.Paused && AudioGlobal.IsDone));
-	}
-
-	static Image Side (string name)
-	{
-		return Build.Image (name, score.canvasScaler.transform);
 	}
 
 	static bool Shown (MonoBehaviour hud)
@@ -128,15 +105,15 @@ public class InfogramaTests
 		InfogramaIntroCollider intro = Intro (true);
 		Engine.Run (5);
 		Assert.Equal (intro.sprites [0], intro.infograma.sprite);
-		Assert.True (Shown (score));
-		Assert.False (Shown (tasks) || Shown (waste));
+		Assert.True (Shown (Build.HudScore));
+		Assert.False (Shown (Build.HudTasks) || Shown (Build.HudLitter));
 		C (() => intro.infograma.sprite == intro.sprites [1]);
 		Engine.Frame ();
-		Assert.True (Shown (tasks) && Shown (panel));
+		Assert.True (Shown (Build.HudTasks) && Shown (Build.HudWater));
 		C (() => intro.infograma.sprite == intro.sprites [2]);
 		Engine.Frame ();
-		Assert.True (Shown (waste));
-		Assert.False (Shown (tasks));
+		Assert.True (Shown (Build.HudLitter));
+		Assert.False (Shown (Build.HudTasks));
 		C (() => InfogramaIntroCollider.IsDone);
 		Assert.False (Game.Paused || InfogramaIntroCollider.IsVisible || intro.infograma.enabled);
 		Assert.Equal (1f, Scenes.Music.volume, 3);
@@ -209,12 +186,12 @@ public class InfogramaTests
 		Assert.Equal (trigger.sprite, popup.infograma.sprite);
 		Engine.Run (8);
 		Assert.True (popup.infograma.enabled);
-		Assert.False (touch.enabled || Shown (score));
+		Assert.False (Build.HudTouch.enabled || Shown (Build.HudScore));
 		Assert.True (Scenes.Music.volume < 0.2f);
 		C (() => popup.IsDone);
 		Assert.False (Game.Paused || InfogramaController.IsVisible || popup.infograma.enabled);
 		Assert.True (Engine.RunUntil (() => Game.Score == 10 && Scenes.Music.volume == 1));
-		Assert.True (touch.enabled && Shown (score));
+		Assert.True (Build.HudTouch.enabled && Shown (Build.HudScore));
 		Walk (0);
 		Walk (10);
 		Assert.False (Game.Paused || InfogramaController.IsVisible);
@@ -309,7 +286,7 @@ public class InfogramaTests
 		Walk (10);
 		Assert.True (Game.Paused && InfogramaEnd.IsVisible && end.infograma.enabled);
 		Assert.True (Engine.RunUntil (() => end.buttonContinuar.interactable && Game.Score == 10));
-		Assert.False (Shown (score));
+		Assert.False (Shown (Build.HudScore));
 		end.OnClic (true);
 		Assert.True (Engine.RunUntil (() => loads == 1));
 		Assert.True (FadeUI.IsDone);
@@ -326,12 +303,12 @@ public class InfogramaTests
 		Level (Game.Nivel0, () => end = End ());
 		InfogramaIntroCollider.IsDone = false;
 		Walk (10);
-		Assert.True (Engine.RunUntil (() => end.buttonSalir.interactable && !touch.enabled));
+		Assert.True (Engine.RunUntil (() => end.buttonSalir.interactable && !Build.HudTouch.enabled));
 		end.OnClic (false);
 		Assert.True (Engine.RunUntil (() => end.IsDone));
 		Assert.False (Game.Paused || InfogramaEnd.IsVisible || end.infograma.enabled || end.buttonSalir.enabled);
 		Engine.Run (3);
-		Assert.True (touch.enabled);
+		Assert.True (Build.HudTouch.enabled);
 		Assert.Equal (0, Game.Score);
 		Assert.Empty (Engine.Errors);
 	}

@@ -7,11 +7,6 @@ using Xunit;
 // Level start, music, the pause menu, scene changes and the temporary fade.
 public class LevelTests
 {
-	static Image touch;
-	static HUDPuntaje score;
-	static HUDTareas tasks;
-	static HUDBasuras rubbish;
-	static HUDPanel panel;
 	static GameController controller;
 	static GameEscape menu;
 
@@ -46,28 +41,6 @@ public class LevelTests
 		});
 	}
 
-	// The level's HUD: score, tasks, rubbish, the panel, and the touch controls' image, hidden.
-	static void Hud ()
-	{
-		score = Build.Score ();
-		Transform canvas = score.canvasScaler.transform;
-		tasks = Build.Image ("HUDTareas", canvas).gameObject.AddComponent<HUDTareas> ();
-		tasks.canvasScaler = score.canvasScaler;
-		tasks.hud = tasks.GetComponent<Image> ().rectTransform;
-		tasks.button = Build.Image ("Flip", tasks.transform).gameObject.AddComponent<Button> ();
-		tasks.images = Build.Images ("Task", 2, tasks.transform);
-		rubbish = Build.Image ("HUDBasuras", canvas).gameObject.AddComponent<HUDBasuras> ();
-		rubbish.canvasScaler = score.canvasScaler;
-		rubbish.hud = rubbish.GetComponent<Image> ().rectTransform;
-		rubbish.button = Build.Image ("Flip", rubbish.transform).gameObject.AddComponent<Button> ();
-		rubbish.images = Build.Images ("Rubbish", 2, rubbish.transform);
-		panel = Build.Image ("HUDPanel", canvas).gameObject.AddComponent<HUDPanel> ();
-		panel.images = Build.Images ("Panel", 2, panel.transform);
-		touch = Build.Image ("Touch", new GameObject ("TouchController").AddComponent<TouchController> ().transform);
-		touch.enabled = false;
-		touch.color = Game.ColorAlphaZero;
-	}
-
 	// A hidden overlay's button.
 	static Button HiddenButton (string name)
 	{
@@ -79,7 +52,7 @@ public class LevelTests
 	// A level 1 with its HUD, the level start, the pause menu and the controller that opens it.
 	static void PauseMenu ()
 	{
-		Hud ();
+		Build.Hud ();
 		new GameObject ("Levelnitialize").AddComponent<Levelnitialize> ();
 		menu = new GameObject ("GameEscape").AddComponent<GameEscape> ();
 		menu.background = Build.Hidden ("Background");
@@ -98,11 +71,11 @@ public class LevelTests
 	// Shown: score at 0, tasks and rubbish folded at -200 and 200, panel and touch controls in.
 	static void HudShown (bool shown)
 	{
-		Near (shown ? 0 : 1280, score.hud.localPosition.x);
-		Near (shown ? -200 : -1280, tasks.hud.localPosition.x);
-		Near (shown ? 200 : 1280, rubbish.hud.localPosition.x);
-		Assert.Equal (shown, panel.images [0].enabled);
-		Assert.Equal (shown ? 0.9f : 0, touch.color.a, 2);
+		Near (shown ? 0 : 1280, Build.HudScore.hud.localPosition.x);
+		Near (shown ? -200 : -1280, Build.HudTasks.hud.localPosition.x);
+		Near (shown ? 200 : 1280, Build.HudLitter.hud.localPosition.x);
+		Assert.Equal (shown, Build.HudWater.images [0].enabled);
+		Assert.Equal (shown ? 0.9f : 0, Build.HudTouch.color.a, 2);
 	}
 
 	[Theory]
@@ -111,7 +84,7 @@ public class LevelTests
 	public void LevelStartPlaysTheMusicFadesInUnpausesAndShowsTheHud (string scene, bool hud)
 	{
 		Level (scene, () => {
-			Hud ();
+			Build.Hud ();
 			new GameObject ("Levelnitialize").AddComponent<Levelnitialize> ();
 		});
 		Engine.Frames (4);
