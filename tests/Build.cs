@@ -65,6 +65,14 @@ public static class Build
 		return image;
 	}
 
+	/// <summary>A hidden image with a button, off and not interactable, as a closed overlay leaves it.</summary>
+	public static Button HiddenButton (string name)
+	{
+		Button button = Hidden (name).gameObject.AddComponent<Button> ();
+		button.enabled = button.interactable = false;
+		return button;
+	}
+
 	/// <summary>Shown images named name 0, name 1, ...</summary>
 	public static Image[] Images (string name, int count, Transform parent = null)
 	{
@@ -91,29 +99,52 @@ public static class Build
 		return scaler;
 	}
 
+	// Sets a script's public field to what make makes, as the scene sets it, where the script has
+	// that field.
+	static void Set (object o, string field, Func<object> make)
+	{
+		var f = o.GetType ().GetField (field);
+		if (f != null)
+			f.SetValue (o, make ());
+	}
+
 	/// <summary>
 	/// A HUD panel T on its own canvas: its image is the hud that slides, with images (as many as
-	/// count), three items and a button under it, each set where T has that field. HUDControl comes
-	/// with T.
+	/// count), three items and a button under it, each made where T has that field. HUDControl
+	/// comes with T.
 	/// </summary>
 	public static T Panel<T> (int count = 6) where T : MonoBehaviour
 	{
 		CanvasScaler canvas = Canvas ();
 		T panel = Image (typeof(T).Name, canvas.transform).gameObject.AddComponent<T> ();
-		Set (panel, "canvasScaler", canvas);
-		Set (panel, "hud", panel.GetComponent<Image> ().rectTransform);
-		Set (panel, "images", Images ("Image", count, panel.transform));
-		Set (panel, "items", Images ("Item", 3, panel.transform));
-		Set (panel, "button", Image ("Button", panel.transform).gameObject.AddComponent<Button> ());
+		Set (panel, "canvasScaler", () => canvas);
+		Set (panel, "hud", () => panel.GetComponent<Image> ().rectTransform);
+		Set (panel, "images", () => Images ("Image", count, panel.transform));
+		Set (panel, "items", () => Images ("Item", 3, panel.transform));
+		Set (panel, "button", () => Image ("Button", panel.transform).gameObject.AddComponent<Button> ());
 		return panel;
 	}
 
-	// Sets a script's public field as the scene sets it, where the script has that field.
-	static void Set (object o, string field, object value)
+	/// <summary>
+	/// A closed overlay T (a picture, a panel, a menu) on its own object: its background and picture
+	/// hidden and, where T has them, its Continuar and Salir buttons hidden and off.
+	/// </summary>
+	public static T Overlay<T> () where T : MonoBehaviour
 	{
-		var f = o.GetType ().GetField (field);
-		if (f != null)
-			f.SetValue (o, value);
+		T overlay = new GameObject (typeof(T).Name).AddComponent<T> ();
+		Set (overlay, "background", () => Hidden ("Background"));
+		Set (overlay, "infograma", () => Hidden ("Infograma"));
+		Set (overlay, "buttonContinuar", () => HiddenButton ("Continuar"));
+		Set (overlay, "buttonSalir", () => HiddenButton ("Salir"));
+		return overlay;
+	}
+
+	/// <summary>The pause menu (GameEscape, closed) and the GameController that opens it.</summary>
+	public static GameController PauseMenu ()
+	{
+		GameController controller = new GameObject ("GameController").AddComponent<GameController> ();
+		controller.gameEscape = Overlay<GameEscape> ();
+		return controller;
 	}
 
 	/// <summary>The score panel: a background and six digit images, with the ten digit sprites.</summary>

@@ -34,9 +34,7 @@ public class EndLevelTests
 	{
 		Build.Level (scene, () => {
 			player = Build.Player (Vector3.right * 10);
-			screen = new GameObject ("EndLevel").AddComponent<EndLevel> ();
-			screen.background = Build.Hidden ("Background");
-			screen.infograma = Build.Hidden ("Infograma");
+			screen = Build.Overlay<EndLevel> ();
 			trigger = Build.Trigger (new GameObject ("EndLevelController"), Vector3.zero).gameObject.AddComponent<EndLevelController> ();
 			trigger.endLevel = screen;
 			trigger.sprite = new Sprite { name = "Fin" };

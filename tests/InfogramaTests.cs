@@ -30,13 +30,6 @@ public class InfogramaTests
 		return hud.GetComponent<HUDControl> ().IsShowned ();
 	}
 
-	static Button Btn (string name)
-	{
-		Button b = Build.Hidden (name).gameObject.AddComponent<Button> ();
-		b.interactable = false;
-		return b;
-	}
-
 	static void Walk (float x)
 	{
 		player.transform.position = new Vector3 (x, 0, 0);
@@ -49,14 +42,6 @@ public class InfogramaTests
 		Engine.Hold (KeyCode.C);
 		Assert.True (Engine.RunUntil (done));
 		Engine.Release (KeyCode.C);
-	}
-
-	static InfogramaController Popup ()
-	{
-		InfogramaController c = new GameObject ("Infogramas").AddComponent<InfogramaController> ();
-		c.background = Build.Hidden ("Background");
-		c.infograma = Build.Hidden ("Infograma");
-		return c;
 	}
 
 	static T Trigger<T> (float x) where T : MonoBehaviour
@@ -86,8 +71,8 @@ public class InfogramaTests
 			intro = Trigger<InfogramaIntroCollider> (6);
 			intro.background = Build.Hidden ("Background");
 			intro.infograma = Build.Hidden ("Infograma");
-			intro.buttonGo = Btn ("Go");
-			intro.buttonBack = Btn ("Back");
+			intro.buttonGo = Build.HiddenButton ("Go");
+			intro.buttonBack = Build.HiddenButton ("Back");
 			intro.sprites = Build.Sprites ("Intro", 3);
 			intro.useKey = useKey;
 		});
@@ -174,7 +159,7 @@ public class InfogramaTests
 		InfogramaController popup = null;
 		InfogramaCollider trigger = null;
 		Level (Game.Nivel0, () => {
-			popup = Popup ();
+			popup = Build.Overlay<InfogramaController> ();
 			trigger = Trigger<InfogramaCollider> (10);
 			trigger.infogramaController = popup;
 			trigger.sprite = new Sprite { name = "Agua" };
@@ -205,7 +190,7 @@ public class InfogramaTests
 		BasuraCollider basura = null;
 		SitioOculto sitio = null, otro = null;
 		Level (Game.Nivel0, () => {
-			popup = Popup ();
+			popup = Build.Overlay<InfogramaController> ();
 			basura = Trigger<BasuraCollider> (10);
 			basura.infogramaController0 = popup;
 			sitio = Trigger<SitioOculto> (20);
@@ -248,9 +233,7 @@ public class InfogramaTests
 	{
 		CasaInfograma casa = null;
 		Level (Game.Nivel1, () => {
-			casa = new GameObject ("Casa").AddComponent<CasaInfograma> ();
-			casa.background = Build.Hidden ("Background");
-			casa.infograma = Build.Hidden ("Infograma");
+			casa = Build.Overlay<CasaInfograma> ();
 			casa.sprite = new Sprite { name = "Casa" };
 		});
 		casa.Show ();
@@ -267,11 +250,7 @@ public class InfogramaTests
 
 	static InfogramaEnd End ()
 	{
-		InfogramaEnd end = new GameObject ("End").AddComponent<InfogramaEnd> ();
-		end.background = Build.Hidden ("Background");
-		end.infograma = Build.Hidden ("Infograma");
-		end.buttonContinuar = Btn ("Continuar");
-		end.buttonSalir = Btn ("Salir");
+		InfogramaEnd end = Build.Overlay<InfogramaEnd> ();
 		Trigger<InfogramaEndCollider> (10).infogramaEnd = end;
 		return end;
 	}

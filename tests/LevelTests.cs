@@ -41,26 +41,13 @@ public class LevelTests
 		});
 	}
 
-	// A hidden overlay's button.
-	static Button HiddenButton (string name)
-	{
-		Button button = Build.Hidden (name).gameObject.AddComponent<Button> ();
-		button.enabled = button.interactable = false;
-		return button;
-	}
-
 	// A level 1 with its HUD, the level start, the pause menu and the controller that opens it.
 	static void PauseMenu ()
 	{
 		Build.Hud ();
 		new GameObject ("Levelnitialize").AddComponent<Levelnitialize> ();
-		menu = new GameObject ("GameEscape").AddComponent<GameEscape> ();
-		menu.background = Build.Hidden ("Background");
-		menu.infograma = Build.Hidden ("Infograma");
-		menu.buttonContinuar = HiddenButton ("Continuar");
-		menu.buttonSalir = HiddenButton ("Salir");
-		controller = new GameObject ("GameController").AddComponent<GameController> ();
-		controller.gameEscape = menu;
+		controller = Build.PauseMenu ();
+		menu = controller.gameEscape;
 	}
 
 	static void Near (float expected, float actual)
@@ -229,13 +216,7 @@ public class LevelTests
 	public void OlderEscapeOverlayPausesDucksTheMusicAndFadesItsImages ()
 	{
 		Escape overlay = null;
-		Level (Game.Nivel1, () => {
-			overlay = new GameObject ("Escape").AddComponent<Escape> ();
-			overlay.background = Build.Hidden ("Background");
-			overlay.infograma = Build.Hidden ("Infograma");
-			overlay.buttonContinuar = HiddenButton ("Continuar");
-			overlay.buttonSalir = HiddenButton ("Salir");
-		});
+		Level (Game.Nivel1, () => overlay = Build.Overlay<Escape> ());
 		AudioGlobal.Play (AudioGlobal.Clip.General);
 		Engine.RunUntil (() => AudioGlobal.IsDone);
 		overlay.Show ();

@@ -119,12 +119,7 @@ public class NoticeTests
 		Scene (() => {
 			dot = Controller ();
 			Zone<PuntoAzulCollider> ("PuntoAzul", 10).puntoAzulController = dot;
-			GameEscape menu = new GameObject ("GameEscape").AddComponent<GameEscape> ();
-			menu.background = Build.Hidden ("Fondo");
-			menu.infograma = Build.Hidden ("Infograma");
-			menu.buttonContinuar = Build.Hidden ("Continuar").gameObject.AddComponent<Button> ();
-			menu.buttonSalir = Build.Hidden ("Salir").gameObject.AddComponent<Button> ();
-			new GameObject ("GameController").AddComponent<GameController> ().gameEscape = menu;
+			Build.PauseMenu ();
 		});
 		GameEscape.IsVisible = false;
 		Walk (10);
@@ -557,9 +552,7 @@ public class NoticeTests
 			glide.isEOL = true;
 			end = glide.endLevel = new GameObject ("EndLevelController").AddComponent<EndLevelController> ();
 			end.sprite = new Sprite ();
-			end.endLevel = new GameObject ("EndLevel").AddComponent<EndLevel> ();
-			end.endLevel.background = Build.Hidden ("Fondo");
-			end.endLevel.infograma = Build.Hidden ("Infograma");
+			end.endLevel = Build.Overlay<EndLevel> ();
 		});
 		EndLevel.IsVisible = false;
 		Walk (10);
