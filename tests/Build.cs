@@ -49,6 +49,15 @@ public static class Build
 		return box;
 	}
 
+	/// <summary>A trigger named name at x on the x axis, under parent when given, carrying script T.</summary>
+	public static T Trigger<T> (string name, float x, Transform parent = null) where T : Component
+	{
+		var o = new GameObject (name);
+		o.transform.parent = parent;
+		Trigger (o, new Vector3 (x, 0, 0));
+		return o.AddComponent<T> ();
+	}
+
 	/// <summary>A shown image, under parent when given.</summary>
 	public static Image Image (string name, Transform parent = null)
 	{

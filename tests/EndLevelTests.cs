@@ -35,7 +35,7 @@ public class EndLevelTests
 		Build.Level (scene, () => {
 			player = Build.Player (Vector3.right * 10);
 			screen = Build.Overlay<EndLevel> ();
-			trigger = Build.Trigger (new GameObject ("EndLevelController"), Vector3.zero).gameObject.AddComponent<EndLevelController> ();
+			trigger = Build.Trigger<EndLevelController> ("EndLevelController", 0);
 			trigger.endLevel = screen;
 			trigger.sprite = new Sprite { name = "Fin" };
 			new GameObject ("EOL").AddComponent<EOL> ();
@@ -133,7 +133,7 @@ public class EndLevelTests
 		EndOfLevel (Game.Nivel1, 0);
 		Engine.Build (() => {
 			new GameObject ("Main Camera") { tag = "MainCamera" }.AddComponent<Camera> ();
-			zone = Build.Trigger (new GameObject ("Collider1"), Vector3.right * 10).gameObject.AddComponent<Collider1> ();
+			zone = Build.Trigger<Collider1> ("Collider1", 10);
 			zone.playerRef = new GameObject ("PlayerRef").transform;
 			zone.cameraRef = new GameObject ("CameraRef").transform;
 			zone.collision = zone.collider;

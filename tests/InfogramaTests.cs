@@ -44,13 +44,6 @@ public class InfogramaTests
 		Engine.Release (KeyCode.C);
 	}
 
-	static T Trigger<T> (float x) where T : MonoBehaviour
-	{
-		T t = new GameObject (typeof(T).Name).AddComponent<T> ();
-		Build.Trigger (t.gameObject, new Vector3 (x, 0, 0));
-		return t;
-	}
-
 	// The auto-running player of level 0 on a spline from x 0 to 10, and the intro trigger at x 6.
 	static InfogramaIntroCollider Intro (bool useKey)
 	{
@@ -68,7 +61,7 @@ public class InfogramaTests
 				point.parent = run.spline.transform;
 				point.position = new Vector3 (x, 0, 0);
 			}
-			intro = Trigger<InfogramaIntroCollider> (6);
+			intro = Build.Trigger<InfogramaIntroCollider> ("Intro", 6);
 			intro.background = Build.Hidden ("Background");
 			intro.infograma = Build.Hidden ("Infograma");
 			intro.buttonGo = Build.HiddenButton ("Go");
@@ -160,7 +153,7 @@ public class InfogramaTests
 		InfogramaCollider trigger = null;
 		Level (Game.Nivel0, () => {
 			popup = Build.Overlay<InfogramaController> ();
-			trigger = Trigger<InfogramaCollider> (10);
+			trigger = Build.Trigger<InfogramaCollider> ("Infograma", 10);
 			trigger.infogramaController = popup;
 			trigger.sprite = new Sprite { name = "Agua" };
 		});
@@ -191,10 +184,10 @@ public class InfogramaTests
 		SitioOculto sitio = null, otro = null;
 		Level (Game.Nivel0, () => {
 			popup = Build.Overlay<InfogramaController> ();
-			basura = Trigger<BasuraCollider> (10);
+			basura = Build.Trigger<BasuraCollider> ("Basura", 10);
 			basura.infogramaController0 = popup;
-			sitio = Trigger<SitioOculto> (20);
-			otro = Trigger<SitioOculto> (30);
+			sitio = Build.Trigger<SitioOculto> ("Sitio", 20);
+			otro = Build.Trigger<SitioOculto> ("Otro lado", 30);
 			sitio.infogramaController = otro.infogramaController = popup;
 			sitio.otherSideCollider = otro.collider;
 			otro.otherSideCollider = sitio.collider;
@@ -251,7 +244,7 @@ public class InfogramaTests
 	static InfogramaEnd End ()
 	{
 		InfogramaEnd end = Build.Overlay<InfogramaEnd> ();
-		Trigger<InfogramaEndCollider> (10).infogramaEnd = end;
+		Build.Trigger<InfogramaEndCollider> ("Fin", 10).infogramaEnd = end;
 		return end;
 	}
 

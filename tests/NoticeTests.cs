@@ -23,14 +23,6 @@ public class NoticeTests
 		Matinees.IsDone = Collision1.go = false;
 	}
 
-	static T Zone<T> (string name, float x, Transform parent = null) where T : Component
-	{
-		var o = new GameObject (name);
-		o.transform.parent = parent;
-		Build.Trigger (o, new Vector3 (x, 0, 0));
-		return o.AddComponent<T> ();
-	}
-
 	void Walk (float x)
 	{
 		player.transform.position = new Vector3 (x, 0, 0);
@@ -68,7 +60,7 @@ public class NoticeTests
 	// A press-C event under a parent, with its pictures.
 	static PresionaC Event (string name, float x, HUDPanel panel)
 	{
-		PresionaC c = Zone<PresionaC> (name, x, new GameObject ("Eventos").transform);
+		PresionaC c = Build.Trigger<PresionaC> (name, x, new GameObject ("Eventos").transform);
 		c.generarImagen = Build.Pictures (name);
 		c.hudPanel = panel;
 		return c;
@@ -82,14 +74,14 @@ public class NoticeTests
 		Texture dotTexture = new Texture2D (2, 2), situationTexture = new Texture2D (2, 2);
 		Scene (() => {
 			dot = Controller ();
-			PuntoAzulCollider dotZone = Zone<PuntoAzulCollider> ("PuntoAzul", 10);
+			PuntoAzulCollider dotZone = Build.Trigger<PuntoAzulCollider> ("PuntoAzul", 10);
 			dotZone.puntoAzulController = dot;
 			dotZone.aviso = dotTexture;
 			situation = new GameObject ("SituacionController").AddComponent<SituacionController> ();
 			situation.aviso = new GameObject ("Aviso").AddComponent<GUITexture> ();
 			situation.a = dot.a;
 			situation.b = dot.b;
-			SituacionCollider zone = Zone<SituacionCollider> ("Situacion", 20);
+			SituacionCollider zone = Build.Trigger<SituacionCollider> ("Situacion", 20);
 			zone.situacionController = situation;
 			zone.aviso = situationTexture;
 		});
@@ -118,7 +110,7 @@ public class NoticeTests
 		PuntoAzulController dot = null;
 		Scene (() => {
 			dot = Controller ();
-			Zone<PuntoAzulCollider> ("PuntoAzul", 10).puntoAzulController = dot;
+			Build.Trigger<PuntoAzulCollider> ("PuntoAzul", 10).puntoAzulController = dot;
 			Build.PauseMenu ();
 		});
 		GameEscape.IsVisible = false;
@@ -136,7 +128,7 @@ public class NoticeTests
 	// A blue dot of a kind, inside its blue-dot zone, sharing the notice.
 	static PuntoAzulEvents Dot (PuntoAzulEvents.Tipo tipo, float x, PuntoAzulController controller)
 	{
-		PuntoAzulEvents dot = Zone<PuntoAzulEvents> ("Evento " + tipo, x);
+		PuntoAzulEvents dot = Build.Trigger<PuntoAzulEvents> ("Evento " + tipo, x);
 		dot.tipo = tipo;
 		dot.puntoAzulController = controller;
 		dot.puntoAzulColliderParent = new GameObject ("PuntoAzul").AddComponent<BoxCollider> ();
@@ -321,10 +313,10 @@ public class NoticeTests
 		GameObject litter = null;
 		Scene (() => {
 			Build.Score ();
-			pickup = Zone<RecogeItem> ("Item", 10);
+			pickup = Build.Trigger<RecogeItem> ("Item", 10);
 			pickup.gameObject.AddComponent<Puntuacion> ().generarImagen = Build.Pictures ("Puntos");
 			pickup.gameObject.AddComponent<EliminarObj> ().thisObject = true;
-			zone = Zone<GarbageCollider> ("Basura", 20);
+			zone = Build.Trigger<GarbageCollider> ("Basura", 20);
 			zone.puntoAzulColliderParent = new GameObject ("PuntoAzul").AddComponent<BoxCollider> ();
 			zone.aviso = Build.Hidden ("Aviso");
 			zone.item = Build.Hidden ("Item");
@@ -360,7 +352,7 @@ public class NoticeTests
 			HUDPanel panel = Build.Panel<HUDPanel> (11);
 			Event ("Evento.H2O", 10, panel);
 			Event ("Evento.H2O", 20, panel);
-			gate = Zone<ProhinirPaso> ("ProhinirPaso", 30, new GameObject ("Puerta").transform);
+			gate = Build.Trigger<ProhinirPaso> ("ProhinirPaso", 30, new GameObject ("Puerta").transform);
 			gate.generarImagenDeshidratado = Build.Pictures ("deshidratado");
 			gate.generarImagenHidratado = Build.Pictures ("hidratado");
 		});
@@ -390,7 +382,7 @@ public class NoticeTests
 		ProhibirPasoPuente bridge = null;
 		Collider barrier = null;
 		Scene (() => {
-			bridge = Zone<ProhibirPasoPuente> ("ProhibirPasoPuente", 10);
+			bridge = Build.Trigger<ProhibirPasoPuente> ("ProhibirPasoPuente", 10);
 			bridge.prohibidoPasar = Build.Pictures ("prohibido");
 			barrier = bridge.paso = new GameObject ("Barrera").AddComponent<BoxCollider> ();
 		});
@@ -412,7 +404,7 @@ public class NoticeTests
 	{
 		ProhibidoSembrar notice = null;
 		Scene (() => {
-			notice = Zone<ProhibidoSembrar> ("ProhibidoSembrar", 10, new GameObject ("Zona").transform);
+			notice = Build.Trigger<ProhibidoSembrar> ("ProhibidoSembrar", 10, new GameObject ("Zona").transform);
 			notice.generarImagen = Build.Pictures ("prohibido");
 		});
 		Walk (10);
@@ -432,7 +424,7 @@ public class NoticeTests
 		CercaA fence = null;
 		GameObject column = null;
 		Scene (() => {
-			fence = Zone<CercaA> ("CercaA", 10);
+			fence = Build.Trigger<CercaA> ("CercaA", 10);
 			fence.generarImagen = Build.Pictures ("cerca");
 			column = new GameObject ("Columna");
 			fence.otherColumn = column.transform;
@@ -453,7 +445,7 @@ public class NoticeTests
 	{
 		CercaAResidente fence = null;
 		Scene (() => {
-			fence = Zone<CercaAResidente> ("CercaAResidente", 10);
+			fence = Build.Trigger<CercaAResidente> ("CercaAResidente", 10);
 			fence.generarImagen = Build.Pictures ("residente");
 		});
 		Walk (10);
@@ -497,7 +489,7 @@ public class NoticeTests
 	// A glide zone with its references, the stop it lifts, the button and the light.
 	Collider1 Glide (Light light)
 	{
-		Collider1 glide = Zone<Collider1> ("Collider1", 10);
+		Collider1 glide = Build.Trigger<Collider1> ("Collider1", 10);
 		GameObject camera = new GameObject ("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera> ();
@@ -572,7 +564,7 @@ public class NoticeTests
 	{
 		ColisionGeneral zone = null;
 		Scene (() => {
-			zone = Zone<ColisionGeneral> ("ColisionGeneral", 10);
+			zone = Build.Trigger<ColisionGeneral> ("ColisionGeneral", 10);
 			zone.colliderGeneral = new GameObject ("General").AddComponent<BoxCollider> ();
 		});
 		Walk (10);

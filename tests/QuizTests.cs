@@ -23,10 +23,9 @@ public class QuizTests
 	{
 		score = Build.Score ();
 		Build.Player (Vector3.zero);
-		GameObject kiosk = new GameObject ("Cajero");
-		kiosk.transform.parent = new GameObject ("Cajero stand").transform;
-		Build.Trigger (kiosk, Vector3.zero);
-		kiosk.AddComponent<CajeroCollider> ().generarImagen = offer = Build.Pictures ("Offer");
+		CajeroCollider trigger = Build.Trigger<CajeroCollider> ("Cajero", 0, new GameObject ("Cajero stand").transform);
+		trigger.generarImagen = offer = Build.Pictures ("Offer");
+		GameObject kiosk = trigger.gameObject;
 		kiosk.AddComponent<CajeroSetting> ().enabled = false;
 		game = kiosk.AddComponent<CajeroGame> ();
 		game.enabled = false;

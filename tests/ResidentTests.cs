@@ -133,11 +133,10 @@ public class ResidentTests
 			casa.playerRef.position = House;
 			casa.camera = camera;
 			casa.cameraRef = Camera ("Casa camera", House + Vector3.up, 50);
-			GameObject resident = Build.Trigger (new GameObject ("Residente"), Vector3.zero).gameObject;
-			ResidenteCharacterCollider start = resident.AddComponent<ResidenteCharacterCollider> ();
+			ResidenteCharacterCollider start = Build.Trigger<ResidenteCharacterCollider> ("Residente", 0);
 			start.residenteController = Dialogue ();
 			start.matineeSetting = setting;
-			MatineeSelection selection = resident.AddComponent<MatineeSelection> ();
+			MatineeSelection selection = start.gameObject.AddComponent<MatineeSelection> ();
 			selection.matineeSetting = setting;
 			selection.player = player.transform;
 			selection.playerMatinee = new GameObject ("Player matinee").transform;
@@ -228,7 +227,7 @@ public class ResidentTests
 		ResidenteCollider talk = null;
 		GameObject resident = null;
 		Level (() => {
-			find = Build.Trigger (new GameObject ("Buscaresidentes"), Vector3.zero).gameObject.AddComponent<BuscaresidentesEvent> ();
+			find = Build.Trigger<BuscaresidentesEvent> ("Buscaresidentes", 0);
 			find.otherSideCollider = Build.Trigger (new GameObject ("Other side"), new Vector3 (0, 0, 5));
 			find.puntoAzulController = new GameObject ("Punto azul").AddComponent<PuntoAzulController> ();
 			find.puntoAzulController.aviso = new GameObject ("Punto azul aviso").AddComponent<GUITexture> ();
@@ -237,8 +236,8 @@ public class ResidentTests
 			find.background = Scenes.NewImage ("Background", false);
 			find.aviso = Scenes.NewImage ("Aviso", false);
 			find.sprite = new Sprite { name = "Busca" };
-			resident = Build.Trigger (new GameObject ("Residente"), new Vector3 (10, 0, 0)).gameObject;
-			talk = resident.AddComponent<ResidenteCollider> ();
+			talk = Build.Trigger<ResidenteCollider> ("Residente", 10);
+			resident = talk.gameObject;
 			talk.residenteController = Dialogue ();
 			talk.sprite = new Sprite { name = "Hola" };
 			resident.SetActive (false);
@@ -297,9 +296,9 @@ public class ResidentTests
 		ResidenteCollider talk = null;
 		ResidenteCharacterCollider start = null;
 		Level (() => {
-			talk = Build.Trigger (new GameObject ("Residente"), new Vector3 (10, 0, 0)).gameObject.AddComponent<ResidenteCollider> ();
+			talk = Build.Trigger<ResidenteCollider> ("Residente", 10);
 			talk.residenteController = Dialogue ();
-			start = Build.Trigger (new GameObject ("Residente cutscene"), new Vector3 (20, 0, 0)).gameObject.AddComponent<ResidenteCharacterCollider> ();
+			start = Build.Trigger<ResidenteCharacterCollider> ("Residente cutscene", 20);
 			start.residenteController = Dialogue ();
 		});
 		foreach (var stage in new[] { Tuple.Create (false, 1, false), Tuple.Create (true, 2, false), Tuple.Create (true, 1, true) }) {
@@ -340,7 +339,7 @@ public class ResidentTests
 	{
 		CasaCollider casa = null;
 		Level (() => {
-			casa = Build.Trigger (new GameObject ("Casa"), Vector3.zero).gameObject.AddComponent<CasaCollider> ();
+			casa = Build.Trigger<CasaCollider> ("Casa", 0);
 			casa.situacionController = new GameObject ("Situacion").AddComponent<SituacionController> ();
 			casa.situacionController.aviso = new GameObject ("Situacion aviso").AddComponent<GUITexture> ();
 			casa.situacionController.a = casa.situacionController.b = casa.transform;

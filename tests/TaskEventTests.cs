@@ -29,7 +29,7 @@ public class TaskEventTests
 			Build.Panel<HUDDesperdicios> (0);
 			Build.Panel<HUDLatas> (0);
 			player = Build.Player (new Vector3 (10, 0, 0));
-			task = Build.Trigger (new GameObject (name), Vector3.zero).gameObject.AddComponent<T> ();
+			task = Build.Trigger<T> (name, 0);
 			((dynamic)task).generarImagen = Build.Pictures (name);
 			if (more != null)
 				more (task);
@@ -306,7 +306,7 @@ public class TaskEventTests
 		EventoLlamada call = null;
 		Build.Level (Game.Nivel1, () => {
 			player = Build.Player (new Vector3 (10, 0, 0));
-			call = Build.Trigger (new GameObject ("Llamada"), Vector3.zero).gameObject.AddComponent<EventoLlamada> ();
+			call = Build.Trigger<EventoLlamada> ("Llamada", 0);
 		});
 		EventoLlamada.IsDone = false;
 		Game.Paused = false;
