@@ -156,6 +156,15 @@ public static class Build
 		return controller;
 	}
 
+	/// <summary>The loading screen: Loading with its background and image, hidden.</summary>
+	public static Loading Loading ()
+	{
+		Loading loading = new GameObject ("Loading").AddComponent<Loading> ();
+		loading.background = Hidden ("Loading background");
+		loading.image = Hidden ("Loading image");
+		return loading;
+	}
+
 	/// <summary>The score panel: a background and six digit images, with the ten digit sprites.</summary>
 	public static HUDPuntaje Score ()
 	{

@@ -43,9 +43,7 @@ public class EndLevelTests
 			final.fondo = Build.Hidden ("Fondo");
 			final.numeros = Build.Images ("Numero", 6);
 			final.digitos = Build.Sprites ("Digito", 10);
-			loading = new GameObject ("Loading").AddComponent<Loading> ();
-			loading.background = Build.Hidden ("Loading background");
-			loading.image = Build.Hidden ("Loading image");
+			loading = Build.Loading ();
 		});
 		Game.Paused = false;
 		Game.Score = score;

@@ -242,9 +242,7 @@ public class LevelTests
 		Action scene = () => {
 			Common ();
 			new GameObject ("SceneController").AddComponent<SceneController> ();
-			Loading l = new GameObject ("Loading").AddComponent<Loading> ();
-			l.background = loading = Scenes.NewImage ("Loading background", false);
-			l.image = Scenes.NewImage ("Loading image", false);
+			loading = Build.Loading ().background;
 		};
 		Level (Game.Nivel1, () => {});
 		Engine.Load (Game.Nivel1, scene);

@@ -28,9 +28,7 @@ public class MenuTests : IDisposable
 			menu.texto = Build.Image ("Texto");
 			menu.light = new GameObject ("Light").AddComponent<Light> ();
 			menu.camera = Camera ();
-			loading = new GameObject ("Loading").AddComponent<Loading> ();
-			loading.background = Scenes.NewImage ("Loading background", false);
-			loading.image = Scenes.NewImage ("Loading image", false);
+			loading = Build.Loading ();
 		});
 		Engine.Frame ();
 		return menu;
