@@ -58,6 +58,47 @@ public static class Build
 		return o.AddComponent<T> ();
 	}
 
+	/// <summary>A visible object with its own material, under parent when given.</summary>
+	public static Renderer Shape (string name, Vector3 position, Transform parent = null)
+	{
+		var o = new GameObject (name);
+		o.transform.parent = parent;
+		o.transform.position = position;
+		Renderer r = o.AddComponent<MeshRenderer> ();
+		r.material = new Material (Shader.Find ("Diffuse"));
+		return r;
+	}
+
+	/// <summary>Flat ground: a box collider 100 by 100 whose top is at height top.</summary>
+	public static BoxCollider Ground (float top = 0)
+	{
+		BoxCollider ground = new GameObject ("Ground").AddComponent<BoxCollider> ();
+		ground.size = new Vector3 (100, 1, 100);
+		ground.transform.position = new Vector3 (0, top - 0.5f, 0);
+		return ground;
+	}
+
+	/// <summary>The main camera (tagged "MainCamera"), turned yaw degrees about y.</summary>
+	public static Camera MainCamera (float yaw = 0)
+	{
+		Camera camera = new GameObject ("Main Camera").AddComponent<Camera> ();
+		camera.tag = "MainCamera";
+		camera.transform.eulerAngles = new Vector3 (0, yaw, 0);
+		return camera;
+	}
+
+	/// <summary>A Spline through the points, a child each, in order.</summary>
+	public static Spline Spline (params Vector3[] points)
+	{
+		Spline spline = new GameObject ("Spline").AddComponent<Spline> ();
+		foreach (Vector3 point in points) {
+			Transform t = new GameObject ("Point").transform;
+			t.parent = spline.transform;
+			t.position = point;
+		}
+		return spline;
+	}
+
 	/// <summary>A shown image, under parent when given.</summary>
 	public static Image Image (string name, Transform parent = null)
 	{

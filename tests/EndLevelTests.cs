@@ -130,7 +130,7 @@ public class EndLevelTests
 		Collider1 zone = null;
 		EndOfLevel (Game.Nivel1, 0);
 		Engine.Build (() => {
-			new GameObject ("Main Camera") { tag = "MainCamera" }.AddComponent<Camera> ();
+			Build.MainCamera ();
 			zone = Build.Trigger<Collider1> ("Collider1", 10);
 			zone.playerRef = new GameObject ("PlayerRef").transform;
 			zone.cameraRef = new GameObject ("CameraRef").transform;

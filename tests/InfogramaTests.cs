@@ -55,12 +55,7 @@ public class InfogramaTests
 			player.AddComponent<MagoloController> ();
 			MagoloSpline run = player.AddComponent<MagoloSpline> ();
 			run.speed = 0.5f;
-			run.spline = new GameObject ("Spline").AddComponent<Spline> ();
-			foreach (float x in new[] { -5f, 0, 10, 15 }) {
-				var point = new GameObject ("Point").transform;
-				point.parent = run.spline.transform;
-				point.position = new Vector3 (x, 0, 0);
-			}
+			run.spline = Build.Spline (new Vector3 (-5, 0, 0), Vector3.zero, new Vector3 (10, 0, 0), new Vector3 (15, 0, 0));
 			intro = Build.Trigger<InfogramaIntroCollider> ("Intro", 6);
 			intro.background = Build.Hidden ("Background");
 			intro.infograma = Build.Hidden ("Infograma");

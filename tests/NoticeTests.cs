@@ -490,9 +490,7 @@ public class NoticeTests
 	Collider1 Glide (Light light)
 	{
 		Collider1 glide = Build.Trigger<Collider1> ("Collider1", 10);
-		GameObject camera = new GameObject ("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera> ();
+		Build.MainCamera ();
 		glide.playerRef = new GameObject ("PlayerRef").transform;
 		glide.playerRef.position = new Vector3 (0, 0, 40);
 		glide.cameraRef = new GameObject ("CameraRef").transform;

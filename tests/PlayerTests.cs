@@ -31,22 +31,6 @@ public class PlayerTests
 		return magolo;
 	}
 
-	static BoxCollider Ground (float top)
-	{
-		BoxCollider ground = new GameObject ("Ground").AddComponent<BoxCollider> ();
-		ground.size = new Vector3 (100, 1, 100);
-		ground.transform.position = new Vector3 (0, top - 0.5f, 0);
-		return ground;
-	}
-
-	static Camera MainCamera (float yaw)
-	{
-		Camera camera = new GameObject ("Camera").AddComponent<Camera> ();
-		camera.tag = "MainCamera";
-		camera.transform.eulerAngles = new Vector3 (0, yaw, 0);
-		return camera;
-	}
-
 	[Fact]
 	public void MagoloWalksTurnsRunsAndJumpsFromTheAxesOrTheFlags ()
 	{
@@ -98,7 +82,7 @@ public class PlayerTests
 	[Fact]
 	public void MagoloDropsOntoGroundMoreThanThreeQuartersBelowItsFeet ()
 	{
-		MagoloController magolo = Level (Game.Nivel1, p => Ground (-0.5f));
+		MagoloController magolo = Level (Game.Nivel1, p => Build.Ground (-0.5f));
 		Engine.Frame ();
 		Assert.Equal (0, magolo.transform.position.y, 3);
 		magolo.transform.position = new Vector3 (0, 2, 0);
@@ -113,14 +97,8 @@ public class PlayerTests
 		Vector3[] points = { new Vector3 (0, 5, -2), Vector3.zero, new Vector3 (2, 5, 2), new Vector3 (0, 5, 4), new Vector3 (-2, 5, 6), new Vector3 (0, 5, 8) };
 		MagoloSpline follower = null;
 		MagoloController magolo = Level (Game.Nivel0, player => {
-			Spline spline = new GameObject ("Spline").AddComponent<Spline> ();
-			foreach (Vector3 point in points) {
-				Transform t = new GameObject ("Point").transform;
-				t.position = point;
-				t.parent = spline.transform;
-			}
 			follower = player.AddComponent<MagoloSpline> ();
-			follower.spline = spline;
+			follower.spline = Build.Spline (points);
 		});
 		Animator animator = magolo.GetComponent<Animator> ();
 		// The whole path (points 1 to 4) takes 1/speed seconds: a third of it from one point to the next.
@@ -209,8 +187,8 @@ public class PlayerTests
 	{
 		T walker = null;
 		Build.Level (Game.Nivel1, () => {
-			Ground (0);
-			MainCamera (90);
+			Build.Ground ();
+			Build.MainCamera (90);
 			GameObject player = new GameObject ("Player");
 			player.transform.position = Vector3.up;
 			player.AddComponent<Animator> ();
@@ -276,7 +254,7 @@ public class PlayerTests
 	public void SmoothFollowKeepsItsDistanceAndHeightBehindThePlayerUnlessPaused ()
 	{
 		SmoothFollow follow = null;
-		MagoloController magolo = Level (Game.Nivel1, p => follow = MainCamera (0).gameObject.AddComponent<SmoothFollow> ());
+		MagoloController magolo = Level (Game.Nivel1, p => follow = Build.MainCamera ().gameObject.AddComponent<SmoothFollow> ());
 		SmoothFollow.Play ();
 		magolo.transform.eulerAngles = new Vector3 (0, 90, 0);
 		Engine.Run (5);
@@ -307,7 +285,7 @@ public class PlayerTests
 		MagoloController magolo = Level (Game.Nivel1, p => {
 			point = new GameObject ("Point").AddComponent<MagoloPoint> ();
 			point.target = p.transform;
-			camera = MainCamera (0).gameObject.AddComponent<CameraFolllow> ();
+			camera = Build.MainCamera ().gameObject.AddComponent<CameraFolllow> ();
 			camera.point = point.transform;
 			camera.target = new GameObject ("Target").transform;
 			camera.distance = 2;

@@ -13,17 +13,6 @@ public class SceneryTests
 		Game.Paused = false;
 	}
 
-	// A visible object with its own material.
-	static Renderer Shape (string name, Vector3 position, Transform parent = null)
-	{
-		var o = new GameObject (name);
-		o.transform.parent = parent;
-		o.transform.position = position;
-		Renderer r = o.AddComponent<MeshRenderer> ();
-		r.material = new Material (Shader.Find ("Diffuse"));
-		return r;
-	}
-
 	[Fact]
 	public void RioAndWaterEnableShowTheirWaterWhileThePlayerIsInside ()
 	{
@@ -31,8 +20,8 @@ public class SceneryTests
 		Renderer river = null, water = null;
 		Level (() => {
 			player = Build.Player (new Vector3 (0, 0, -10));
-			river = Shape ("River", Vector3.zero);
-			water = Shape ("Water", Vector3.zero);
+			river = Build.Shape ("River", Vector3.zero);
+			water = Build.Shape ("Water", Vector3.zero);
 			river.enabled = water.enabled = false;
 			Build.Trigger (new GameObject ("Rio"), Vector3.zero, 4).gameObject.AddComponent<Rio> ().river = river.transform;
 			Build.Trigger (new GameObject ("WaterEnable"), new Vector3 (10, 0, 0), 4).gameObject.AddComponent<WaterEnable> ().waters = new[] { water.transform };
@@ -65,11 +54,11 @@ public class SceneryTests
 		Renderer tree = null, zone = null, house = null, window = null;
 		Level (() => {
 			player = Build.Player (new Vector3 (0, 0, 60));
-			tree = Shape ("Tree", Vector3.zero);
+			tree = Build.Shape ("Tree", Vector3.zero);
 			tree.gameObject.AddComponent<OcclusionDistance> ().player = player.transform;
-			zone = Shape ("Zone", new Vector3 (0, 0, 10));
-			house = Shape ("House", new Vector3 (0, 0, 10), zone.transform);
-			window = Shape ("Window", new Vector3 (0, 0, 10), house.transform);
+			zone = Build.Shape ("Zone", new Vector3 (0, 0, 10));
+			house = Build.Shape ("House", new Vector3 (0, 0, 10), zone.transform);
+			window = Build.Shape ("Window", new Vector3 (0, 0, 10), house.transform);
 			lamp = new GameObject ("Lamp");
 			lamp.transform.parent = zone.transform;
 			foreach (GameObject o in new[] { zone.gameObject, house.gameObject, lamp }) {
@@ -133,9 +122,7 @@ public class SceneryTests
 	{
 		PlaceToGround rocks = null, tree = null;
 		Level (() => {
-			BoxCollider ground = new GameObject ("Ground").AddComponent<BoxCollider> ();
-			ground.size = new Vector3 (100, 1, 100);
-			ground.transform.position = new Vector3 (0, -0.5f, 0);
+			Build.Ground ();
 			rocks = new GameObject ("Rocks").AddComponent<PlaceToGround> ();
 			foreach (Vector3 p in new[] { new Vector3 (0, 3, 0), new Vector3 (5, 7, 0), new Vector3 (200, 3, 0) }) {
 				Transform rock = new GameObject ("Rock").transform;

@@ -64,13 +64,11 @@ public class TaskEventTests
 		Assert.True (Engine.RunUntil (() => EventoBombilla.Score == 1, 10));
 	}
 
+	// A shape with a box collider.
 	static Renderer Solid (string name, Vector3 position)
 	{
-		var o = new GameObject (name);
-		o.transform.position = position;
-		o.AddComponent<BoxCollider> ();
-		Renderer r = o.AddComponent<MeshRenderer> ();
-		r.material = new Material (Shader.Find ("Diffuse"));
+		Renderer r = Build.Shape (name, position);
+		r.gameObject.AddComponent<BoxCollider> ();
 		return r;
 	}
 
