@@ -36,22 +36,22 @@ public class MemoryGameTests
 			game.player = player;
 			game.time = 0.05f;
 			game.backface = back;
-			game.background = Scenes.NewImage ("Background", false);
+			game.background = Build.Hidden ("Background");
 			for (int i = 0; i < 12; i++) {
-				cards [i] = Scenes.NewImage ("Card." + i, false);
+				cards [i] = Build.Hidden ("Card." + i);
 				cards [i].gameObject.AddComponent<Button> ();
 				cards [i].sprite = faces [i];
 			}
 			game.buttons = cards;
-			game.buttonExit = Scenes.NewImage ("Exit", false);
+			game.buttonExit = Build.Hidden ("Exit");
 			game.buttonExit.gameObject.AddComponent<Button> ();
 			moves = camera.AddComponent<ConcentreseMovimientos> ();
-			moves.d1 = Scenes.NewImage ("Tens", false);
-			moves.d2 = Scenes.NewImage ("Units", false);
+			moves.d1 = Build.Hidden ("Tens");
+			moves.d2 = Build.Hidden ("Units");
 			moves.digits = Build.Sprites ("Digit", 10);
 			win = camera.AddComponent<ConcentreseMensajes> ();
-			win.background = Scenes.NewImage ("Win background", false);
-			win.infograma = Scenes.NewImage ("Win", false);
+			win.background = Build.Hidden ("Win background");
+			win.infograma = Build.Hidden ("Win");
 		});
 		Game.Paused = false;
 		Engine.Frame ();

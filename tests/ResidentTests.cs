@@ -54,8 +54,8 @@ public class ResidentTests
 	static ResidenteController Dialogue ()
 	{
 		ResidenteController dialogue = new GameObject ("Dialogue").AddComponent<ResidenteController> ();
-		dialogue.background = Scenes.NewImage ("Dialogue background", false);
-		dialogue.aviso = Scenes.NewImage ("Dialogue", false);
+		dialogue.background = Build.Hidden ("Dialogue background");
+		dialogue.aviso = Build.Hidden ("Dialogue");
 		return dialogue;
 	}
 
@@ -80,12 +80,12 @@ public class ResidentTests
 	static void Tasks ()
 	{
 		panel = new GameObject ("Situacion").AddComponent<SituacionCasaController> ();
-		panel.background = Scenes.NewImage ("Situacion background", false);
-		panel.fondo = Scenes.NewImage ("Fondo", false);
-		panel.elemento = Scenes.NewImage ("Elemento", false);
-		panel.button = Scenes.NewImage ("OK button", false).gameObject.AddComponent<Button> ();
+		panel.background = Build.Hidden ("Situacion background");
+		panel.fondo = Build.Hidden ("Fondo");
+		panel.elemento = Build.Hidden ("Elemento");
+		panel.button = Build.Hidden ("OK button").gameObject.AddComponent<Button> ();
 		panel.button.enabled = false;
-		panel.imageOK = Scenes.NewImage ("OK", false);
+		panel.imageOK = Build.Hidden ("OK");
 		tasks = new[] { "Bombilla", "Grifo", "Electricidad", "Reciclaje" }.Select ((name, i) => {
 			var task = Build.Trigger (new GameObject (name), House + new Vector3 (20 * i, 0, 20)).gameObject.AddComponent<SituacionCasaCollider> ();
 			task.situacionCasaController = panel;
@@ -114,8 +114,8 @@ public class ResidentTests
 			MatineeSetting setting = stage.AddComponent<MatineeSetting> ();
 			dynamic c = stage.AddComponent<T> ();
 			infograma = stage.AddComponent<MatineeInfogramas> ();
-			infograma.background = Scenes.NewImage ("Infograma background", false);
-			infograma.infograma = Scenes.NewImage ("Infograma", false);
+			infograma.background = Build.Hidden ("Infograma background");
+			infograma.infograma = Build.Hidden ("Infograma");
 			infograma.sprite = new Sprite { name = "Infograma" };
 			actors = new[] { Actor ("Magolo"), Actor ("Ana"), Actor ("Luis") };
 			setting.camera = c.cameraMain = camera;
@@ -233,8 +233,8 @@ public class ResidentTests
 			find.puntoAzulController.aviso = new GameObject ("Punto azul aviso").AddComponent<GUITexture> ();
 			find.puntoAzulController.a = find.puntoAzulController.b = find.puntoAzulController.transform;
 			find.puntoAzulColliderParent = Build.Trigger (new GameObject ("Punto azul trigger"), new Vector3 (0, 0, -50));
-			find.background = Scenes.NewImage ("Background", false);
-			find.aviso = Scenes.NewImage ("Aviso", false);
+			find.background = Build.Hidden ("Background");
+			find.aviso = Build.Hidden ("Aviso");
 			find.sprite = new Sprite { name = "Busca" };
 			talk = Build.Trigger<ResidenteCollider> ("Residente", 10);
 			resident = talk.gameObject;
@@ -344,7 +344,7 @@ public class ResidentTests
 			casa.situacionController.aviso = new GameObject ("Situacion aviso").AddComponent<GUITexture> ();
 			casa.situacionController.a = casa.situacionController.b = casa.transform;
 			casa.situacionColliderParent = Build.Trigger (new GameObject ("Situacion trigger"), new Vector3 (0, 0, 50));
-			casa.aviso = Scenes.NewImage ("Aviso", false);
+			casa.aviso = Build.Hidden ("Aviso");
 			casa.sprite = new Sprite { name = "Casa" };
 		});
 		for (int pass = 0; pass < 2; pass++) {
