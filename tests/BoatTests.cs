@@ -23,8 +23,8 @@ public class BoatTests
 			p.AddComponent<MagoloSounds> ();
 			p.AddComponent<MagoloController> ();
 			player = p.transform;
-			new GameObject ("Camera").AddComponent<Camera> ().tag = "MainCamera";
-			Build.Trigger (new GameObject ("Water"), new Vector3 (0, -51, 0), 100).isTrigger = false;
+			Build.MainCamera ();
+			Build.Ground (-1);
 			motor = new GameObject ("Boat").AddComponent<CharacterMotor> ();
 			boat = motor.gameObject.AddComponent<Boat> ();
 			boat.transform.position = new Vector3 (10, 0, 0);
