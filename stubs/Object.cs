@@ -232,9 +232,12 @@ namespace UnityEngine
 
 		public void SendMessage (string methodName, SendMessageOptions options)
 		{
+			bool received = false;
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour> ().ToArray ())
-				if (!b.destroyed && Engine.Call (b, methodName) == Engine.Missing && options == SendMessageOptions.RequireReceiver)
-					Engine.Error ("SendMessage " + methodName + " has no receiver");
+				if (!b.destroyed && Engine.Call (b, methodName) != Engine.Missing)
+					received = true;
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Engine.Error ("SendMessage " + methodName + " has no receiver");
 		}
 	}
 
