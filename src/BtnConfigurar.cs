@@ -67,9 +67,7 @@ public class BtnConfigurar : MonoBehaviour
 		if (toggle.isOn) {
 			QualitySettings.vSyncCount = 1;
 		} else {
-			// Off still sets a value of 2, syncing to every second vertical blank rather than
-			// disabling sync.
-			QualitySettings.vSyncCount = 2;
+			QualitySettings.vSyncCount = 0;
 		}
 	}
 	

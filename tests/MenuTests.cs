@@ -121,7 +121,7 @@ public class MenuTests : IDisposable
 		Assert.Equal (180, button.image.rectTransform.localEulerAngles.z, 0);
 		Toggle vsync = new GameObject ("Vsync").AddComponent<Toggle> ();
 		menu.OnVsync (vsync);
-		Assert.Equal (2, QualitySettings.vSyncCount);
+		Assert.Equal (0, QualitySettings.vSyncCount);
 		vsync.isOn = true;
 		menu.OnVsync (vsync);
 		Assert.Equal (1, QualitySettings.vSyncCount);
