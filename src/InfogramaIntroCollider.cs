@@ -252,8 +252,7 @@ public class InfogramaIntroCollider : MonoBehaviour
 
 		TouchController.Visible(true);
 		
-		// IsDone is set only in key mode. In button mode it stays false after the intro ends.
-		if (useKey) IsDone = true;
+		IsDone = true;
 	}
 
 	public void OnClicGo()

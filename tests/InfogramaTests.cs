@@ -45,7 +45,7 @@ public class InfogramaTests
 	}
 
 	// The auto-running player of level 0 on a spline from x 0 to 10, and the intro trigger at x 6.
-	static InfogramaIntroCollider Intro (bool useKey)
+	static InfogramaIntroCollider Intro (bool useKey, Action more = null)
 	{
 		InfogramaIntroCollider intro = null;
 		Level (Game.Nivel0, () => {
@@ -63,6 +63,8 @@ public class InfogramaTests
 			intro.buttonBack = Build.HiddenButton ("Back");
 			intro.sprites = Build.Sprites ("Intro", 3);
 			intro.useKey = useKey;
+			if (more != null)
+				more ();
 		});
 		InfogramaIntroCollider.IsDone = false;
 		Assert.True (Engine.RunUntil (() => intro.infograma.sprite == intro.sprites [0]));
@@ -97,7 +99,13 @@ public class InfogramaTests
 	[Fact]
 	public void IntroInButtonModeStepsWithGoAndBackAndGoOnTheLastSpriteEndsIt ()
 	{
-		InfogramaIntroCollider intro = Intro (false);
+		InfogramaController popup = null;
+		InfogramaIntroCollider intro = Intro (false, () => {
+			popup = Build.Overlay<InfogramaController> ();
+			InfogramaCollider trigger = Build.Trigger<InfogramaCollider> ("Infograma", 9);
+			trigger.infogramaController = popup;
+			trigger.sprite = new Sprite { name = "Agua" };
+		});
 		Button go = intro.buttonGo, back = intro.buttonBack;
 		Assert.True (Engine.RunUntil (() => go.interactable));
 		Assert.False (back.interactable);
@@ -113,6 +121,12 @@ public class InfogramaTests
 		intro.OnClicGo ();
 		Assert.True (Engine.RunUntil (() => !InfogramaIntroCollider.IsVisible));
 		Assert.False (Game.Paused || intro.infograma.enabled || go.image.enabled);
+		// Once the intro is done, closing an infographic scores 10 and brings the HUD back.
+		Walk (9);
+		Assert.True (InfogramaController.IsVisible);
+		C (() => popup.IsDone);
+		Assert.True (Engine.RunUntil (() => Game.Score == 10));
+		Assert.True (Shown (Build.HudScore));
 		Assert.Empty (Engine.Errors);
 	}
 
