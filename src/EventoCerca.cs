@@ -88,8 +88,11 @@ public class EventoCerca : MonoBehaviour
 		if(felicitaciones){
 			felicitaciones.Show();
 			yield return new WaitForSeconds(1f);
-			// There is no wait for fingers to lift, so a touch still held from the tap can dismiss
-			// the congratulations at once.
+			while(Input.touchCount > 0){
+				yield return null;
+			}
+			
+			yield return new WaitForSeconds(1f);
 			while(!Input.GetKey(KeyCode.C) && Input.touchCount == 0){
 				yield return null;
 			}

@@ -74,8 +74,11 @@ public class EventoReciclaje : MonoBehaviour
 		if(felicitaciones){
 			felicitaciones.Show();
 			yield return new WaitForSeconds(1f);
-			// Any touch still held can close the congratulations immediately, since nothing waits
-			// for a release first.
+			while(Input.touchCount > 0){
+				yield return null;
+			}
+			
+			yield return new WaitForSeconds(1f);
 			while(!Input.GetKey(KeyCode.C) && Input.touchCount == 0){
 				yield return null;
 			}

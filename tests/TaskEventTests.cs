@@ -170,6 +170,30 @@ public class TaskEventTests
 		Assert.Empty (Engine.Errors);
 	}
 
+	// The cows' picture tapped with the finger kept down: the congratulations wait for it to lift
+	// and for a new touch.
+	[Fact]
+	public void CongratulationsWaitForTheTappingFingerToLiftAndANewTouch ()
+	{
+		EventoCerca task = Level<EventoCerca> (Game.Nivel3, "Vacas", t => {
+			t.cercaViva = new GameObject ("Cerca viva").transform;
+			t.gameObject.AddComponent<Felicitaciones> ().generarImagen = Build.Pictures ("Bien");
+		});
+		Walk (0);
+		Assert.True (Engine.RunUntil (() => Build.Shown (task.generarImagen) != null, 1));
+		Touch finger = new Touch (Vector2.zero, TouchPhase.Began);
+		Engine.Touches (finger);
+		Build.Click (task.generarImagen);
+		Engine.Run (4);
+		Engine.Touches ();
+		Engine.Run (1.5f);
+		Assert.Equal (0, EventoBombilla.Score);
+		Engine.Touches (finger);
+		Assert.True (Engine.RunUntil (() => EventoBombilla.Score == 1, 1));
+		Assert.Equal (new[] { 0 }, Ticked ());
+		Assert.Empty (Engine.Errors);
+	}
+
 	[Fact]
 	public void PictureSequenceFadesAndSlidesInAndTheClickClosesItAndUnpauses ()
 	{
