@@ -36,6 +36,7 @@ public class Matinee1 : MonoBehaviour {
 	}
 	
 	public void Init() {
+		EventoBombilla.Score = 0;
 		// Only the five level names from Game are handled. In any other scene Init starts nothing,
 		// so IsDone stays false and Nivel1.IsMatinee is never cleared.
 		if(Application.loadedLevelName == Game.Nivel1) {
@@ -216,9 +217,8 @@ public class Matinee1 : MonoBehaviour {
 		HUDElectricidad.Show(false);
 		HUDGrifos.Show(false);
 		HUDReciclaje.Show(false);
-		// The task ends at 9 or more points in EventoBombilla.Score, or while O is held down. The
-		// score is static and is not reset here, so a score left over from an earlier run would
-		// skip the task at once.
+		// The task ends at 9 or more points in EventoBombilla.Score, which Init resets, or while O
+		// is held down.
 		while(EventoBombilla.Score < 9 && !Input.GetKey(KeyCode.O)) {yield return null;}
 
 		// This one-second delay gives the last scoring feedback time to show before the game

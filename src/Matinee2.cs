@@ -46,6 +46,7 @@ public class Matinee2 : MonoBehaviour
 	
 	public void Init()
 	{
+		EventoBombilla.Score = 0;
 		// Only the five level names below start a cutscene. Any other loaded level makes Init do
 		// nothing.
 		if (Application.loadedLevelName == EllaTia.Game.Nivel1)

@@ -334,6 +334,8 @@ public class CutsceneTests
 		Nivel1.IsMatinee = true;
 		Nivel1.Matinee = 1;
 		Engine.Frame ();
+		// A score left by an earlier task does not end this one.
+		EventoBombilla.Score = 9;
 		c.m1.Init ();
 		Card (c, c.init);
 		Assert.Equal (new[] { 0, 1, 2, 3 }, c.shots);
@@ -367,6 +369,7 @@ public class CutsceneTests
 		});
 		HUDSituacion2.Hide ();
 		Engine.Frame ();
+		EventoBombilla.Score = 9;
 		c.m2.Init ();
 		Card (c, c.init);
 		Assert.Equal (new[] { 0, 1, 2, 3 }, c.shots);
@@ -378,6 +381,7 @@ public class CutsceneTests
 		Until (c, () => !Game.Paused);
 		Engine.Run (2);
 		Assert.InRange (panel.hud.localPosition.x, -10, 0);
+		Assert.Null (Build.Shown (c.end));
 		EventoBombilla.Score = 9;
 		Card (c, c.end);
 		Until (c, () => Matinee1.IsDone);
