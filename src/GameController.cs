@@ -17,6 +17,7 @@ public class GameController : MonoBehaviour
 		
 		Game.Reset();
 		Nivel1.Reset();
+		Matinees.Index = 0;
 	}
 	
 	void Update () 

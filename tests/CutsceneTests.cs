@@ -269,6 +269,25 @@ public class CutsceneTests
 	}
 
 	[Fact]
+	public void TheNextLevelKeepsItsWaitersAfterASituation ()
+	{
+		Cut c = Scene (Game.Nivel2, 2);
+		Engine.Frame ();
+		Card (c, c.end);
+		Until (c, () => Matinees.IsDone);
+		EsperaMatinees waiter = null;
+		Engine.Load (Game.Nivel3, () => {
+			Scenes.Common ();
+			Build.PauseMenu ();
+			waiter = new GameObject ("Espera 2").AddComponent<EsperaMatinees> ();
+			waiter.indexMatinee = 2;
+		});
+		Engine.Frames (2);
+		Assert.True (waiter != null);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
 	public void PathsLimitCarsAndObjectsFollowTheCutscene ()
 	{
 		Caminos caminos = null;
