@@ -14,10 +14,11 @@ public class ResidenteCollider : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Polled every frame on every instance; any instance closes the shared dialogue and then
-		// disables its own trigger.
+		// Polled every frame on every instance; only the one whose dialogue is up closes the shared
+		// dialogue and then disables its own trigger.
 		if(Input.GetKey(KeyCode.C) || Input.touchCount > 0){
-			if(ResidenteController.IsVisible){
+			if(IsBusy && ResidenteController.IsVisible){
+				IsBusy = false;
 				collider.enabled = false;
 
 				EllaTia.Game.Sound2D("mouse_over", 1.0f, 1.0f);
@@ -34,6 +35,7 @@ public class ResidenteCollider : MonoBehaviour {
 		if(!EllaTia.Nivel1.IsMatinee)	return;
 	
 		if(other.tag == "Player" && EllaTia.Nivel1.Matinee == 1){
+			IsBusy = true;
 			residenteController.Show(sprite);
 
 			PuntoAzulController.Hidden();

@@ -224,8 +224,7 @@ public class ResidentTests
 	public void FindingTheResidentsShowsTheNoticeUntilCThenTheirDialogueDucksTheMusicUntilC ()
 	{
 		BuscaresidentesEvent find = null;
-		ResidenteCollider talk = null;
-		GameObject resident = null;
+		ResidenteCollider[] talks = null;
 		Level (() => {
 			find = Build.Trigger<BuscaresidentesEvent> ("Buscaresidentes", 0);
 			find.otherSideCollider = Build.Trigger (new GameObject ("Other side"), new Vector3 (0, 0, 5));
@@ -236,12 +235,15 @@ public class ResidentTests
 			find.background = Build.Hidden ("Background");
 			find.aviso = Build.Hidden ("Aviso");
 			find.sprite = new Sprite { name = "Busca" };
-			talk = Build.Trigger<ResidenteCollider> ("Residente", 10);
-			resident = talk.gameObject;
-			talk.residenteController = Dialogue ();
-			talk.sprite = new Sprite { name = "Hola" };
-			resident.SetActive (false);
-			find.residentes = new[] { resident.transform };
+			// Two residents share one dialogue.
+			ResidenteController dialogue = Dialogue ();
+			talks = new[] { 10, 20 }.Select (x => Build.Trigger<ResidenteCollider> ("Residente", x)).ToArray ();
+			foreach (ResidenteCollider talk in talks) {
+				talk.residenteController = dialogue;
+				talk.sprite = new Sprite { name = "Hola " + talk.transform.position.x };
+				talk.gameObject.SetActive (false);
+			}
+			find.residentes = talks.Select (t => t.transform).ToArray ();
 		});
 		Walk (Vector3.zero);
 		Engine.Run (2);
@@ -251,24 +253,29 @@ public class ResidentTests
 		Engine.Hold (KeyCode.C);
 		Assert.True (Engine.RunUntil (() => !Game.Paused, 1));
 		Engine.Release (KeyCode.C);
-		Assert.True (resident.activeSelf && Nivel1.IsMatinee);
+		Assert.True (talks.All (t => t.gameObject.activeSelf) && Nivel1.IsMatinee);
 		Assert.Equal (1, Nivel1.Matinee);
 		Assert.False (find.puntoAzulColliderParent.enabled);
 		Engine.Run (2);
 		Assert.True (HudShown () && !find.aviso.enabled);
 		Assert.InRange (Scenes.Music.volume, 0.9f, 1);
 
-		Walk (resident.transform.position);
-		Engine.Run (2);
-		Assert.True (Game.Paused && talk.residenteController.aviso.enabled && !HudShown ());
-		Assert.Equal (talk.sprite, talk.residenteController.aviso.sprite);
-		Assert.InRange (Scenes.Music.volume, 0, 0.3f);
-		Engine.Hold (KeyCode.C);
-		Engine.Frame ();
-		Assert.False (Game.Paused || talk.collider.enabled);
-		Engine.Run (2);
-		Assert.True (HudShown () && !talk.residenteController.aviso.enabled);
-		Assert.InRange (Scenes.Music.volume, 0.9f, 1);
+		// Each resident's C closes its dialogue and turns off its own trigger only.
+		foreach (ResidenteCollider talk in talks) {
+			Walk (talk.transform.position);
+			Engine.Run (2);
+			Assert.True (Game.Paused && talk.residenteController.aviso.enabled && !HudShown ());
+			Assert.Equal (talk.sprite, talk.residenteController.aviso.sprite);
+			Assert.InRange (Scenes.Music.volume, 0, 0.3f);
+			Engine.Hold (KeyCode.C);
+			Engine.Frame ();
+			Engine.Release (KeyCode.C);
+			Assert.False (Game.Paused || talk.collider.enabled);
+			Assert.Equal (talk == talks [0], talks [1].collider.enabled);
+			Engine.Run (2);
+			Assert.True (HudShown () && !talk.residenteController.aviso.enabled);
+			Assert.InRange (Scenes.Music.volume, 0.9f, 1);
+		}
 		Assert.Empty (Engine.Errors);
 	}
 
