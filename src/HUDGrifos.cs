@@ -136,4 +136,12 @@ public class HUDGrifos : MonoBehaviour
     {
         return index;
     }
+
+    /// <summary>
+    /// True once every item is collected (false before Start).
+    /// </summary>
+    public static bool IsFull()
+    {
+        return completes != null && index == completes.Length;
+    }
 }

@@ -32,8 +32,8 @@ public class HUDSituacion1 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The situation is complete once each of its four counters holds an item; said once.
-		if (show && !isEnd && HUDBombillos.GetItems () > 0 && HUDGrifos.GetItems () > 0 && HUDElectricidad.GetItems () > 0 && HUDReciclaje.GetItems () > 0)
+		// The situation is complete once each of its four counters is full; said once.
+		if (show && !isEnd && HUDBombillos.IsFull () && HUDGrifos.IsFull () && HUDElectricidad.IsFull () && HUDReciclaje.IsFull ())
 			isEnd = IsDone = true;
 
 		// Each frame eases a fifth of the way per second toward one of three x targets: zero when

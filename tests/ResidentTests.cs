@@ -76,7 +76,8 @@ public class ResidentTests
 		return animation.transform;
 	}
 
-	// The situation panel and the four house tasks (a trigger each) in a row.
+	// The situation panel and the five house tasks (a trigger each) in a row: two bulbs, so the
+	// bulbs' counter holds two items and the others one.
 	static void Tasks ()
 	{
 		panel = new GameObject ("Situacion").AddComponent<SituacionCasaController> ();
@@ -86,7 +87,7 @@ public class ResidentTests
 		panel.button = Build.Hidden ("OK button").gameObject.AddComponent<Button> ();
 		panel.button.enabled = false;
 		panel.imageOK = Build.Hidden ("OK");
-		tasks = new[] { "Bombilla", "Grifo", "Electricidad", "Reciclaje" }.Select ((name, i) => {
+		tasks = new[] { "Bombilla", "Grifo", "Electricidad", "Reciclaje", "Bombilla" }.Select ((name, i) => {
 			var task = Build.Trigger (new GameObject (name), House + new Vector3 (20 * i, 0, 20)).gameObject.AddComponent<SituacionCasaCollider> ();
 			task.situacionCasaController = panel;
 			task.spriteBad = new Sprite { name = name + " bad" };
@@ -95,6 +96,8 @@ public class ResidentTests
 			return task;
 		}).ToArray ();
 		counters = new Component[] { Build.Panel<HUDBombillos> (0), Build.Panel<HUDGrifos> (0), Build.Panel<HUDElectricidad> (0), Build.Panel<HUDReciclaje> (0) };
+		foreach (dynamic c in counters)
+			c.items = Build.Images ("Item", c is HUDBombillos ? 2 : 1, c.transform);
 	}
 
 	static readonly Func<int>[] Items = { HUDBombillos.GetItems, HUDGrifos.GetItems, HUDElectricidad.GetItems, HUDReciclaje.GetItems };
@@ -166,7 +169,7 @@ public class ResidentTests
 		}, seconds);
 	}
 
-	// The player meets the resident, holds C at the infographic, does the four house tasks and sees
+	// The player meets the resident, holds C at the infographic, does the five house tasks and sees
 	// the cutscene close; gives what was seen and heard.
 	static string Play ()
 	{
@@ -190,16 +193,16 @@ public class ResidentTests
 		Assert.True (HudShown ());
 		Assert.InRange (banner.transform.localPosition.x, -1, 1);
 		Assert.All (counters, c => Assert.InRange (c.transform.localPosition.x, -216, -214));
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < tasks.Length; i++) {
 			Walk (tasks [i].transform.position);
 			Assert.True (Engine.RunUntil (() => panel.button.enabled, 3));
 			Assert.Equal (tasks [i].spriteBad, panel.elemento.sprite);
 			tasks [i].onClic ();
 			Assert.Equal (tasks [i].spriteGood, panel.elemento.sprite);
-			Assert.Equal (1, Items [i] ());
+			Assert.Equal (i + 1, Items.Sum (f => f ()));
 			Assert.True (Watch (() => panel.IsDone, 5));
-			// The situation is not complete before the fourth task.
-			if (i < 3)
+			// The situation is not complete before the last task (the second bulb).
+			if (i < tasks.Length - 1)
 				Assert.False (Watch (() => Game.Paused, 2));
 		}
 		Assert.True (Watch (() => !Game.Freeze, 20));
@@ -280,7 +283,7 @@ public class ResidentTests
 	}
 
 	[Fact]
-	public void ResidentCutscenePlaysItsShotsThenTheHouseTasksThenClosesWhenTheFourCountersHoldAnItem ()
+	public void ResidentCutscenePlaysItsShotsThenTheHouseTasksThenClosesWhenTheFourCountersAreFull ()
 	{
 		Stage<MatineeController, HUDSituacion1> ();
 		Assert.Equal ("Magolo buenosdias, Voz 0, Magolo espacio1, Ana holamagolo, Luis holamagolo, Voz 1, Ana espacio1, Luis espacio1, " +
