@@ -252,7 +252,7 @@ public class CutsceneTests
 	}
 
 	[Fact]
-	public void SituationWithoutATaskAddsAHundredWithItsEndCard ()
+	public void SituationWithoutATaskAddsAHundredWithItsEndCardAndTheNextLevelKeepsItsWaiters ()
 	{
 		Cut c = Scene (Game.Nivel2, 2);
 		Engine.Frame ();
@@ -265,16 +265,7 @@ public class CutsceneTests
 		Restored (c);
 		Engine.Run (2);
 		Assert.Equal (100, Game.Score);
-		Assert.Empty (Engine.Errors);
-	}
-
-	[Fact]
-	public void TheNextLevelKeepsItsWaitersAfterASituation ()
-	{
-		Cut c = Scene (Game.Nivel2, 2);
-		Engine.Frame ();
-		Card (c, c.end);
-		Until (c, () => Matinees.IsDone);
+		// The next level's waiter for the cutscene of the same index stays until its own cutscene.
 		EsperaMatinees waiter = null;
 		Engine.Load (Game.Nivel3, () => {
 			Scenes.Common ();
