@@ -74,8 +74,8 @@ public class AudioGlobal : MonoBehaviour
 
     void AudioPlay()
     {
-        float currentValorMin = minimumVolumen * Game.Settings.volumen;
-        float currentValorMax = maximumVolumen * Game.Settings.volumen;
+        float currentValorMin = minimumVolumen;
+        float currentValorMax = maximumVolumen;
 
         // currentFrame * deltaTime is 1, so the step below is deltaTime / _fadeTime; with
         // _fadeTime 2 the curve input rises by about 0.5 per second.
@@ -83,7 +83,7 @@ public class AudioGlobal : MonoBehaviour
         float frameToTime  = currentFrame * Time.deltaTime;
 
         _time += (frameToTime * Time.deltaTime) / _fadeTime;
-        // Keeps the fade between the scaled limits; with volumen 0.5 the range is 0.1 to 0.5.
+        // Keeps the fade between the limits; Update scales the result by Game.Settings.volumen.
         _time  = Mathf.Clamp(_time, currentValorMin, currentValorMax);
 
         float valor = fadeCurve.Evaluate(_time);
@@ -91,9 +91,8 @@ public class AudioGlobal : MonoBehaviour
         audioSource.volume = valor;
         currentVolumen = valor;
 
-        // Exact float comparison; it holds because the clamp returns the bound itself, provided
-        // the curve maps that input to the same value.
-        if( valor == currentValorMax )
+        // Exact float comparison; it holds because the clamp returns the bound itself.
+        if( _time == currentValorMax )
         {
             _play = false;
             _fadeTime = 1.0f;
@@ -101,8 +100,8 @@ public class AudioGlobal : MonoBehaviour
         }
 
         // Re-enables the source and listener that AudioStop turned off, then starts the clip
-        // picked by Play(Clip).
-        if(!audioSource.isPlaying)
+        // picked by Play(Clip), also in place of another clip still playing.
+        if(!audioSource.isPlaying || audioSource.clip != audioclips[index])
         {
             audioListener.enabled = true;
             audioSource.enabled = true;
@@ -113,8 +112,8 @@ public class AudioGlobal : MonoBehaviour
 
     void AudioPause()
     {
-        float currentValorMin = minimumVolumen * Game.Settings.volumen;
-        float currentValorMax = maximumVolumen * Game.Settings.volumen;
+        float currentValorMin = minimumVolumen;
+        float currentValorMax = maximumVolumen;
 
         float currentFrame = 1 / Time.deltaTime;
         float frameToTime  = currentFrame * Time.deltaTime;
@@ -127,7 +126,7 @@ public class AudioGlobal : MonoBehaviour
         audioSource.volume = valor;
         currentVolumen = valor;
         
-        if( valor == currentValorMin )
+        if( _time == currentValorMin )
         {
             _pause = false;
             _fadeTime = 1.0f;
@@ -137,8 +136,8 @@ public class AudioGlobal : MonoBehaviour
 
     void AudioStop()
     {
-        float currentValorMin = minimumVolumen * Game.Settings.volumen;
-        float currentValorMax = maximumVolumen * Game.Settings.volumen;
+        float currentValorMin = minimumVolumen;
+        float currentValorMax = maximumVolumen;
 
         float currentFrame = 1 / Time.deltaTime;
         float frameToTime  = currentFrame * Time.deltaTime;

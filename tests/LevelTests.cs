@@ -101,11 +101,14 @@ public class LevelTests
 		Assert.InRange (music.volume, 0.19f, 0.3f);
 		Assert.True (Engine.RunUntil (() => AudioGlobal.IsDone, 1));
 		Assert.Equal (1, music.volume);
-		// The pause never reports done: the curve gives 0.2 only to a float's precision.
 		AudioGlobal.Pause ();
-		Engine.Run (1);
+		Assert.True (Engine.RunUntil (() => AudioGlobal.IsDone, 1));
 		Assert.Equal (0.2f, music.volume, 4);
 		Assert.True (music.isPlaying);
+		// Another clip takes the place of the paused one.
+		AudioGlobal.Play (AudioGlobal.Clip.Situacion1);
+		Engine.Frame ();
+		Assert.Equal ("Situacion1", music.clip.name);
 		AudioGlobal.Stop ();
 		Assert.True (Engine.RunUntil (() => AudioGlobal.IsDone, 1));
 		Assert.False (music.isPlaying || music.enabled || Scenes.Listener.enabled);
@@ -116,6 +119,23 @@ public class LevelTests
 		Assert.True (music.isPlaying && music.enabled && Scenes.Listener.enabled);
 		Assert.Equal ("Cajero2", music.clip.name);
 		Assert.Empty (Engine.Errors);
+	}
+
+	// The scene's eased curve: the fades end, and the music takes the settings volume once.
+	[Fact]
+	public void AudioGlobalFadesEndOnTheEasedCurveAtTheSettingsVolume ()
+	{
+		Build.Level (Game.Nivel1);
+		Game.Settings.volumen = 0.7f;
+		try {
+			AudioGlobal.Play (AudioGlobal.Clip.General);
+			Assert.True (Engine.RunUntil (() => AudioGlobal.IsDone, 2));
+			Assert.Equal (0.7f, Scenes.Music.volume, 4);
+			AudioGlobal.Pause ();
+			Assert.True (Engine.RunUntil (() => AudioGlobal.IsDone, 2));
+		} finally {
+			Game.Settings.volumen = 1;
+		}
 	}
 
 	[Fact]
