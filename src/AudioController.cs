@@ -27,6 +27,7 @@ public class AudioController : MonoBehaviour {
 	void Update () {
 		if (_play) {
 			_play = false;
+			StopAllCoroutines();
 			 StartCoroutine(IPlay());
 		}
 

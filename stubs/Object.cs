@@ -286,6 +286,13 @@ namespace UnityEngine
 				if (c.owner == this && c.routine == routine)
 					c.done = true;
 		}
+
+		public void StopAllCoroutines ()
+		{
+			foreach (Coroutine c in Engine.coroutines)
+				if (c.owner == this)
+					c.done = true;
+		}
 	}
 
 	public sealed class Coroutine

@@ -170,6 +170,15 @@ public class LevelTests
 		Engine.Run (2.1f);
 		Assert.Equal (0, music.volume);
 		Assert.False (music.enabled || listener.enabled);
+		// Play during a stop's fade ends that fade, so the music stays on.
+		AudioController.Play ();
+		Engine.Run (1.1f);
+		AudioController.Stop ();
+		Engine.Run (2);
+		AudioController.Play ();
+		Engine.Run (3);
+		Assert.True (music.enabled && music.isPlaying);
+		Assert.Equal (1, music.volume);
 		Assert.Empty (Engine.Errors);
 	}
 
