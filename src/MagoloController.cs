@@ -127,7 +127,7 @@ public class MagoloController : MonoBehaviour {
 
     public void SndStop()
     {
-        if (audio.clip == null)
+        if (audio.clip != null)
         {
             audio.Pause();
         }
@@ -135,33 +135,33 @@ public class MagoloController : MonoBehaviour {
 
     public void SndIdle()
     {
-        audio.clip = magoloSounds.idle;
-        if (audio.clip == null)
+        if (audio.clip != magoloSounds.idle || !audio.isPlaying)
         {
+            audio.clip = magoloSounds.idle;
             audio.Play();
         }
     }
     public void SndWalk()
     {
-        audio.clip = magoloSounds.walk;
-        if (audio.clip == null)
+        if (audio.clip != magoloSounds.walk || !audio.isPlaying)
         {
+            audio.clip = magoloSounds.walk;
             audio.Play();
         }
     }
     public void SndRun()
     {
-        audio.clip = magoloSounds.run;
-        if (audio.clip == null)
+        if (audio.clip != magoloSounds.run || !audio.isPlaying)
         {
+            audio.clip = magoloSounds.run;
             audio.Play();
         }
     }
     public void SndJump()
     {
-        audio.clip = magoloSounds.jump;
-        if (audio.clip == null)
+        if (audio.clip != magoloSounds.jump || !audio.isPlaying)
         {
+            audio.clip = magoloSounds.jump;
             audio.Play();
         }
     }

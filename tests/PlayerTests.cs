@@ -15,7 +15,10 @@ public class PlayerTests
 		player.transform.position = position;
 		player.AddComponent<Animator> ();
 		player.AddComponent<AudioSource> ();
-		player.AddComponent<MagoloSounds> ().jump = new AudioClip ("jump", 0.5f);
+		MagoloSounds sounds = player.AddComponent<MagoloSounds> ();
+		sounds.jump = new AudioClip ("jump", 0.5f);
+		sounds.walk = new AudioClip ("walk", 0.5f);
+		sounds.run = new AudioClip ("run", 0.5f);
 		return player.AddComponent<MagoloController> ();
 	}
 
@@ -41,6 +44,9 @@ public class PlayerTests
 		Engine.Frames (10);
 		Assert.Equal (1, animator.GetFloat ("Speed"));
 		Assert.False (animator.GetBool ("Run"));
+		AudioSource steps = magolo.audio;
+		Assert.True (steps.isPlaying);
+		Assert.Equal ("walk", steps.clip.name);
 		float yaw = magolo.transform.eulerAngles.y;
 		Assert.InRange (yaw, 1, 10);
 		// The flags win over the axes.
@@ -48,6 +54,7 @@ public class PlayerTests
 		Engine.Frame ();
 		Assert.Equal (-1, animator.GetFloat ("Speed"));
 		Assert.True (animator.GetBool ("Run"));
+		Assert.Equal ("run", steps.clip.name);
 		Assert.True (animator.GetBool ("Jump"));
 		Assert.Equal (1, magolo.transform.position.y, 3);
 		magolo.jump = false;
