@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Drives one character's animation, mouth lipsync and deferred show/hide. Legacy Animation and
+/// Drives one character's animation, mouth lipsync, show and deferred hide. Legacy Animation and
 /// Animator are both supported, and whichever is present is used.
 /// </summary>
 public class NPC : MonoBehaviour {
@@ -45,10 +45,10 @@ public class NPC : MonoBehaviour {
 
 		if (play) {
 			// The mouth texture steps only on even frames, which halves the lipsync rate.
-			if (Time.frameCount % 2 == 0 && caraLipsync[indexLipsync]) {
+			if (Time.frameCount % 2 == 0 && caraLipsync[indexLipsync] && caraMesh) {
 				float z = caraLipsync[indexLipsync].localPosition.z;
-				// A lipsync bone pushed past -0.25 on z shifts the texture offset by 0.75 in x;
-				// otherwise x does not change.
+				// A lipsync bone pushed past -0.25 on z sets the texture offset's x to 0.75;
+				// otherwise to 0. y stays.
 				if (z < -0.25f) {
 					z = 0.75f;
 				}else{
@@ -56,7 +56,7 @@ public class NPC : MonoBehaviour {
 				}
 
 				Vector2 m = new Vector3(z,caraMesh.renderer.material.mainTextureOffset.y);
-				if (caraMesh) caraMesh.renderer.material.mainTextureOffset += m;
+				if (caraMesh) caraMesh.renderer.material.mainTextureOffset = m;
 			}
 		}
 				
@@ -115,6 +115,8 @@ public class NPC : MonoBehaviour {
 		hide = false;
 		show = true;
 		pause = false;
+		// Update does not run on an inactive object, so Show activates it here.
+		gameObject.SetActive(true);
 	}
 	
 	public void Hide() {

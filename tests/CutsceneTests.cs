@@ -210,6 +210,31 @@ public class CutsceneTests
 		Assert.Equal (yaw, c.player.transform.eulerAngles.y, 2);
 	}
 
+	// The face shows the open mouth (x 0.75) while the bone is open and keeps its row (y); a hidden
+	// townsperson comes back with Show.
+	[Fact]
+	public void NpcLipsyncSetsTheMouthOffsetAndShowBringsItBack ()
+	{
+		NPC npc = null;
+		Build.Level (Game.Nivel1, () => npc = Npc ("Campesino").GetComponent<NPC> ());
+		Material face = npc.caraMesh.renderer.material;
+		face.mainTextureOffset = new Vector2 (0, 0.5f);
+		npc.SetLipsync (0);
+		Engine.Frames (6);
+		Assert.Equal (0.75f, face.mainTextureOffset.x);
+		Assert.Equal (0.5f, face.mainTextureOffset.y);
+		npc.caraLipsync [0].localPosition = Vector3.zero;
+		Engine.Frames (2);
+		Assert.Equal (0, face.mainTextureOffset.x);
+		npc.Hide ();
+		Engine.Frame ();
+		Assert.False (npc.gameObject.activeSelf);
+		npc.Show ();
+		Engine.Frame ();
+		Assert.True (npc.gameObject.activeSelf);
+		Assert.Empty (Engine.Errors);
+	}
+
 	[Fact]
 	public void ResidentesStartsTheSituationShotsThenTheTaskThenRestoresThePlayer ()
 	{
