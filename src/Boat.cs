@@ -65,6 +65,8 @@ public class Boat : MonoBehaviour
 
 
 	Vector3 rotation;
+	// The bob's offset at the last frame, so each frame moves by its change only.
+	Vector3 lastRandom;
 
 	Transform player;
 
@@ -104,8 +106,9 @@ public class Boat : MonoBehaviour
 
 		// The bob runs before the pause checks, so the boat keeps moving on the water even while
 		// paused.
-		transform.position += new Vector3(0,random.y,0);
-		transform.rotation *= Quaternion.Euler(new Vector3(random.x,0,random.z));
+		transform.position += new Vector3(0,random.y - lastRandom.y,0);
+		transform.rotation *= Quaternion.Euler(new Vector3(random.x - lastRandom.x,0,random.z - lastRandom.z));
+		lastRandom = random;
 
 
 		if(Game.Paused) return;

@@ -45,6 +45,8 @@ public class BoatEnd : MonoBehaviour
 		if(player.parent.GetComponent<Boat>())
 		{
 			player.parent.GetComponent<Boat>().enabled = false;
+			// The motor would keep the boat's last input and sail on.
+			if(player.parent.GetComponent<CharacterMotor>()) player.parent.GetComponent<CharacterMotor>().canControl = false;
 		}
 		
 		// DetachChildren releases everything on the boat, not only the player.

@@ -127,16 +127,22 @@ public class BoatTests
 	public void TheBoatBobsButIgnoresTheAxesUntilPlayAndWhilePaused ()
 	{
 		Level ();
-		// The sine of one cycle a second rises by its sum over the first half second.
+		// The bob sets an offset of one cycle a second, 0.01 up and down from where the boat rests.
 		boat.amp = new Vector3 (0, 0.01f, 0);
 		Engine.Axis ("Vertical", 1);
-		Engine.Run (0.5f);
-		Assert.InRange (boat.transform.position.y, 0.15f, 0.17f);
+		float low = 1, high = -1;
+		for (int i = 0; i < 50; i++) {
+			Engine.Frame ();
+			low = System.Math.Min (low, boat.transform.position.y);
+			high = System.Math.Max (high, boat.transform.position.y);
+		}
+		Assert.InRange (low, -0.0101f, -0.009f);
+		Assert.InRange (high, 0.009f, 0.0101f);
 		Assert.Equal (Vector3.zero, motor.inputMoveDirection);
 		boat.Play ();
 		Game.Paused = true;
 		Engine.Run (0.5f);
-		Assert.Equal (0, boat.transform.position.y, 3);
+		Assert.InRange (boat.transform.position.y, -0.0101f, 0.0101f);
 		Assert.Equal (Vector3.zero, motor.inputMoveDirection);
 		Game.Paused = false;
 		Engine.Frame ();
@@ -169,7 +175,7 @@ public class BoatTests
 			Vector3 p = boat.transform.position;
 			Assert.Equal (points [i].x, p.x, 2);
 			Assert.Equal (points [i].z, p.z, 2);
-			Assert.InRange (p.y, 0, 0.2f);
+			Assert.InRange (p.y, -0.0101f, 0.0101f);
 			Assert.NotEqual (y, p.y);
 			y = p.y;
 			// It heads along the route: at point 3 from (2, 2) toward (-2, 6).
