@@ -61,10 +61,11 @@ public class DoorOpen : MonoBehaviour
             return;
         }
 
-        // Opens on player contact only when byCollision is set; nothing here ever closes it again.
+        // Opens on player contact only when byCollision is set, even after Close; nothing here ever
+        // closes it again.
         if(other.transform.tag == "Player")
         {
-            isOpened = true;
+            Open();
         }
     }
 
@@ -77,7 +78,7 @@ public class DoorOpen : MonoBehaviour
 
         if(other.tag == "Player")
         {
-            isOpened = true;
+            Open();
         }
     }
 }

@@ -102,6 +102,8 @@ public class SceneryTests
 			light.gameObject.AddComponent<LightInfo> ();
 		});
 		Engine.Frame ();
+		// A door closed earlier opens all the same.
+		door.Close ();
 		player.transform.position = Vector3.zero;
 		Engine.Run (3);
 		Assert.Equal (90, door.transform.localEulerAngles.y, 0);
