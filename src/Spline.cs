@@ -24,8 +24,8 @@ public class Spline : MonoBehaviour {
 		line.castShadows = false;
 		line.receiveShadows = false;
 		line.useWorldSpace = false;
-		// Counts all descendants, not only direct children, minus one for this transform.
-		size = gameObject.GetComponentsInChildren<Transform>().Length - 1;
+		// Counts the direct children only: a point may carry children of its own, such as a marker.
+		size = transform.childCount;
 		pts = new Vector3[size];
 		line.SetVertexCount(size);
 		line.material = new Material(Shader.Find("Particles/Additive"));

@@ -106,6 +106,8 @@ public class PlayerTests
 		MagoloController magolo = Level (Game.Nivel0, player => {
 			follower = player.AddComponent<MagoloSpline> ();
 			follower.spline = Build.Spline (points);
+			// A point with a marker of its own.
+			new GameObject ("Marker").transform.parent = follower.spline.transform.GetChild (3);
 		});
 		Animator animator = magolo.GetComponent<Animator> ();
 		// The whole path (points 1 to 4) takes 1/speed seconds: a third of it from one point to the next.
