@@ -311,6 +311,8 @@ namespace EllaTia
 			
 			if (audioclip)
 				Object.Destroy (obj.gameObject, audioclip.length * 1.1f);
+			else
+				Object.Destroy (obj.gameObject);
 			if (audioclip)
 				return audioclip.length;
 			return 0f;
