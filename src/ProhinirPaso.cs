@@ -78,7 +78,7 @@ public class ProhinirPaso : MonoBehaviour {
 				t.GetComponent<CanvasController>().DisableManual(t);
 		}	
 		}
-		if (!hasExit) {
+		if (!hasExit && hidratado) {
 			Transform parent = transform.parent;
 			CercaA cercaA = transform.parent.GetComponent<CercaA>();
 			if(cercaA){cercaA.Hide();}
@@ -109,6 +109,8 @@ public class ProhinirPaso : MonoBehaviour {
 				Destroy (gameObject,EllaTia.Game.DelayForDestroy);
 			}
 
+		}else{
+			EllaTia.Game.Paused=false;
 		}
 		hasExit = false;
 		// Only a hydrated pass destroys the parent, which removes the gate.

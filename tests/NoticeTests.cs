@@ -352,7 +352,9 @@ public class NoticeTests
 			HUDPanel panel = Build.Panel<HUDPanel> (11);
 			Event ("Evento.H2O", 10, panel);
 			Event ("Evento.H2O", 20, panel);
-			gate = Build.Trigger<ProhinirPaso> ("ProhinirPaso", 30, new GameObject ("Puerta").transform);
+			CercaA fence = Build.Trigger<CercaA> ("Puerta", 60);
+			fence.generarImagen = Build.Pictures ("cerca");
+			gate = Build.Trigger<ProhinirPaso> ("ProhinirPaso", 30, fence.transform);
 			gate.generarImagenDeshidratado = Build.Pictures ("deshidratado");
 			gate.generarImagenHidratado = Build.Pictures ("hidratado");
 		});
