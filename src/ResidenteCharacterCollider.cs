@@ -21,7 +21,8 @@ public class ResidenteCharacterCollider : MonoBehaviour {
 			// Disabled before the coroutine so a repeated entry cannot start it twice.
 			collider.enabled = false;
 
-			residenteController.Hide();
+			if(ResidenteController.IsVisible)
+				residenteController.Hide();
 
 			StartCoroutine(IManiteeStart());
 			

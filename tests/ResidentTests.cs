@@ -177,7 +177,7 @@ public class ResidentTests
 		playing.Clear ();
 		heard = new bool[5];
 		Walk (new Vector3 (0.5f, 0, 0));
-		Assert.True (Game.Freeze);
+		Assert.True (Game.Freeze && Game.Paused);
 		Assert.True (Watch (() => infograma.infograma.enabled, 20));
 		Assert.True (Game.Paused);
 		Assert.Equal (infograma.sprite, infograma.infograma.sprite);
