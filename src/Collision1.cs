@@ -71,6 +71,10 @@ public class Collision1 : MonoBehaviour {
 						
 			yield return null;
 		}
+		// Waits for every finger to lift so the touch that moved the player does not dismiss it.
+		while(Input.touchCount > 0){
+			yield return null;
+		}
 		// Dismiss is a key or touch only, since this is a solid collision with no exit case.
 		while(true){
 			if(Input.GetKey(KeyCode.C) || Input.touchCount > 0)

@@ -477,10 +477,13 @@ public class NoticeTests
 			stop.aviso = Build.Hidden ("Aviso");
 			stop.sprite = new Sprite ();
 		});
+		// The finger that moved the player is still down: the notice waits for it to lift.
+		Engine.Touches (new Touch (Vector2.zero, TouchPhase.Moved));
 		Walk (10);
 		Engine.Run (1.1f);
 		Assert.True (Game.Paused && stop.aviso.enabled && Collision1.IsVisible);
 		Assert.Same (stop.sprite, stop.aviso.sprite);
+		Engine.Touches ();
 		Engine.Press (KeyCode.C);
 		Assert.False (Game.Paused);
 		Engine.Run (1.1f);
