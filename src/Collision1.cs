@@ -111,7 +111,7 @@ public class Collision1 : MonoBehaviour {
 
 		if(EllaTia.Game.Paused)	return;
 
-		if(other.transform.tag =="Player" && !go){
+		if(other.transform.tag =="Player" && !go && IsDone){
 			isExit = false;
 			StartCoroutine(IShow());
 		}
