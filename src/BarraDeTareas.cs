@@ -126,6 +126,8 @@ public class BarraDeTareas : MonoBehaviour
 
 	public void Show()
 	{
+		IsVisible = true;
+
 		_hide = false;
 
 		_show = true;
@@ -135,6 +137,8 @@ public class BarraDeTareas : MonoBehaviour
 
 	public void Hide()
 	{
+		IsVisible = false;
+
 		_show = false;
 
 		_hide = true;
