@@ -61,7 +61,8 @@ public class PuntoAzulEvents : MonoBehaviour {
 			playerPosition = other.transform.position;
 			Show();
 			// The notice replaces the shared blue-dot panel rather than stacking over it.
-			puntoAzulController.Hide();
+			if(PuntoAzulController.IsVisible)
+				puntoAzulController.Hide();
 		}
 	}
 
