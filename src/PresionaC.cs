@@ -141,6 +141,13 @@ public class PresionaC : MonoBehaviour {
 				Destroy (gameObject,EllaTia.Game.DelayForDestroy);
 			}
 			
+		}else{
+			// Leaving closes the message: the HUD comes back and the game goes on.
+			HUDPuntaje.Show ();
+			HUDTareas.Show (false);
+			HUDBasuras.Show (false);
+			if(!EllaTia.Nivel1.IsMatinee) {HUDPanel.Show ();}
+			EllaTia.Game.Paused=false;
 		}
 		hasExit = false;
 	}

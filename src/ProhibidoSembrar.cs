@@ -75,8 +75,7 @@ public class ProhibidoSembrar : MonoBehaviour
 
 		yield return new WaitForSeconds(1f);
 
-		// Waits for a tap, the C key, or the player leaving the zone. Leaving skips the HUD
-		// restore and the rewards.
+		// Waits for a tap, the C key, or the player leaving the zone. Leaving skips the rewards.
 		while (!Input.GetKey(KeyCode.C) && Input.touchCount == 0 && !hasExit)
 		{
 			yield return null;
@@ -86,6 +85,13 @@ public class ProhibidoSembrar : MonoBehaviour
 		{
 			Game.Sound2D(Game.SndValidate, 1.5f, 1f);
 
+			HUDPuntaje.Show();
+			HUDTareas.Show(false);
+			HUDBasuras.Show(false);
+			HUDPanel.Show();
+		}
+		else
+		{
 			HUDPuntaje.Show();
 			HUDTareas.Show(false);
 			HUDBasuras.Show(false);

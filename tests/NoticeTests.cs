@@ -305,6 +305,32 @@ public class NoticeTests
 		Assert.Empty (Engine.Errors);
 	}
 
+	// A message opened by Show, with the player inside: walking out closes it, the game goes on
+	// and the HUD comes back.
+	[Theory]
+	[InlineData (false)]
+	[InlineData (true)]
+	public void MessageOpenedByShowClosesWhenThePlayerWalksOut (bool noPlanting)
+	{
+		dynamic message = null;
+		HUDPuntaje score = null;
+		Scene (() => {
+			score = Build.Score ();
+			message = noPlanting ? (MonoBehaviour)Build.Trigger<ProhibidoSembrar> ("ProhibidoSembrar", 10, new GameObject ("Zona").transform) : Event ("Evento.H2O", 10, null);
+			message.generarImagen = Build.Pictures ("Aviso");
+		});
+		Game.Paused = true;
+		Walk (10);
+		Game.Paused = false;
+		message.Show ();
+		Engine.Run (2.2f);
+		Walk (0);
+		Engine.Run (0.3f);
+		Assert.False (Game.Paused);
+		Assert.True (score.GetComponent<HUDControl> ().IsShowned ());
+		Assert.Empty (Engine.Errors);
+	}
+
 	[Fact]
 	public void PickupsScoreWithoutPausingAndLitterGoesOnC ()
 	{
