@@ -59,10 +59,11 @@ public class EventoVacas : MonoBehaviour
 		}		
 		
 		foreach(Transform p in groupoMalo){
-			// Unlike the good group, this assumes every child has a renderer.
-			p.renderer.material.shader = Shader.Find ("Transparent/Diffuse");
-			var color = p.renderer.material.color;
-			p.renderer.material.color = new Color(color.r,color.g,color.b,color.a);
+			if(p.renderer){
+				p.renderer.material.shader = Shader.Find ("Transparent/Diffuse");
+				var color = p.renderer.material.color;
+				p.renderer.material.color = new Color(color.r,color.g,color.b,color.a);
+			}
 		}
 
 		groupoBueno.gameObject.SetActive(true);

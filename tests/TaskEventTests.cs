@@ -292,6 +292,8 @@ public class TaskEventTests
 			EventoVacas cows = t.gameObject.AddComponent<EventoVacas> ();
 			cows.groupoBueno = good = Herd ("Buenas", false);
 			cows.groupoMalo = bad = Herd ("Malas", true);
+			// A child without a renderer, such as an empty holder.
+			new GameObject ("Holder").transform.parent = bad;
 		});
 		Play (task.generarImagen);
 		Renderer[] all = good.gameObject.GetComponentsInChildren<Renderer> ().Concat (bad.gameObject.GetComponentsInChildren<Renderer> ()).ToArray ();
