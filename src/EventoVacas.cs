@@ -27,21 +27,19 @@ public class EventoVacas : MonoBehaviour
 	void Update()
 	{
 		if(!play) return;
+		alpha1 += 4f * Time.deltaTime;
+		alpha1 = Mathf.Clamp01(alpha1);
 		foreach(Transform g in groupoBueno){
 			if(g.renderer){
-				// The alpha is shared by every child, so it advances once per child each frame and
-				// more children finish the fade sooner.
-				alpha1 += 4f * Time.deltaTime;
-				alpha1 = Mathf.Clamp01(alpha1);
 				// The fixed grey overwrites the material's original RGB.
 				g.renderer.material.color = new Color(0.588f, 0.588f, 0.588f, alpha1);
 			}
 		}
 		
+		alpha2 -= 4f * Time.deltaTime;
+		alpha2 = Mathf.Clamp01(alpha2);		
 		foreach(Transform p in groupoMalo){
 			if(p.renderer){
-				alpha2 -= 4f * Time.deltaTime;
-				alpha2 = Mathf.Clamp01(alpha2);		
 				p.renderer.material.color = new Color(0.588f, 0.588f, 0.588f, alpha2);
 			}
 		}
