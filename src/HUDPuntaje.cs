@@ -22,8 +22,7 @@ public class HUDPuntaje : MonoBehaviour
 
     private static bool canModifyScore = false;
     /// <summary>
-    /// Add stores the amount to add, not the total. A second Add before Update overwrites the
-    /// first.
+    /// Add stores the amount to add, not the total. Adds before the next Update add up.
     /// </summary>
     private static int tempScore = 0;
 
@@ -47,7 +46,8 @@ public class HUDPuntaje : MonoBehaviour
         if (canModifyScore)
         {
             canModifyScore = false;
-            // Each Add starts its own counting coroutine. Overlapping runs both write Game.Score.
+            // The Adds since the last Update start one counting coroutine. Overlapping runs each
+            // add their own amount to Game.Score.
             StartCoroutine(ShowScore());
         }
 
@@ -76,21 +76,24 @@ public class HUDPuntaje : MonoBehaviour
 
     public static void Add(int score)
     {
-        tempScore = score;
+        tempScore += score;
 
         canModifyScore = true;
     }
 
     IEnumerator ShowScore()
     {
+        int score = tempScore;
+        tempScore = 0;
+
         yield return new WaitForSeconds(1F);
 
         float t = 0;
         float dtime = Time.time;
 
-        // The base score is read after the one-second delay, so the count starts from the score at
-        // that time.
-        float acum = Game.Score;
+        // The count adds its amount to Game.Score step by step, so counts that overlap each keep
+        // their amount.
+        int added = 0;
 
         while (t < 1.5F)
         {
@@ -98,7 +101,8 @@ public class HUDPuntaje : MonoBehaviour
             // final value until t reaches 1.5. With a base of 120 and an Add of 50, the display
             // goes from 000120 to 000170.
             float st = Mathf.Clamp(t, 0F, 1F);
-            float ds = acum + tempScore * st;
+            float ds = Game.Score - added + (int)(score * st);
+            added = (int)(score * st);
 
             Game.Score = (int)ds;
 

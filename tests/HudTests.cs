@@ -42,6 +42,15 @@ public class HudTests
 		Engine.Run (2);
 		Assert.Equal (200, Game.Score);
 		Assert.Equal ("000200", string.Concat (score.images.Skip (1).Select (i => i.sprite.name.Last ())));
+		// Adds in the same frame and half a second later, while the first count waits or runs:
+		// each amount counts.
+		HUDPuntaje.Add (50);
+		HUDPuntaje.Add (5);
+		Engine.Run (0.5f);
+		HUDPuntaje.Add (10);
+		Engine.Run (2.5f);
+		Assert.Equal (265, Game.Score);
+		Assert.Equal ("000265", string.Concat (score.images.Skip (1).Select (i => i.sprite.name.Last ())));
 
 		HUDPuntaje.Show ();
 		RestsAt (0, score);
