@@ -59,7 +59,8 @@ public class MatineeInfogramas : MonoBehaviour {
         {
             float t = 0;
             float dtime = Time.time;
-            while (t < 1) {
+            // Hide lowers _show, which ends the fade-in so it does not fight the fade-out.
+            while (t < 1 && this._show) {
                 // The loop lasts 3 s, but the colours are opaque after 0.6 s because of the factor
                 // 5.
                 t = (Time.time - dtime) / 3;

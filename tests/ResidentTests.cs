@@ -300,6 +300,23 @@ public class ResidentTests
 		Restored ();
 	}
 
+	// C held as soon as the infographic takes it (1.5 s): the fade-in stops, so the fade-out
+	// leaves the infographic clear and shrunk to nothing.
+	[Fact]
+	public void InfographicClosedBeforeItsFadeInEndsStaysFadedOut ()
+	{
+		Stage<MatineeController, HUDSituacion1> ();
+		Walk (new Vector3 (0.5f, 0, 0));
+		Assert.True (Watch (() => infograma.infograma.enabled, 20));
+		Engine.Run (1.6f);
+		Engine.Hold (KeyCode.C);
+		Assert.True (Engine.RunUntil (() => !infograma.infograma.enabled, 2));
+		Engine.Run (2);
+		Assert.Equal (0, infograma.infograma.color.a);
+		Assert.Equal (Vector3.zero, infograma.infograma.rectTransform.localScale);
+		Assert.Empty (Engine.Errors);
+	}
+
 	[Fact]
 	public void ResidentTriggersActOnlyInMatineeStageOneAndUnpaused ()
 	{
