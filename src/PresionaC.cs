@@ -93,7 +93,7 @@ public class PresionaC : MonoBehaviour {
 					if(name.Contains("Garbage")) {HUDBasuras.Add();}
 			       if(!EllaTia.Nivel1.IsMatinee) {HUDPanel.Show ();}
 				}
-		if (hudPanel) {
+		if (hudPanel && !hasExit) {
 			if(gameObject.name=="Evento.H2O"){
 				hudPanel.AddH2O(ih2o);ih2o++;
 				EllaTia.Game.Sound2D(EllaTia.Game.SndHidratado,1.0f,1.0f);
