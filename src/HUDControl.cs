@@ -30,8 +30,8 @@ public class HUDControl : MonoBehaviour
             return;
         }
 
-        // A fade already running is not stopped, so a quick Show after Hide leaves two coroutines
-        // writing alpha together.
+        // A fade-out still running stops at its next step once _show is set, so a quick Show after
+        // Hide is not undone.
         StartCoroutine(IFadeIn(images));
 
         _show = true;
@@ -89,6 +89,11 @@ public class HUDControl : MonoBehaviour
 
         while (t < 1.2F)
         {
+            if (_show)
+            {
+                yield break;
+            }
+
             for (int i2 = 0; i2 < images.Length; i2++)
             {
                 Color tempA = new Color(images[i2].color.r, images[i2].color.g, images[i2].color.b, 1F);
@@ -173,6 +178,11 @@ public class HUDControl : MonoBehaviour
 
         while (t < 1.2F)
         {
+            if (_showComplete)
+            {
+                yield break;
+            }
+
             for (int i2 = 0; i2 < images.Length; i2++)
             {
                 Color tempA = new Color(images[i2].color.r, images[i2].color.g, images[i2].color.b, 1F);
