@@ -348,7 +348,8 @@ public class Concentrese : MonoBehaviour {
 		yield return null;
 		imageA = null;
 		imageB = null;
-		IsReady = true;
+		// Input stays blocked once the lose sequence has started.
+		IsReady = this.GetComponent<ConcentreseMovimientos>().ObtenerMovimientos()>0;
 	}
 
 	IEnumerator IEnd()

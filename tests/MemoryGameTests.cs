@@ -143,7 +143,11 @@ public class MemoryGameTests
 			Turn (0);
 			Turn (2);
 		}
+		// A miss tried during the closing fade is not taken.
+		Turn (0);
+		Turn (2);
 		AssertEnded ();
+		Assert.Equal (0, moves.ObtenerMovimientos ());
 		Assert.Equal (0, Game.Score);
 	}
 
