@@ -60,6 +60,17 @@ public class Concentrese : MonoBehaviour {
 	{
 		// Cleared before the run starts, so the caller waits for this run.
 		IsDone = false;
+		// Clicks wait for the faces to turn down; an earlier run's pairs, picks, spent cards and
+		// turned faces start over.
+		IsReady = false;
+		pares = 0;
+		imageA = null;
+		imageB = null;
+		for(int i=0; i<buttons.Length; i++)
+		{
+			buttons[i].sprite = tempImages[i];
+			buttons[i].GetComponent<Button>().interactable = true;
+		}
 		this.GetComponent<ConcentreseMovimientos>().Init();
 		Visible(true);
 		StartCoroutine(IStart());

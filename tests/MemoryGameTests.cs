@@ -132,6 +132,12 @@ public class MemoryGameTests
 		Assert.False (Game.Paused);
 		Assert.Equal (100, Game.Score);
 		Assert.True (score.images [1].enabled);
+		// A second run starts with no pairs found and can be won again.
+		Play ();
+		for (int i = 0; i < 12; i++)
+			Turn (i);
+		Engine.Run (5);
+		Assert.True (win.infograma.enabled);
 	}
 
 	[Fact]
@@ -149,6 +155,10 @@ public class MemoryGameTests
 		AssertEnded ();
 		Assert.Equal (0, moves.ObtenerMovimientos ());
 		Assert.Equal (0, Game.Score);
+		// The next run shows every face again.
+		setting.Init ();
+		Assert.True (Engine.RunUntil (() => cards [0].enabled, 5));
+		Assert.Equal (faces, Array.ConvertAll (cards, c => c.sprite));
 	}
 
 	[Fact]
@@ -189,5 +199,19 @@ public class MemoryGameTests
 		Engine.Run (1);
 		Assert.Equal (faces [0], cards [0].sprite);
 		Assert.Equal (back, cards [1].sprite);
+	}
+
+	[Fact]
+	public void AClickDuringThePreviewIsIgnored ()
+	{
+		Scene ();
+		setting.Init ();
+		Assert.True (Engine.RunUntil (() => cards [0].enabled, 5));
+		game.Onclic (cards [0]);
+		Assert.True (Engine.RunUntil (Down, 10));
+		Engine.Run (0.2f);
+		Assert.True (cards [0].GetComponent<Button> ().interactable);
+		Turn (0);
+		Assert.Equal (faces [0], cards [0].sprite);
 	}
 }
