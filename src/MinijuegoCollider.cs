@@ -78,6 +78,9 @@ public class MinijuegoCollider : MonoBehaviour {
 			t.GetComponent<CanvasController>().DisableManual(t);
 		}
 
+		// The offer's pause ends here; MinijuegoSetting pauses again for the game.
+		Game.Paused = false;
+
 		if(!hasExit)
 		{
 

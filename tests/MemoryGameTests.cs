@@ -106,6 +106,20 @@ public class MemoryGameTests
 	}
 
 	[Fact]
+	public void AcceptingAnOfferWithoutAGameClosesItAndPlayGoesOn ()
+	{
+		Scene ();
+		UnityEngine.Object.DestroyImmediate (setting);
+		game.player.position = new Vector3 (10, 0, 0);
+		Assert.True (Engine.RunUntil (() => Build.Shown (offer) != null, 1));
+		Engine.Hold (KeyCode.C);
+		Assert.True (Engine.RunUntil (() => !Game.Paused, 2));
+		Engine.Release (KeyCode.C);
+		Assert.True (score.images [1].enabled);
+		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
 	public void PairsStayUpAMissCostsAMoveAndTheWinPanelWaitsForCThenScoresAndRestores ()
 	{
 		Scene ();
