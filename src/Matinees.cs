@@ -302,7 +302,8 @@ public class Matinees : MonoBehaviour
     /// <summary>
     /// Variant that can leave the shot on screen. Sequences pass true just before IStartGame, which
     /// then stops the camera it is given. This is why the camera index passed to IStartGame matches
-    /// the last shot, as in shot 3 followed by IStartGame with Camera3.
+    /// the last shot, as in shot 3 followed by IStartGame with Camera3. Before any other step the
+    /// sequence stops that camera itself.
     /// </summary>
     private IEnumerator ISetNPC(Transform character, int lipsyncIndex, string nameanimation, string nameaudio, int cameraIndex, bool opacity)
     {
@@ -841,8 +842,10 @@ public class Matinees : MonoBehaviour
         StartCoroutine(ISetNPC(npcs[0], 1, "loop02", "n2s1a2guia", 3, true));
         while (!isComplete)
             yield return null;
-        // Two opacity shots in a row. Shot 3 stays on while shot 4 plays, and IStartGame stops
-        // only camera 4.
+        // Two opacity shots in a row: shot 3's camera stops as shot 4's comes on, and IStartGame
+        // stops camera 4.
+        cameraMatinees[3].Stop();
+        cameraMatinees[3].camera.enabled = false;
         StartCoroutine(ISetNPC(npcs[0], 2, "loop02", "n2s1a3guia", 4, true));
         while (!isComplete)
             yield return null;
@@ -880,6 +883,8 @@ public class Matinees : MonoBehaviour
         StartCoroutine(ISetNPC(npcs[0], 1, "loop01", "n2s2a2cazador", 3, true));
         while (!isComplete)
             yield return null;
+        cameraMatinees[3].Stop();
+        cameraMatinees[3].camera.enabled = false;
         StartCoroutine(ISetPlayer(magolo, 2, "n2s2mdl2", 4));
         while (!isComplete)
             yield return null;
@@ -900,6 +905,8 @@ public class Matinees : MonoBehaviour
             t.GetComponent<CanvasController>().DisableManual(t);
         HUDPuntaje.Add(100);
         Debug.Log("PUNTAJE SITUACIÓN N2S2");
+        cameraMatinees[5].Stop();
+        cameraMatinees[5].camera.enabled = false;
         HUDTareas.Index = 2;
         StartCoroutine(IEndMatinees());
         while (!isComplete)
@@ -954,12 +961,16 @@ public class Matinees : MonoBehaviour
         StartCoroutine(ISetNPC(npcs[0], 1, "loop02", "n3s1a2madre", 3, true));
         while (!isComplete)
             yield return null;
+        cameraMatinees[3].Stop();
+        cameraMatinees[3].camera.enabled = false;
         StartCoroutine(ISetPlayer(magolo, 2, "n2s2mdl2", 4));
         while (!isComplete)
             yield return null;
         StartCoroutine(ISetNPC(npcs[1], 0, "loop02", "n3s1a1ninia", 5, true));
         while (!isComplete)
             yield return null;
+        cameraMatinees[5].Stop();
+        cameraMatinees[5].camera.enabled = false;
         StartCoroutine(ISetPlayer(magolo, 3, "n2s2mdl2", 6));
         while (!isComplete)
             yield return null;
@@ -972,6 +983,8 @@ public class Matinees : MonoBehaviour
         StartCoroutine(ISetNPC(npcs[1], 1, "loop02", "n3s1a2ninia", 7, true));
         while (!isComplete)
             yield return null;
+        cameraMatinees[7].Stop();
+        cameraMatinees[7].camera.enabled = false;
         HUDTareas.Index = 1;
         StartCoroutine(IEndMatinees());
         while (!isComplete)
@@ -1060,6 +1073,8 @@ public class Matinees : MonoBehaviour
         StartCoroutine(ISetNPC(npcs[0], 1, "loop02", "n4s1a2vecino", 3, true));
         while (!isComplete)
             yield return null;
+        cameraMatinees[3].Stop();
+        cameraMatinees[3].camera.enabled = false;
         StartCoroutine(ISetPlayer(magolo, 2, "n2s2mdl2", 4));
         while (!isComplete)
             yield return null;
@@ -1150,12 +1165,16 @@ public class Matinees : MonoBehaviour
         StartCoroutine(ISetNPC(npcs[1], 0, "loop02", "n5s2a1duenio", 3, true));
         while (!isComplete)
             yield return null;
+        cameraMatinees[3].Stop();
+        cameraMatinees[3].camera.enabled = false;
         StartCoroutine(ISetPlayer(magolo, 2, "n2s2mdl3", 4));
         while (!isComplete)
             yield return null;
         StartCoroutine(ISetNPC(npcs[1], 1, "loop02", "n5s2a2duenio", 5, true));
         while (!isComplete)
             yield return null;
+        cameraMatinees[5].Stop();
+        cameraMatinees[5].camera.enabled = false;
         StartCoroutine(ISetPlayer(magolo, 3, "n2s2mdl4", 6));
         while (!isComplete)
             yield return null;

@@ -285,6 +285,7 @@ public class CutsceneTests
 		Until (c, () => Matinees.IsDone);
 		Assert.False (c.played);
 		Assert.Equal (new[] { 0, 1, 2, 3, 4, 5 }, c.shots);
+		Assert.All (c.cams, m => Assert.False (m.camera.enabled, m.name));
 		Assert.Equal (2, Matinees.Index);
 		Assert.Equal (2, HUDTareas.Index);
 		Restored (c);
@@ -301,6 +302,25 @@ public class CutsceneTests
 		Engine.Frames (2);
 		Assert.True (waiter != null);
 		Assert.Empty (Engine.Errors);
+	}
+
+	[Fact]
+	public void OpacityShotsLeaveNoCameraOnForTheTaskOrAfterTheSituation ()
+	{
+		string[] levels = { Game.Nivel2, Game.Nivel3, Game.Nivel4, Game.Nivel5 };
+		int[] situations = { 1, 1, 2, 2 };
+		for (int i = 0; i < levels.Length; i++) {
+			Cut c = Scene (levels [i], situations [i]);
+			Engine.Frame ();
+			Card (c, c.init);
+			Until (c, () => !Game.Paused);
+			Assert.All (c.cams, m => Assert.False (m.camera.enabled, levels [i] + ": " + m.name));
+			EventoBombilla.Score = 25;
+			Card (c, c.end);
+			Until (c, () => Matinees.IsDone);
+			Assert.All (c.cams, m => Assert.False (m.camera.enabled, levels [i] + ": " + m.name));
+			Assert.Empty (Engine.Errors);
+		}
 	}
 
 	[Fact]
