@@ -27,6 +27,7 @@ public class CountDown : MonoBehaviour
     
     float tempo = 60;
     static int MAX_TEMPO = 10;
+    IEnumerator countDown;
 
     // Use this for initialization
     void Start ()
@@ -37,7 +38,7 @@ public class CountDown : MonoBehaviour
     public void Init()
     {
         Reset();
-        StartCoroutine(ICountDown());
+        StartCoroutine(countDown = ICountDown());
     }
 
     public void Finish()
@@ -118,9 +119,8 @@ public class CountDown : MonoBehaviour
     
     public void End()
     {
-        // The endTempo flag is what ends the loop, on its next check after the current one-second
-        // wait.
-        StopCoroutine( ICountDown() ); 
+        // Stops the running countdown, so a Reset and Init that follow start the only one.
+        if(countDown != null) StopCoroutine( countDown ); 
         
         endTempo = true;
         d1.enabled = false;
