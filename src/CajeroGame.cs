@@ -73,6 +73,10 @@ public class CajeroGame : MonoBehaviour {
 			for (int i = 0; i < btns.Length; i++){
 				btns[i].image.color = Color.Lerp (btns[i].image.color, Color.white, s);
 			}
+		}else{
+			for (int i = 0; i < btns.Length; i++){
+				btns[i].image.color = Color.Lerp (btns[i].image.color, Game.ColorAlphaZero, s);
+			}
 		}
 
 		// hide
