@@ -565,10 +565,8 @@ public class Matinee1 : MonoBehaviour {
 		PLAYER011.SetMorph(0);
 		PLAYER012.SetMorph(0);
 		
-		// Only one frame passes after this line starts before the music stops and the fade-out
-		// begins, so the clip can still be playing after play resumes.
 		lenght = Game.Sound2D("Personajes/Magolo/n2s1a4magolo", 1.0f, 1.0f);
-		yield return null;
+		yield return new WaitForSeconds(lenght);
 		
 		AudioGlobal.Stop();
 		
