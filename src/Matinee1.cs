@@ -652,9 +652,7 @@ public class Matinee1 : MonoBehaviour {
 		
 		NPC03.SetAnimation("saludo");
 		yield return null;
-		// Unlike the other levels, the trigger is set twice and never reset, so it can stay armed
-		// for a later state change.
-		NPC03.SetAnimation("saludo");
+		NPC03.ResetAnimation("saludo");
 		
 		lenght = Game.Sound2D("Personajes/Madre Campesina/n3s1a1madre", 1.0f, 1.0f);
 		yield return new WaitForSeconds(lenght);
@@ -687,7 +685,7 @@ public class Matinee1 : MonoBehaviour {
 		
 		NPC03.SetAnimation("loop02");
 		yield return null;
-		NPC03.SetAnimation("loop02");
+		NPC03.ResetAnimation("loop02");
 		
 		lenght = Game.Sound2D("Personajes/Madre Campesina/n3s1a2madre", 1.0f, 1.0f);
 		yield return new WaitForSeconds(lenght);
@@ -717,7 +715,7 @@ public class Matinee1 : MonoBehaviour {
 		
 		NPC04.SetAnimation("loop02");
 		yield return null;
-		NPC04.SetAnimation("loop02");
+		NPC04.ResetAnimation("loop02");
 		
 		lenght = Game.Sound2D("Personajes/Niña Campesina/n3s1a1ninia", 1.0f, 1.0f);
 		yield return new WaitForSeconds(lenght);
@@ -818,14 +816,14 @@ public class Matinee1 : MonoBehaviour {
 
 		NPC03.SetAnimation("despedida");
 		yield return null;
-		NPC03.SetAnimation("despedida");
+		NPC03.ResetAnimation("despedida");
 		
 		lenght = Game.Sound2D("Personajes/Niña Campesina/n3s1a2ninia", 1.0f, 1.0f);
 		yield return new WaitForSeconds(lenght);
 		
 		NPC04.SetAnimation("despedida");
 		yield return null;
-		NPC04.SetAnimation("despedida");
+		NPC04.ResetAnimation("despedida");
 		
 		lenght = Game.Sound2D("Personajes/Niña Campesina/n3s1a1vaca", 1.0f, 1.0f);
 		yield return new WaitForSeconds(lenght);
