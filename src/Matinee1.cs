@@ -839,6 +839,7 @@ public class Matinee1 : MonoBehaviour {
 		playerMatineeReference.gameObject.SetActive(false);
 		player.gameObject.SetActive(true);
 		player.position = pos;
+		player.rotation = quat;
 
 		Game.GetBackupCamera(Camera.main.transform);
 		
@@ -1001,6 +1002,7 @@ public class Matinee1 : MonoBehaviour {
 		playerMatineeReference.gameObject.SetActive(false);
 		player.gameObject.SetActive(true);
 		player.position = pos;
+		player.rotation = quat;
 		
 		Game.GetBackupCamera(Camera.main.transform);
 		
@@ -1258,6 +1260,7 @@ public class Matinee1 : MonoBehaviour {
 		playerMatineeReference.gameObject.SetActive(false);
 		player.gameObject.SetActive(true);
 		player.position = pos;
+		player.rotation = quat;
 		
 		Game.GetBackupCamera(Camera.main.transform);
 		

@@ -1103,9 +1103,10 @@ public class Matinee2 : MonoBehaviour
         player.gameObject.SetActive(true);
 
 
-        // The player gets back the position taken before the cutscene. The camera comes back from
-        // its stored backup on the next line.
+        // The player gets back the position and turn taken before the cutscene. The camera comes
+        // back from its stored backup after them.
         player.position = pos;
+        player.rotation = quat;
 		
 		EllaTia.Game.GetBackupCamera(Camera.main.transform);
 		
