@@ -387,7 +387,7 @@ namespace EllaTia
 		{
 			for (int t=0; t<items.Length; t++) {
 				int tmp = items [t];
-				int r = System.Convert.ToInt32 (Random.Range (0, t));
+				int r = Random.Range (0, t);
 				items [t] = items [r];
 				items [r] = tmp;
 			}
@@ -397,7 +397,7 @@ namespace EllaTia
 		{
 			for (int t=0; t<items.Length; t++) {
 				var tmp = items [t];
-				var r = System.Convert.ToInt32 (Random.Range (0, t));
+				var r = Random.Range (0, t);
 				items [t] = items [r];
 				items [r] = tmp;
 			}
@@ -409,7 +409,7 @@ namespace EllaTia
 		public static void Randomize (UnityEngine.UI.Image[] items)
 		{
 			for (int t=0; t<items.Length; t++) {
-				var r = System.Convert.ToInt32 (Random.Range (0, t));
+				var r = Random.Range (0, t);
 				var position = items [t].rectTransform.localPosition;
 				items [t].rectTransform.localPosition = items [r].rectTransform.localPosition;
 				items [r].rectTransform.localPosition = position;
