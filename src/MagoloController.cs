@@ -54,28 +54,28 @@ public class MagoloController : MonoBehaviour {
         }
 
         // Movimiento en el eje X y Z
-        float h = Input.GetAxis("Vertical");
-		float v = Input.GetAxis("Horizontal");
+        float v = Input.GetAxis("Vertical");
+		float h = Input.GetAxis("Horizontal");
 
         bool r = false;
 
         // The flags override the axes, and later checks win, so down beats up and left beats
         // right.
         if (up)
-            h = 1;
-        if (down)
-            h = -1;
-        if (right)
             v = 1;
-        if (left)
+        if (down)
             v = -1;
+        if (right)
+            h = 1;
+        if (left)
+            h = -1;
         if (run)
             r = true;
 
 		
 
 		// Fijamos a la animacion la velocidad de movimiento
-        animator.SetFloat("Speed",speed * h);
+        animator.SetFloat("Speed",speed * v);
 
         if (r == true)
         {
@@ -86,7 +86,7 @@ public class MagoloController : MonoBehaviour {
         {
             animator.SetBool("Run", false);
             // Only forward movement plays the walk sound; moving backwards plays idle.
-            if (h > 0)
+            if (v > 0)
                 SndWalk();
             else
                 SndIdle();
@@ -106,7 +106,7 @@ public class MagoloController : MonoBehaviour {
         }
 
         // Rotacion en Y del modelo
-        axisY += sensibility * v;
+        axisY += sensibility * h;
         Quaternion rotationTarget = Quaternion.Euler(axisY * Vector3.up);
         transform.rotation = Quaternion.Slerp(transform.rotation, rotationTarget, smoothRotation * Time.deltaTime);
 
