@@ -79,7 +79,7 @@ public class Concentrese : MonoBehaviour {
 	void Start()
 	{
 		// Each pair is two cards, e.g. 12 buttons give 6 pairs.
-		MAX_PARES = (int)(buttons.Length/2);
+		MAX_PARES = buttons.Length/2;
 		LclPosition = new Vector3[buttons.Length];
 		tempImages = new Sprite[buttons.Length];
 		for(int i=0; i<buttons.Length; i++)
