@@ -130,10 +130,10 @@ public class Matinees : MonoBehaviour
                     // Needs this object's name to contain at least two dots. The third
                     // dot-separated part decides the variant, and a name with fewer parts throws
                     // here.
-                    string[] array = this.name.Split('.');
+                    string[] nameParts = this.name.Split('.');
                     // A third name part containing "A" plays the N5S1a variant; anything else
                     // plays the plain N5S1 sequence.
-                    if (array[2].Contains("A")) StartCoroutine(ILoopMatineesN5S1a()); else StartCoroutine(ILoopMatineesN5S1());
+                    if (nameParts[2].Contains("A")) StartCoroutine(ILoopMatineesN5S1a()); else StartCoroutine(ILoopMatineesN5S1());
                     break;
                 case 2: StartCoroutine(ILoopMatineesN5S2()); break;
                 case 3: StartCoroutine(ILoopMatineesN5S3()); break;
