@@ -11,7 +11,7 @@ public class GenerarImagen : MonoBehaviour {
 	public List<Sprite> sprites;
 
 	bool begin;
-	GameObject o = null;
+	GameObject sequence = null;
 
 	// Use this for initialization
 	void Start () {
@@ -24,11 +24,11 @@ public class GenerarImagen : MonoBehaviour {
 		// The spawn runs in Update, so it happens on the frame after Apply.
 		if (begin) {
 			begin = false;
-			o = (GameObject) Instantiate (refrence);
-			o.transform.parent = transform;
-			o.SetActive (true);
-			o.GetComponent < CanvasController> ().sprites = sprites;
-			Image image0 = o.transform.GetChild(0).GetComponent<Image>();
+			sequence = (GameObject) Instantiate (refrence);
+			sequence.transform.parent = transform;
+			sequence.SetActive (true);
+			sequence.GetComponent < CanvasController> ().sprites = sprites;
+			Image image0 = sequence.transform.GetChild(0).GetComponent<Image>();
 			image0.GetComponent<FadeImagen>().Apply();
 		}
 	}
@@ -39,9 +39,9 @@ public class GenerarImagen : MonoBehaviour {
 
 	public void Hide () {
 		// Hide does nothing before the first spawn.
-		if (o == null)
+		if (sequence == null)
 			return;
-		Image image0 = o.transform.GetChild(0).GetComponent<Image>();
+		Image image0 = sequence.transform.GetChild(0).GetComponent<Image>();
 		image0.GetComponent<FadeImagen>().Hide();
 	}
 }
