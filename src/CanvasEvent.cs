@@ -30,8 +30,8 @@ public class CanvasEvent : MonoBehaviour {
 	
 	public void onClic3_on (Image imageOn) {
 		Transform rectImageOn = imageOn.transform;
-		FadeImagen imageOnImage = rectImageOn.GetComponent<FadeImagen>();
-		imageOnImage.Hide ();
+		FadeImagen imageOnFade = rectImageOn.GetComponent<FadeImagen>();
+		imageOnFade.Hide ();
 	}
 
 	public bool IsClicked() {
