@@ -33,14 +33,14 @@ public class SituacionController : MonoBehaviour {
                 // the slide ends.
                 this.stime = Time.time;
             } else {
-                float a = Time.time - this.stime;
+                float st = Time.time - this.stime;
                 float A = .08f;
-                float b = 5;
-                // 12.566371 is 4π, two oscillations per second; exp(-5a) shrinks the amplitude to
+                float B = 5;
+                // 12.566371 is 4π, two oscillations per second; exp(-5st) shrinks the amplitude to
                 // under 1% after one second.
                 float c = 12.566371f;
-                float exp = Mathf.Exp(-b * a);
-                float sin = Mathf.Sin(c * a);
+                float exp = Mathf.Exp(-B * st);
+                float sin = Mathf.Sin(c * st);
                 Vector3 func = A * exp * sin * new Vector3(0, 1, 0);
                 // Only the y component is used, halved, so the peak offset is about 0.04 units
                 // above or below b.
