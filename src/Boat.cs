@@ -66,7 +66,7 @@ public class Boat : MonoBehaviour
 
 	Vector3 rotation;
 	// The bob's offset at the last frame, so each frame moves by its change only.
-	Vector3 lastRandom;
+	Vector3 lastBob;
 
 	Transform player;
 
@@ -96,19 +96,19 @@ public class Boat : MonoBehaviour
 	
 	void Update () 
 	{
-		Vector3 random = Vector3.zero;
+		Vector3 bob = Vector3.zero;
 		// freq is in cycles per second; a freq of 1 gives one full bob each second.
 		Vector3 angle = (2 * Mathf.PI) * freq;
 
-		random.x = (amp.x * Mathf.Sin(angle.x*Time.time));
-		random.y = (amp.y * Mathf.Sin(angle.y*Time.time));
-		random.z = (amp.z * Mathf.Sin(angle.z*Time.time));
+		bob.x = (amp.x * Mathf.Sin(angle.x*Time.time));
+		bob.y = (amp.y * Mathf.Sin(angle.y*Time.time));
+		bob.z = (amp.z * Mathf.Sin(angle.z*Time.time));
 
 		// The bob runs before the pause checks, so the boat keeps moving on the water even while
 		// paused.
-		transform.position += new Vector3(0,random.y - lastRandom.y,0);
-		transform.rotation *= Quaternion.Euler(new Vector3(random.x - lastRandom.x,0,random.z - lastRandom.z));
-		lastRandom = random;
+		transform.position += new Vector3(0,bob.y - lastBob.y,0);
+		transform.rotation *= Quaternion.Euler(new Vector3(bob.x - lastBob.x,0,bob.z - lastBob.z));
+		lastBob = bob;
 
 
 		if(Game.Paused) return;
