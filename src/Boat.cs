@@ -152,10 +152,6 @@ public class Boat : MonoBehaviour
 
 		dir = new Vector3(Input.GetAxis("Horizontal"),0,Input.GetAxis("Vertical"));
 
-		bool isAccel = Input.GetKey(KeyCode.UpArrow);
-
-		bool isTurboButton = Input.GetButton("Jump");
-
         if (dir.z > 0.1f)
         {
             hasForward = true;
@@ -250,9 +246,6 @@ public class Boat : MonoBehaviour
 		
 		if(hasForward && hasTurned)
 		{
-			float a = tempRotation.x;
-			float b = transform.eulerAngles.x;
-			b = Mathf.Lerp(b,a,2 * Time.deltaTime);
 			Quaternion qua = Quaternion.Euler(new Vector3(tempRotation.x,rotation.y,-t2*angle*dir.x));
 			transform.rotation = Quaternion.Slerp(transform.rotation,qua,3 * Time.deltaTime);
 
@@ -276,8 +269,6 @@ public class Boat : MonoBehaviour
 		currentSteer = Mathf.Clamp(currentSteer,0,360);
 		t2 = currentSteer / kSteerMaximum;
 		t2 = Mathf.Clamp01(t2);
-
-		float adecelWheel = funcSteer.Evaluate(t2);
 
 		if(isTurbo)
 		{

@@ -32,8 +32,6 @@ public class TRSRandom : MonoBehaviour
 
 				Vector3 scale = child.localScale;
 
-				string name = child.name;
-
 				// Choose a variant with an index from 0 to items.Length - 1. The integer overload
 				// of Random.Range excludes its upper bound.
 				int p = UnityEngine.Random.Range(0, items.Length);
