@@ -186,12 +186,12 @@ namespace EllaTia
 			
 			// A collider is needed for the raycasts; one added here is left on the object
 			// afterward.
-			var hasmeshcollider = o.collider as MeshCollider;
-			if (hasmeshcollider == null) {
-				hasmeshcollider = gameObject.AddComponent<MeshCollider> ();
+			var meshCollider = o.collider as MeshCollider;
+			if (meshCollider == null) {
+				meshCollider = gameObject.AddComponent<MeshCollider> ();
 				addedmeshcollider = true;
-			} else if (hasmeshcollider.sharedMesh == null) {
-				hasmeshcollider.sharedMesh = gameObject.GetComponent<MeshFilter> ().sharedMesh;
+			} else if (meshCollider.sharedMesh == null) {
+				meshCollider.sharedMesh = gameObject.GetComponent<MeshFilter> ().sharedMesh;
 				addedmeshreference = true;
 			}
 			
@@ -199,7 +199,7 @@ namespace EllaTia
 			var heightMapHeight = tData.heightmapHeight;
 			float[,] heights = tData.GetHeights (0, 0, heightMapWidth, heightMapHeight);
 			
-			var bounds = hasmeshcollider.bounds;
+			var bounds = meshCollider.bounds;
 			// The small insets keep edge rays just inside the bounds so they still hit the mesh
 			// border.
 			var boundsleft = bounds.center.x - bounds.extents.x + 0.001f;
@@ -225,7 +225,7 @@ namespace EllaTia
 				for (int x=0; x < heightMapWidth; x++) {
 
 					ray.origin = new Vector3 (posX, startAt, posZ);
-					if (hasmeshcollider.Raycast (ray, out hit, maxRange)) {
+					if (meshCollider.Raycast (ray, out hit, maxRange)) {
 						// Height is 1 at the top of the bounds and 0 at the bottom; e.g. bounds 10
 						// high and a hit 2.5 below the start gives 0.75.
 						heights [y, x] = 1 - ((startAt - hit.point.y) * oneOverMaxRange);
@@ -242,7 +242,7 @@ namespace EllaTia
 			// Only a mesh reference set here is cleared, restoring the collider's prior empty
 			// state.
 			if (addedmeshreference) {
-				hasmeshcollider.sharedMesh = null;
+				meshCollider.sharedMesh = null;
 			}
 		}
 		#endregion
