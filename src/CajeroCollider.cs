@@ -97,8 +97,6 @@ public class CajeroCollider : MonoBehaviour {
 		{
 			collider.enabled = false;
 
-			Transform parent = transform.parent;
-			
 			CercaA cercaA = transform.parent.GetComponent<CercaA>();
 			if(cercaA)cercaA.Hide();
 

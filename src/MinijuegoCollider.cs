@@ -86,7 +86,6 @@ public class MinijuegoCollider : MonoBehaviour {
 
 			//marcar como mision completada
 			this.collider.enabled = false;
-			Transform tt = transform.parent;
 			CercaA cercaA = transform.parent.GetComponent<CercaA>();
 			if(cercaA)
 			{
