@@ -70,9 +70,7 @@ public class Matinee2Controller : MonoBehaviour {
         GetComponent<MatineeInfogramas>().Show();
         yield return new WaitForSeconds(1.5f);
         // Waits for C or a touch after the infographic has been up for 1.5 s.
-        while (true) {
-            if (Input.GetKey(KeyCode.C)) break;
-            if (Input.touchCount > 0) break;
+        while (!Input.GetKey(KeyCode.C) && Input.touchCount == 0) {
             yield return null;
         }
         Game.Sound2D("mouse_over", 1, 1);
@@ -81,8 +79,7 @@ public class Matinee2Controller : MonoBehaviour {
         GetComponent<MatineeInfogramas>().Hide();
         // FadeUI.IsDone is polled after each Out or In so the next step runs on a fully faded
         // screen.
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
         yield return new WaitForSeconds(2);
@@ -94,22 +91,19 @@ public class Matinee2Controller : MonoBehaviour {
         HUDReciclaje.Show(false);
         this.casaSetting.enabled = true;
         FadeUI.In();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
 		AudioGlobal.Play(AudioGlobal.Clip.Matinee1);
         // Reset before polling so a done flag left from earlier cannot skip the task.
         HUDSituacion2.IsDone = false;
-        while (true) {
-            if (HUDSituacion2.IsDone) break;
+        while (!HUDSituacion2.IsDone) {
             yield return null;
         }
         yield return new WaitForSeconds(1);
         this.cameraMain.CopyFrom(this.cameraOther);
         FadeUI.In();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
         // Pauses gameplay for the closing dialogue.
@@ -127,8 +121,7 @@ public class Matinee2Controller : MonoBehaviour {
         Game.Sound2D(this.matineeSceneAudioClips[3], 1, 0.9f);
         yield return new WaitForSeconds(this.others[0].animation["simagolo"].length);
         FadeUI.Out();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
         // Cutscene actors are destroyed while the screen is black, then the backed-up player and
@@ -140,8 +133,7 @@ public class Matinee2Controller : MonoBehaviour {
         this.player.rigidbody.useGravity = true;
         this.player.rigidbody.isKinematic = false;
         FadeUI.In();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
 		AudioGlobal.Play(AudioGlobal.Clip.General);

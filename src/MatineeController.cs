@@ -76,9 +76,7 @@ public class MatineeController : MonoBehaviour {
         GetComponent<MatineeInfogramas>().Show();
         yield return new WaitForSeconds(1.5f);
         // Continue on C or any touch, 1.5 s after the infographic appears.
-        while (true) {
-            if (Input.GetKey(KeyCode.C)) break;
-            if (Input.touchCount > 0) break;
+        while (!Input.GetKey(KeyCode.C) && Input.touchCount == 0) {
             yield return null;
         }
         Game.Sound2D(Game.SndMouseOver, 1, 1);
@@ -87,8 +85,7 @@ public class MatineeController : MonoBehaviour {
         GetComponent<MatineeInfogramas>().Hide();
         // Each FadeUI call is followed by polling IsDone so steps run only after the fade
         // finishes.
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
         yield return new WaitForSeconds(2);
@@ -100,22 +97,19 @@ public class MatineeController : MonoBehaviour {
         HUDReciclaje.Show(false);
         this.casaSetting.enabled = true;
         FadeUI.In();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
 		AudioGlobal.Play(AudioGlobal.Clip.Matinee1);
         // Cleared before waiting so a stale true cannot skip the task.
         HUDSituacion1.IsDone = false;
-        while (true) {
-            if (HUDSituacion1.IsDone) break;
+        while (!HUDSituacion1.IsDone) {
             yield return null;
         }
         yield return new WaitForSeconds(1);
         this.cameraMain.CopyFrom(this.cameraOther);
         FadeUI.In();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
         // Gameplay stays paused during the closing line until the end of the coroutine.
@@ -126,8 +120,7 @@ public class MatineeController : MonoBehaviour {
         Game.Sound2D(this.matineeSceneAudioClips[4], 1, 0.9f);
         yield return new WaitForSeconds(this.players[0].animation["recuerden"].length);
         FadeUI.Out();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
         // Cutscene actors are destroyed behind the black screen before restoring the backed-up
@@ -139,8 +132,7 @@ public class MatineeController : MonoBehaviour {
         this.player.rigidbody.useGravity = true;
         this.player.rigidbody.isKinematic = false;
         FadeUI.In();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
 		AudioGlobal.Play(AudioGlobal.Clip.General);

@@ -30,8 +30,7 @@ public class MinijuegoSelection : MonoBehaviour {
         }
         FadeUI.Out();
 		AudioGlobal.Stop();
-        while (true) {
-            if (FadeUI.IsDone) break;
+        while (!FadeUI.IsDone) {
             yield return null;
         }
         // Extra 2 s on a black screen before the minigame setup runs.
