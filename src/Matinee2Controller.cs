@@ -28,44 +28,42 @@ public class Matinee2Controller : MonoBehaviour {
 
 	private IEnumerator IStart() {
         yield return null;
-        {
-            // Stored before the first camera copy changes the main camera.
-            this.fieldOfView = this.cameraMain.camera.fieldOfView;
-            this.cameraMain.CopyFrom(this.cameraPlayer);
-            // One frame after each camera copy before animations start, so the cut is applied
-            // first.
-            yield return null;
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("buenosdias");
-            }
-            Game.Sound2D(this.matineeSceneAudioClips[0], 1, 0.9f);
-            // Each step lasts as long as the clip on players[0] or others[0]; all players are
-            // assumed to share clip lengths.
-            yield return new WaitForSeconds(this.players[0].animation["buenosdias"].length);
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("espacio1");
-            }
-            this.cameraMain.CopyFrom(this.cameraOther);
-            yield return null;
-            this.others[0].animation.Play("holamagolo");
-            Game.Sound2D(this.matineeSceneAudioClips[1], 1, 0.9f);
-            yield return new WaitForSeconds(this.others[0].animation["holamagolo"].length);
-            this.cameraMain.CopyFrom(this.cameraLateral);
-            yield return null;
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("ayudar");
-            }
-            Game.Sound2D(this.matineeSceneAudioClips[2], 1, 0.7f);
-            yield return new WaitForSeconds(this.players[0].animation["ayudar"].length);
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("espacio2");
-            }
-            this.cameraMain.CopyFrom(this.cameraOther);
-            yield return null;
-            this.others[1].animation.Play("tienesrazon");
-            Game.Sound2D(this.matineeSceneAudioClips[3], 1, 0.9f);
-            yield return new WaitForSeconds(this.others[1].animation["tienesrazon"].length);
+        // Stored before the first camera copy changes the main camera.
+        this.fieldOfView = this.cameraMain.camera.fieldOfView;
+        this.cameraMain.CopyFrom(this.cameraPlayer);
+        // One frame after each camera copy before animations start, so the cut is applied
+        // first.
+        yield return null;
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("buenosdias");
         }
+        Game.Sound2D(this.matineeSceneAudioClips[0], 1, 0.9f);
+        // Each step lasts as long as the clip on players[0] or others[0]; all players are
+        // assumed to share clip lengths.
+        yield return new WaitForSeconds(this.players[0].animation["buenosdias"].length);
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("espacio1");
+        }
+        this.cameraMain.CopyFrom(this.cameraOther);
+        yield return null;
+        this.others[0].animation.Play("holamagolo");
+        Game.Sound2D(this.matineeSceneAudioClips[1], 1, 0.9f);
+        yield return new WaitForSeconds(this.others[0].animation["holamagolo"].length);
+        this.cameraMain.CopyFrom(this.cameraLateral);
+        yield return null;
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("ayudar");
+        }
+        Game.Sound2D(this.matineeSceneAudioClips[2], 1, 0.7f);
+        yield return new WaitForSeconds(this.players[0].animation["ayudar"].length);
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("espacio2");
+        }
+        this.cameraMain.CopyFrom(this.cameraOther);
+        yield return null;
+        this.others[1].animation.Play("tienesrazon");
+        Game.Sound2D(this.matineeSceneAudioClips[3], 1, 0.9f);
+        yield return new WaitForSeconds(this.others[1].animation["tienesrazon"].length);
         yield return new WaitForSeconds(1.5f);
         GetComponent<MatineeInfogramas>().Show();
         yield return new WaitForSeconds(1.5f);

@@ -28,50 +28,48 @@ public class MatineeController : MonoBehaviour {
 
 	private IEnumerator IStart() {
         yield return null;
-        {
-            // Saved before the main camera takes the player camera's settings.
-            this.fieldOfView = this.cameraMain.camera.fieldOfView;
-            this.cameraMain.CopyFrom(this.cameraPlayer);
-            yield return null;
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("buenosdias");
-            }
-            Game.Sound2D(this.matineeSceneAudioClips[0], 1, 0.9f);
-            // Timings come from players[0] and others[0]; all array entries are assumed to share
-            // clip lengths.
-            yield return new WaitForSeconds(this.players[0].animation["buenosdias"].length);
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("espacio1");
-            }
-            this.cameraMain.CopyFrom(this.cameraOther);
-            yield return null;
-            for (int i = 0; i < this.others.Length; i++) {
-                this.others[i].animation.Play("holamagolo");
-            }
-            Game.Sound2D(this.matineeSceneAudioClips[1], 1, 0.9f);
-            yield return new WaitForSeconds(this.others[0].animation["holamagolo"].length);
-            for (int i = 0; i < this.others.Length; i++) {
-                // Returns the others to an idle clip before the camera cuts away.
-                this.others[i].animation.Play("espacio1");
-            }
-            this.cameraMain.CopyFrom(this.cameraLateral);
-            yield return null;
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("ayudar");
-            }
-            Game.Sound2D(this.matineeSceneAudioClips[2], 1, 0.7f);
-            yield return new WaitForSeconds(this.players[0].animation["ayudar"].length);
-            for (int i = 0; i < this.players.Length; i++) {
-                this.players[i].animation.Play("espacio2");
-            }
-            this.cameraMain.CopyFrom(this.cameraOther);
-            yield return null;
-            for (int i = 0; i < this.others.Length; i++) {
-                this.others[i].animation.Play("chaomagolo");
-            }
-            Game.Sound2D(this.matineeSceneAudioClips[3], 1, 0.9f);
-            yield return new WaitForSeconds(this.others[0].animation["chaomagolo"].length);
+        // Saved before the main camera takes the player camera's settings.
+        this.fieldOfView = this.cameraMain.camera.fieldOfView;
+        this.cameraMain.CopyFrom(this.cameraPlayer);
+        yield return null;
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("buenosdias");
         }
+        Game.Sound2D(this.matineeSceneAudioClips[0], 1, 0.9f);
+        // Timings come from players[0] and others[0]; all array entries are assumed to share
+        // clip lengths.
+        yield return new WaitForSeconds(this.players[0].animation["buenosdias"].length);
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("espacio1");
+        }
+        this.cameraMain.CopyFrom(this.cameraOther);
+        yield return null;
+        for (int i = 0; i < this.others.Length; i++) {
+            this.others[i].animation.Play("holamagolo");
+        }
+        Game.Sound2D(this.matineeSceneAudioClips[1], 1, 0.9f);
+        yield return new WaitForSeconds(this.others[0].animation["holamagolo"].length);
+        for (int i = 0; i < this.others.Length; i++) {
+            // Returns the others to an idle clip before the camera cuts away.
+            this.others[i].animation.Play("espacio1");
+        }
+        this.cameraMain.CopyFrom(this.cameraLateral);
+        yield return null;
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("ayudar");
+        }
+        Game.Sound2D(this.matineeSceneAudioClips[2], 1, 0.7f);
+        yield return new WaitForSeconds(this.players[0].animation["ayudar"].length);
+        for (int i = 0; i < this.players.Length; i++) {
+            this.players[i].animation.Play("espacio2");
+        }
+        this.cameraMain.CopyFrom(this.cameraOther);
+        yield return null;
+        for (int i = 0; i < this.others.Length; i++) {
+            this.others[i].animation.Play("chaomagolo");
+        }
+        Game.Sound2D(this.matineeSceneAudioClips[3], 1, 0.9f);
+        yield return new WaitForSeconds(this.others[0].animation["chaomagolo"].length);
         yield return new WaitForSeconds(1.5f);
         GetComponent<MatineeInfogramas>().Show();
         yield return new WaitForSeconds(1.5f);
