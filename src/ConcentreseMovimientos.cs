@@ -44,14 +44,14 @@ public class ConcentreseMovimientos : MonoBehaviour {
 
 		this.nummovimientos = this.nummovimientos - 1;
 		
-		// Split into digits, e.g. 37 gives d1 = 7 and d2 = 3; field d2 shows the units and field
+		// Split into digits, e.g. 37 gives u = 7 and d = 3; field d2 shows the units and field
 		// d1 the tens, so digits needs a sprite for each of 0 to 9.
 		float  temp = nummovimientos / 10 ;
-		int d1 = (int)(nummovimientos % 10.0f);
-		int d2 = (int)(temp % 10.0f);
+		int u = (int)(nummovimientos % 10.0f);
+		int d = (int)(temp % 10.0f);
 
-		this.d2.sprite = this.digits[d1];
-		this.d1.sprite = this.digits[d2];
+		this.d2.sprite = this.digits[u];
+		this.d1.sprite = this.digits[d];
 
 	}
 	
@@ -82,11 +82,11 @@ public class ConcentreseMovimientos : MonoBehaviour {
 	{
 		
 		float  temp = nummovimientos / 10;
-		int d1 = (int)(nummovimientos % 10.0f);
-		int d2 = (int)(temp % 10.0f);
+		int u = (int)(nummovimientos % 10.0f);
+		int d = (int)(temp % 10.0f);
 		
-		this.d2.sprite = this.digits[d1];
-		this.d1.sprite = this.digits[d2];
+		this.d2.sprite = this.digits[u];
+		this.d1.sprite = this.digits[d];
 
 	}
 
