@@ -55,7 +55,7 @@ public class NPC : MonoBehaviour {
 					z = 0;
 				}
 
-				Vector2 m = new Vector3(z,caraMesh.renderer.material.mainTextureOffset.y);
+				Vector2 m = new Vector2(z,caraMesh.renderer.material.mainTextureOffset.y);
 				if (caraMesh) caraMesh.renderer.material.mainTextureOffset = m;
 			}
 		}
